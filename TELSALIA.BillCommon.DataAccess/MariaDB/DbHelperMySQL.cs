@@ -1,0 +1,167 @@
+using System;
+using System.Configuration;
+using System.Data;
+using MySqlConnector;
+
+namespace TELSALIA.BillCommon.DataAccess.MariaDB
+{
+    /// <summary>
+    /// MariaDB 数据库访问基础类。连接串取宿主配置文件的 connectionStrings["ConnectionString"]。
+    /// </summary>
+    public static class DbHelperMySQL
+    {
+        /// <summary>
+        /// 连接串;宿主(网页程序、调用方)在配置文件中给出,也可在启动时直接赋值
+        /// </summary>
+        public static string connectionString = ConfigurationManager.ConnectionStrings["ConnectionString"] == null
+            ? "" : ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString;
+
+        #region 执行SQL
+        /// <summary>
+        /// 执行SQL语句，返回影响的记录数
+        /// </summary>
+        public static int ExecuteSql(string SQLString, params MySqlParameter[] cmdParms)
+        {
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            using (MySqlCommand cmd = new MySqlCommand(SQLString, connection))
+            {
+                connection.Open();
+                cmd.Parameters.AddRange(cmdParms);
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// 执行插入语句，返回新记录的自增ID
+        /// </summary>
+        public static int ExecuteInsert(string SQLString, params MySqlParameter[] cmdParms)
+        {
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            using (MySqlCommand cmd = new MySqlCommand(SQLString, connection))
+            {
+                connection.Open();
+                cmd.Parameters.AddRange(cmdParms);
+                cmd.ExecuteNonQuery();
+                return (int)cmd.LastInsertedId;
+            }
+        }
+
+        /// <summary>
+        /// 执行查询，返回第一行第一列;没有记录时返回 null
+        /// </summary>
+        public static object GetSingle(string SQLString, params MySqlParameter[] cmdParms)
+        {
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            using (MySqlCommand cmd = new MySqlCommand(SQLString, connection))
+            {
+                connection.Open();
+                cmd.Parameters.AddRange(cmdParms);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        /// <summary>
+        /// 执行查询语句，返回DataTable(没有记录时为空表)
+        /// </summary>
+        public static DataTable Query(string SQLString, params MySqlParameter[] cmdParms)
+        {
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            using (MySqlCommand cmd = new MySqlCommand(SQLString, connection))
+            using (MySqlDataAdapter da = new MySqlDataAdapter(cmd))
+            {
+                cmd.Parameters.AddRange(cmdParms);
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+                return dt;
+            }
+        }
+        #endregion
+
+        #region 通用方法(表名、条件由调用方给出，条件不带 WHERE，空串表示全部)
+        /// <summary>
+        /// 拼接条件
+        /// </summary>
+        public static string Where(string strWhere)
+        {
+            return string.IsNullOrWhiteSpace(strWhere) ? "" : " WHERE " + strWhere;
+        }
+
+        /// <summary>
+        /// 执行增删改，成功返回0，失败返回-1并在 strReturn 中给出原因
+        /// </summary>
+        public static int Execute(out string strReturn, string SQLString, params MySqlParameter[] cmdParms)
+        {
+            strReturn = "";
+            try
+            {
+                ExecuteSql(SQLString, cmdParms);
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                strReturn = ex.Message;
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// 插入一条记录，返回新ID;失败返回-1并在 strReturn 中给出原因
+        /// </summary>
+        public static int Insert_GetID(out string strReturn, string SQLString, params MySqlParameter[] cmdParms)
+        {
+            strReturn = "";
+            try
+            {
+                return ExecuteInsert(SQLString, cmdParms);
+            }
+            catch (Exception ex)
+            {
+                strReturn = ex.Message;
+                return -1;
+            }
+        }
+
+        public static int Delete(string table, string condition, out string strReturn)
+        {
+            return Execute(out strReturn, "DELETE FROM " + table + Where(condition));
+        }
+
+        public static bool Exists(string table, string key, int id)
+        {
+            return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + " WHERE " + key + "=@id", new MySqlParameter("@id", id))) > 0;
+        }
+
+        public static DataTable GetDataTable(string table, string strWhere)
+        {
+            return Query("SELECT * FROM " + table + Where(strWhere));
+        }
+
+        /// <summary>
+        /// 取一个字段值(第一行);没有记录时返回 null
+        /// </summary>
+        public static object GetObject(string table, string filedName, string condition, string orderField = "")
+        {
+            string sql = "SELECT " + filedName + " FROM " + table + Where(condition);
+            if (!string.IsNullOrWhiteSpace(orderField) && !filedName.Contains("("))
+            {
+                sql += " ORDER BY " + orderField;
+            }
+            return GetSingle(sql + " LIMIT 1");
+        }
+
+        /// <summary>
+        /// 分页查询，pageIndex 从1开始
+        /// </summary>
+        public static DataTable PageSelect(string table, string key, int pageSize, int pageIndex, string strWhere)
+        {
+            return Query("SELECT * FROM " + table + Where(strWhere) + " ORDER BY " + key + " LIMIT @size OFFSET @offset",
+                new MySqlParameter("@size", pageSize), new MySqlParameter("@offset", Math.Max(pageIndex - 1, 0) * pageSize));
+        }
+
+        public static int SelectCount(string table, string strWhere)
+        {
+            return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + Where(strWhere)));
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+-- MariaDB schema of the telephone billing database, and the rows a fresh install needs.
+-- Loaded into an empty database by tools/db.sh (the start and test commands).
+
+-- ---------------------------------------------------------------- accounts
+CREATE TABLE d_AdministratorSet (
+  AdministratorID INT AUTO_INCREMENT PRIMARY KEY,
+  UserName VARCHAR(50) NOT NULL UNIQUE,
+  AdministratorName VARCHAR(50) NOT NULL DEFAULT '',
+  ContactInformation VARCHAR(100) NOT NULL DEFAULT '',
+  PassWord VARCHAR(100) NOT NULL DEFAULT '',
+  QueryRight VARCHAR(500) NOT NULL DEFAULT '',
+  Remark VARCHAR(500) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+
+INSERT INTO d_AdministratorSet(UserName,AdministratorName,PassWord,QueryRight,Remark)
+VALUES('admin','系统管理员','admin','all','初始管理员');
+
+-- ---------------------------------------------------------------- call records, employees, departments, daily statistics
+
+
+-- ---------------------------------------------------------------- reference data, settings, contacts, attendant records
+
+
+-- ---------------------------------------------------------------- application settings (AppConfig)
+
+
+-- ---------------------------------------------------------------- dashboards (wake-up, hang-up SMS)
+
+
