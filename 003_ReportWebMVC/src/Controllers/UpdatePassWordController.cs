@@ -8,6 +8,8 @@ using TELSALIA.BillCommon.BusinessLogic.BLL;
 using TELSALIA.BillCommon.BusinessLogic.Common;
 using Newtonsoft.Json;
 using GS.LogLib.Log4Net;
+using Admin = TELSALIA.BillCommon.Models.DataModel.AdministratorSet;
+using AdminManager = TELSALIA.BillCommon.BusinessLogic.BLL.AdministratorSetManager;
 
 namespace ReportWeb_MVC.Controllers
 {

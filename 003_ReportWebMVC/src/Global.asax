@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="ReportWeb_MVC.MvcApplication" Language="C#" %>
