@@ -1,11 +1,24 @@
 #!/usr/bin/env bash
 # One command from a clean checkout: installs what is needed, builds, starts the services the
-# tests use (MariaDB on 127.0.0.1:3306) and runs every test.
+# tests use (MariaDB on 127.0.0.1:3306; the web program on 127.0.0.1:TELBILL_TEST_PORT, default
+# 8081) and runs every test, then stops the web host it started.
 # TELBILL_TEST_DB names the test database (default telbill_test); it is recreated by the tests.
 set -e
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
+DB=${TELBILL_TEST_DB:-telbill_test}
+PORT=${TELBILL_TEST_PORT:-8081}
 bash tools/install.sh
-bash tools/db.sh "${TELBILL_TEST_DB:-telbill_test}"
+bash tools/db.sh "$DB"
 dotnet build TelBill.slnx -nologo -v q
-dotnet test tests/TelBill.Tests/TelBill.Tests.csproj --no-build -nologo
+# The web tests use the program as the start command runs it, on the test database: a copy of the
+# web root under run/ whose connection names that database.
+RUN=run/test-$PORT
+bash tools/host.sh stop "test-$PORT"
+rm -rf "$RUN/root" && mkdir -p "$RUN/root"
+cp -a 003_ReportWebMVC/src/. "$RUN/root/"
+rm -rf "$RUN/root/\\Temp" "$RUN/root/Logs"
+sed -i "s/Database=telbill;/Database=$DB;/" "$RUN/root/Web.config"
+trap 'bash tools/host.sh stop "test-$PORT"' EXIT
+bash tools/host.sh start "test-$PORT" "$RUN/root" "$PORT"
+TELBILL_WEB_URL=http://127.0.0.1:$PORT/ dotnet test tests/TelBill.Tests/TelBill.Tests.csproj --no-build -nologo
