@@ -3532,6 +3532,7 @@ namespace ReportWeb_MVC.Controllers
         {
             try
             {
+                PdfFontResolver.Register();
                 // 创建新的PDF文档
                 PdfSharp.Pdf.PdfDocument document = new PdfSharp.Pdf.PdfDocument();
                 document.Info.Title = "Data Export";
@@ -3544,8 +3545,8 @@ namespace ReportWeb_MVC.Controllers
                 PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page);
 
                 // 创建字体
-                PdfSharp.Drawing.XFont titleFont = new PdfSharp.Drawing.XFont("Microsoft YaHei", 11, PdfSharp.Drawing.XFontStyle.Regular); // 统一标题字号
-                PdfSharp.Drawing.XFont headerFont = new PdfSharp.Drawing.XFont("Microsoft YaHei", 9, PdfSharp.Drawing.XFontStyle.Regular); // 统一表头字号
+                PdfSharp.Drawing.XFont titleFont = new PdfSharp.Drawing.XFont("Microsoft YaHei", 11, PdfSharp.Drawing.XFontStyleEx.Regular); // 统一标题字号
+                PdfSharp.Drawing.XFont headerFont = new PdfSharp.Drawing.XFont("Microsoft YaHei", 9, PdfSharp.Drawing.XFontStyleEx.Regular); // 统一表头字号
                 PdfSharp.Drawing.XFont dataFont = headerFont; // 统一数据字号
 
                 // 计算布局参数
@@ -3670,7 +3671,7 @@ namespace ReportWeb_MVC.Controllers
         /// <summary>
         /// 创建支持中文的PDF字体
         /// </summary>
-        public static PdfSharp.Drawing.XFont GetChineseFont(double size, PdfSharp.Drawing.XFontStyle style = PdfSharp.Drawing.XFontStyle.Regular)
+        public static PdfSharp.Drawing.XFont GetChineseFont(double size, PdfSharp.Drawing.XFontStyleEx style = PdfSharp.Drawing.XFontStyleEx.Regular)
         {
             // 尝试多种字体，按优先级排序
             string[] chineseFonts = new string[]
