@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Linq;
 using MySqlConnector;
+using TELSALIA.BillCommon.Models.CustomModel;
 
 namespace TELSALIA.BillCommon.DataAccess.MariaDB
 {
@@ -163,5 +165,58 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + Where(strWhere)));
         }
         #endregion
+
+        #region 实体与参数
+        /// <summary>
+        /// 实体类的属性名(即列名)，except 中的除外
+        /// </summary>
+        public static string[] Columns(Type modelType, params string[] except)
+        {
+            return modelType.GetProperties().Select(p => p.Name).Where(n => !except.Contains(n)).ToArray();
+        }
+
+        /// <summary>
+        /// 实体的每个属性生成同名参数 @属性名;未赋值的日期(DateTime.MinValue)写 NULL
+        /// </summary>
+        public static MySqlParameter[] Parameters(object model)
+        {
+            return model.GetType().GetProperties().Select(p =>
+            {
+                object value = p.GetValue(model);
+                return new MySqlParameter("@" + p.Name, value == null || (value is DateTime && (DateTime)value == DateTime.MinValue) ? DBNull.Value : value);
+            }).ToArray();
+        }
+
+        /// <summary>
+        /// INSERT INTO table(a,b) VALUES(@a,@b)
+        /// </summary>
+        public static string InsertSql(string table, string[] columns)
+        {
+            return "INSERT INTO " + table + "(" + string.Join(",", columns) + ") VALUES(@" + string.Join(",@", columns) + ")";
+        }
+
+        /// <summary>
+        /// UPDATE table SET a=@a,b=@b (条件由调用方接上)
+        /// </summary>
+        public static string UpdateSql(string table, string[] columns)
+        {
+            return "UPDATE " + table + " SET " + string.Join(",", columns.Select(c => c + "=@" + c));
+        }
+        #endregion
+
+        /// <summary>
+        /// 按 orderField(空则按主键)排序，取满足条件的当前记录的上一条或下一条的主键;没有时返回空串
+        /// </summary>
+        public static string GetPrevOrNextPrimaryKey(string table, string pkField, string currentId, string strWhere, string orderField, Enums.UpDownType type)
+        {
+            string order = string.IsNullOrWhiteSpace(orderField) ? pkField : orderField;
+            bool prev = type == Enums.UpDownType.Prev;
+            string sql = "SELECT " + pkField + " FROM " + table + " WHERE (" + order + "," + pkField + ")" + (prev ? "<" : ">")
+                + "(SELECT " + order + "," + pkField + " FROM " + table + " WHERE " + pkField + "=@id)"
+                + (string.IsNullOrWhiteSpace(strWhere) ? "" : " AND (" + strWhere + ")")
+                + " ORDER BY " + order + (prev ? " DESC," : ",") + pkField + (prev ? " DESC" : "") + " LIMIT 1";
+            object id = GetSingle(sql, new MySqlParameter("@id", currentId));
+            return id == null ? "" : id.ToString();
+        }
     }
 }
