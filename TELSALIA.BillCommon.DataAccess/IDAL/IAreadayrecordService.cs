@@ -10,6 +10,10 @@ namespace TELSALIA.BillCommon.DataAccess.IDAL
     {
         #region  成员方法
         int Add(Areadayrecord model, out string strReturn);
+        /// <summary>
+        /// 按地区汇总(CallDurationFormat 为空，由调用方填写)
+        /// </summary>
+        DataTable GetDataTable(string strWhere);
         #endregion  成员方法
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using TELSALIA.BillCommon.Models.DataModel;
 
@@ -10,6 +11,11 @@ namespace TELSALIA.BillCommon.DataAccess.IDAL
     {
         #region  成员方法
         int Add(CallInOutRecord model, out string strReturn);
+        /// <summary>
+        /// 按员工汇总来去电，whereClause 带 where 关键字
+        /// </summary>
+        DataTable GetDataTableComeAndGo(string whereClause);
+        List<CallInOutRecord> GetModelList(string strWhere);
         #endregion  成员方法
     }
 }

@@ -1,3 +1,4 @@
+using System.Data;
 using TELSALIA.BillCommon.DataAccess.IDAL;
 using TELSALIA.BillCommon.Models.DataModel;
 
@@ -14,6 +15,13 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         public int Add(Areadayrecord model, out string strReturn)
         {
             return DbHelperMySQL.Execute(out strReturn, DbHelperMySQL.InsertSql("d_Areadayrecord", Columns), DbHelperMySQL.Parameters(model));
+        }
+
+        public DataTable GetDataTable(string strWhere)
+        {
+            return DbHelperMySQL.Query("SELECT CAST(ROW_NUMBER() OVER (ORDER BY Area,AreaName) AS CHAR) AS ROWNUM,MIN(AreaDayRecordID) AS AreaDayRecordID,Area,AreaName,"
+                + "SUM(CallCharge) AS CallCharge,CAST(SUM(CallCount) AS SIGNED) AS CallCount,CAST(SUM(CallDuration) AS SIGNED) AS CallDuration,'' AS CallDurationFormat"
+                + " FROM d_Areadayrecord" + DbHelperMySQL.Where(strWhere) + " GROUP BY Area,AreaName ORDER BY Area,AreaName");
         }
         #endregion  成员方法
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
@@ -185,6 +186,23 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
                 object value = p.GetValue(model);
                 return new MySqlParameter("@" + p.Name, value == null || (value is DateTime && (DateTime)value == DateTime.MinValue) ? DBNull.Value : value);
             }).ToArray();
+        }
+
+        /// <summary>
+        /// DataTable 转实体列表：与列同名的属性取该列的值(NULL 保留默认值)
+        /// </summary>
+        public static List<T> ToList<T>(DataTable dt) where T : new()
+        {
+            var properties = typeof(T).GetProperties().Where(p => p.CanWrite && dt.Columns.Contains(p.Name)).ToArray();
+            return dt.Rows.Cast<DataRow>().Select(row =>
+            {
+                T model = new T();
+                foreach (var p in properties.Where(p => row[p.Name] != DBNull.Value))
+                {
+                    p.SetValue(model, Convert.ChangeType(row[p.Name], p.PropertyType));
+                }
+                return model;
+            }).ToList();
         }
 
         /// <summary>

@@ -1768,7 +1768,7 @@ namespace ReportWeb_MVC.Controllers
                 {
                     decimal sum = 0.000m;
                     decimal valueRow;
-                    for (int n = 7; n < dt.Columns.Count; n++)
+                    for (int n = 6; n < dt.Columns.Count; n++)
                     {
                         if (dt.Columns[n].ColumnName == "MonthlyRent")
                         {
@@ -1789,7 +1789,7 @@ namespace ReportWeb_MVC.Controllers
                 }
                 DataRow rows = dt.NewRow();
                 rows["DepartmentName"] = language == "EN" ? "Total" : "合计";
-                for (int i = 7; i < dt.Columns.Count; i++)
+                for (int i = 6; i < dt.Columns.Count; i++)
                 {
                     double sum = 0;
                     double valueRow;
