@@ -1281,7 +1281,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 // into a LIKE pattern. Column 0 of each matching telephone-area row is collected
                 // as an ID. If nothing matches, the array is empty and the next condition becomes
                 // "TelephoneAreaID in ()".
-                string[] strTelephoneareaID = DataTableToArray(telephoneareaManager.GetDataTable($"AREA_NAME LIKE '%{model.Area.Replace("市", "").Replace("'", "''")}%'"), 0);
+                string[] strTelephoneareaID = DataTableToArray(telephoneareaManager.GetDataTable($"AreaName LIKE '%{model.Area.Replace("市", "").Replace("'", "''")}%'"), 0);
                 // The telephone-area IDs are joined with commas, unquoted, into an IN list. Column
                 // 0 of each matching row is taken as a charge-scheme ID.
                 string[] strChargecontainareaID = DataTableToArray(chargecontainareaManager.GetDataTable($"TelephoneAreaID in ({string.Join(",", strTelephoneareaID)})"), 0);

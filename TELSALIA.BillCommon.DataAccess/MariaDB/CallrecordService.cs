@@ -182,47 +182,22 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             return Enum.TryParse(value, out type) ? (int)type : 0;
         }
 
+        /// <summary>
+        /// 第一行转为实体，代码转回名称(与 CallrecordManager.DataTableToList 一致)
+        /// </summary>
         private static CallRecord ToModel(DataTable dt)
         {
-            if (dt.Rows.Count == 0)
+            CallRecord model = DbHelperMySQL.ToModel<CallRecord>(dt);
+            if (model != null)
             {
-                return null;
+                int direction = int.Parse(model.CallDirection);
+                int callType = int.Parse(model.CallType);
+                model.CallDirection = direction < Directions.Length ? Directions[direction] : null;
+                model.CallType = CallTypes[Math.Min(callType, 3)];
+                model.TelephoneTrafficType = CommMethod.GetTelephoneTrafficType_String(model.TelephoneTrafficType);
+                model.Password = dt.Rows[0]["CarryPassword"].ToString();
             }
-            DataRow row = dt.Rows[0];
-            int direction = Convert.ToInt32(row["CallDirection"]);
-            int callType = Convert.ToInt32(row["CallType"]);
-            return new CallRecord
-            {
-                CallRecordID = (int)row["CallRecordID"],
-                CallDate = (DateTime)row["CallDate"],
-                StartTime = row["StartTime"].ToString(),
-                EndTime = row["EndTime"].ToString(),
-                CallDuration = row["CallDuration"].ToString(),
-                TrunkNum = row["TrunkNum"].ToString(),
-                CallDirection = direction < Directions.Length ? Directions[direction] : row["CallDirection"].ToString(),
-                CallNumber = row["CallNumber"].ToString(),
-                CallType = callType < CallTypes.Length ? CallTypes[callType] : CallTypes[3],
-                Area = row["Area"].ToString(),
-                AreaName = row["AreaName"].ToString(),
-                TelephoneTrafficType = CommMethod.GetTelephoneTrafficType_String(row["TelephoneTrafficType"].ToString()),
-                Charge = (decimal)row["Charge"],
-                ExamineUser = row["ExamineUser"].ToString(),
-                ExamineContent = row["ExamineContent"].ToString(),
-                DepartmentID = (int)row["DepartmentID"],
-                DepartmentName = row["DepartmentName"].ToString(),
-                EmployeeID = (int)row["EmployeeID"],
-                ExtensionNum = row["ExtensionNum"].ToString(),
-                EmployeeName = row["EmployeeName"].ToString(),
-                RecordID = row["RecordID"].ToString(),
-                Password = row["CarryPassword"].ToString(),
-                UploadState = (int)row["UploadState"],
-                SubfieldID = row["SubfieldID"].ToString(),
-                SubfieldName = row["SubfieldName"].ToString(),
-                PBXBrand = row["PBXBrand"].ToString(),
-                PBXModel = row["PBXModel"].ToString(),
-                ContactName = row["ContactName"].ToString(),
-                NumberType = row["NumberType"].ToString()
-            };
+            return model;
         }
         #endregion
     }

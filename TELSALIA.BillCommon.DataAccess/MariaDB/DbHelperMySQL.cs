@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
@@ -201,6 +202,60 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         public static string UpdateSql(string table, string[] columns)
         {
             return "UPDATE " + table + " SET " + string.Join(",", columns.Select(c => c + "=@" + c));
+        }
+
+        /// <summary>
+        /// 第一行按同名列填充实体属性(空值不填);没有记录时返回 null
+        /// </summary>
+        public static T ToModel<T>(DataTable dt) where T : new()
+        {
+            if (dt.Rows.Count == 0)
+            {
+                return default(T);
+            }
+            T model = new T();
+            foreach (var p in typeof(T).GetProperties())
+            {
+                if (dt.Columns.Contains(p.Name) && dt.Rows[0][p.Name] != DBNull.Value)
+                {
+                    p.SetValue(model, Convert.ChangeType(dt.Rows[0][p.Name], p.PropertyType));
+                }
+            }
+            return model;
+        }
+
+        /// <summary>
+        /// 多条语句在一个事务中执行，成功返回0,失败回滚并返回-1
+        /// </summary>
+        public static int ExecuteBatch(out string strReturn, IEnumerable<(string Sql, MySqlParameter[] Parms)> commands)
+        {
+            strReturn = "";
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            {
+                connection.Open();
+                using (MySqlTransaction tran = connection.BeginTransaction())
+                {
+                    try
+                    {
+                        foreach (var command in commands)
+                        {
+                            using (MySqlCommand cmd = new MySqlCommand(command.Sql, connection, tran))
+                            {
+                                cmd.Parameters.AddRange(command.Parms);
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
+                        tran.Commit();
+                        return 0;
+                    }
+                    catch (Exception ex)
+                    {
+                        tran.Rollback();
+                        strReturn = ex.Message;
+                        return -1;
+                    }
+                }
+            }
         }
         #endregion
 

@@ -47,19 +47,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public Telephonearea GetModel(int TelephoneAreaID)
         {
-            DataTable dt = DbHelperMySQL.Query("SELECT * FROM d_TelephoneArea WHERE TelephoneAreaID=@id", new MySqlParameter("@id", TelephoneAreaID));
-            if (dt.Rows.Count == 0)
-            {
-                return null;
-            }
-            DataRow row = dt.Rows[0];
-            return new Telephonearea
-            {
-                TelephoneAreaID = (int)row["TelephoneAreaID"],
-                AreaCode = row["AreaCode"].ToString(),
-                Area = row["Area"].ToString(),
-                AreaName = row["AreaName"].ToString()
-            };
+            return DbHelperMySQL.ToModel<Telephonearea>(DbHelperMySQL.Query("SELECT * FROM d_TelephoneArea WHERE TelephoneAreaID=@id", new MySqlParameter("@id", TelephoneAreaID)));
         }
 
         /// <summary>
