@@ -263,9 +263,9 @@ CREATE TABLE d_OrkTape (
 -- ---------------------------------------------------------------- reference data, settings, contacts, attendant records
 CREATE TABLE d_TelephoneArea (
   TelephoneAreaID INT AUTO_INCREMENT PRIMARY KEY,
-  AreaCode VARCHAR(10) NOT NULL,
-  Area VARCHAR(100) NOT NULL DEFAULT '',
-  AreaName VARCHAR(100) NOT NULL DEFAULT ''
+  AreaCode VARCHAR(10) NOT NULL UNIQUE,
+  Area VARCHAR(50),
+  AreaName VARCHAR(50)
 ) DEFAULT CHARSET=utf8mb4;
 
 

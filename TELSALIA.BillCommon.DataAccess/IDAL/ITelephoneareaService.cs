@@ -1,11 +1,11 @@
 using System.Data;
-using TELSALIA.BillCommon.Models.CustomModel;
 using TELSALIA.BillCommon.Models.DataModel;
+using TELSALIA.BillCommon.Models.CustomModel;
 
 namespace TELSALIA.BillCommon.DataAccess.IDAL
 {
     /// <summary>
-    /// 接口层 固话区号
+    /// 接口层 电话区号
     /// </summary>
     public interface ITelephoneareaService
     {

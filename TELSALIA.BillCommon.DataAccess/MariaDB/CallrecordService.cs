@@ -54,12 +54,12 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public CallRecord GetModel(int CallRecordID)
         {
-            return ToModel(DbHelperMySQL.Query("SELECT * FROM d_CallRecord WHERE CallRecordID=@id", new MySqlParameter("@id", CallRecordID)));
+            return ToModel(DbHelperMySQL.GetModel<CallRecord>("SELECT *,CarryPassword AS Password FROM d_CallRecord WHERE CallRecordID=@id", new MySqlParameter("@id", CallRecordID)));
         }
 
         public CallRecord GetModel(string ExtensionNum, string CallNumber)
         {
-            return ToModel(DbHelperMySQL.Query("SELECT * FROM d_CallRecord WHERE ExtensionNum=@ext AND (@num='' OR CallNumber=@num) ORDER BY CallDate DESC,CallRecordID DESC LIMIT 1",
+            return ToModel(DbHelperMySQL.GetModel<CallRecord>("SELECT *,CarryPassword AS Password FROM d_CallRecord WHERE ExtensionNum=@ext AND (@num='' OR CallNumber=@num) ORDER BY CallDate DESC,CallRecordID DESC LIMIT 1",
                 new MySqlParameter("@ext", ExtensionNum), new MySqlParameter("@num", CallNumber ?? "")));
         }
 
@@ -183,19 +183,16 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         }
 
         /// <summary>
-        /// 第一行转为实体，代码转回名称(与 CallrecordManager.DataTableToList 一致)
+        /// 代码转回名称(与 CallrecordManager.DataTableToList 一致)
         /// </summary>
-        private static CallRecord ToModel(DataTable dt)
+        private static CallRecord ToModel(CallRecord model)
         {
-            CallRecord model = DbHelperMySQL.ToModel<CallRecord>(dt);
             if (model != null)
             {
                 int direction = int.Parse(model.CallDirection);
-                int callType = int.Parse(model.CallType);
                 model.CallDirection = direction < Directions.Length ? Directions[direction] : null;
-                model.CallType = CallTypes[Math.Min(callType, 3)];
+                model.CallType = CallTypes[Math.Min(int.Parse(model.CallType), 3)];
                 model.TelephoneTrafficType = CommMethod.GetTelephoneTrafficType_String(model.TelephoneTrafficType);
-                model.Password = dt.Rows[0]["CarryPassword"].ToString();
             }
             return model;
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
@@ -78,6 +77,66 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
                 return dt;
             }
         }
+
+        /// <summary>
+        /// 多条语句在一个事务中执行，成功返回0,失败回滚并返回-1
+        /// </summary>
+        public static int ExecuteBatch(out string strReturn, System.Collections.Generic.IEnumerable<(string Sql, MySqlParameter[] Parms)> commands)
+        {
+            strReturn = "";
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            {
+                connection.Open();
+                using (MySqlTransaction tran = connection.BeginTransaction())
+                {
+                    try
+                    {
+                        foreach (var command in commands)
+                        {
+                            using (MySqlCommand cmd = new MySqlCommand(command.Sql, connection, tran))
+                            {
+                                cmd.Parameters.AddRange(command.Parms);
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
+                        tran.Commit();
+                        return 0;
+                    }
+                    catch (Exception ex)
+                    {
+                        tran.Rollback();
+                        strReturn = ex.Message;
+                        return -1;
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region 按实体属性(即列名)拼写语句
+        /// <summary>
+        /// 实体类的属性名(即列名)，except 中的除外
+        /// </summary>
+        public static string[] Columns(Type modelType, params string[] except)
+        {
+            return modelType.GetProperties().Select(p => p.Name).Where(n => !except.Contains(n)).ToArray();
+        }
+
+        /// <summary>
+        /// INSERT INTO table(a,b) VALUES(@a,@b)
+        /// </summary>
+        public static string InsertSql(string table, string[] columns)
+        {
+            return "INSERT INTO " + table + "(" + string.Join(",", columns) + ") VALUES(@" + string.Join(",@", columns) + ")";
+        }
+
+        /// <summary>
+        /// UPDATE table SET a=@a,b=@b (条件由调用方接上)
+        /// </summary>
+        public static string UpdateSql(string table, string[] columns)
+        {
+            return "UPDATE " + table + " SET " + string.Join(",", columns.Select(c => c + "=@" + c));
+        }
         #endregion
 
         #region 通用方法(表名、条件由调用方给出，条件不带 WHERE，空串表示全部)
@@ -129,7 +188,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             return Execute(out strReturn, "DELETE FROM " + table + Where(condition));
         }
 
-        public static bool Exists(string table, string key, int id)
+        public static bool Exists(string table, string key, object id)
         {
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + " WHERE " + key + "=@id", new MySqlParameter("@id", id))) > 0;
         }
@@ -165,113 +224,49 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         {
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + Where(strWhere)));
         }
-        #endregion
-
-        #region 实体与参数
         /// <summary>
-        /// 实体类的属性名(即列名)，except 中的除外
+        /// 按 orderField(空时按主键)顺序取当前记录的上一条/下一条的主键;没有时返回空串
         /// </summary>
-        public static string[] Columns(Type modelType, params string[] except)
+        public static string GetPrevOrNextPrimaryKey(string table, string key, string id, string strWhere, string orderField, Enums.UpDownType type)
         {
-            return modelType.GetProperties().Select(p => p.Name).Where(n => !except.Contains(n)).ToArray();
+            string order = string.IsNullOrWhiteSpace(orderField) ? key : orderField;
+            bool prev = type == Enums.UpDownType.Prev;
+            object result = GetSingle("SELECT " + key + " FROM " + table + " WHERE " + order + (prev ? "<" : ">")
+                + "(SELECT " + order + " FROM " + table + " WHERE " + key + "=@id)"
+                + (string.IsNullOrWhiteSpace(strWhere) ? "" : " AND (" + strWhere + ")")
+                + " ORDER BY " + order + (prev ? " DESC" : "") + " LIMIT 1", new MySqlParameter("@id", id));
+            return result == null ? "" : result.ToString();
         }
 
         /// <summary>
-        /// 实体的每个属性生成同名参数 @属性名;未赋值的日期(DateTime.MinValue)写 NULL
+        /// 由实体的每个公共属性生成参数 @属性名(null 为 DBNull)
         /// </summary>
         public static MySqlParameter[] Parameters(object model)
         {
-            return model.GetType().GetProperties().Select(p =>
-            {
-                object value = p.GetValue(model);
-                return new MySqlParameter("@" + p.Name, value == null || (value is DateTime && (DateTime)value == DateTime.MinValue) ? DBNull.Value : value);
-            }).ToArray();
+            return model.GetType().GetProperties()
+                .Select(p => new MySqlParameter("@" + p.Name, p.GetValue(model, null) ?? DBNull.Value)).ToArray();
         }
 
         /// <summary>
-        /// INSERT INTO table(a,b) VALUES(@a,@b)
+        /// 查询第一行并按同名列填充实体;没有记录时返回 null
         /// </summary>
-        public static string InsertSql(string table, string[] columns)
+        public static T GetModel<T>(string SQLString, params MySqlParameter[] cmdParms) where T : class, new()
         {
-            return "INSERT INTO " + table + "(" + string.Join(",", columns) + ") VALUES(@" + string.Join(",@", columns) + ")";
-        }
-
-        /// <summary>
-        /// UPDATE table SET a=@a,b=@b (条件由调用方接上)
-        /// </summary>
-        public static string UpdateSql(string table, string[] columns)
-        {
-            return "UPDATE " + table + " SET " + string.Join(",", columns.Select(c => c + "=@" + c));
-        }
-
-        /// <summary>
-        /// 第一行按同名列填充实体属性(空值不填);没有记录时返回 null
-        /// </summary>
-        public static T ToModel<T>(DataTable dt) where T : new()
-        {
+            DataTable dt = Query(SQLString, cmdParms);
             if (dt.Rows.Count == 0)
             {
-                return default(T);
+                return null;
             }
             T model = new T();
             foreach (var p in typeof(T).GetProperties())
             {
                 if (dt.Columns.Contains(p.Name) && dt.Rows[0][p.Name] != DBNull.Value)
                 {
-                    p.SetValue(model, Convert.ChangeType(dt.Rows[0][p.Name], p.PropertyType));
+                    p.SetValue(model, Convert.ChangeType(dt.Rows[0][p.Name], p.PropertyType), null);
                 }
             }
             return model;
         }
-
-        /// <summary>
-        /// 多条语句在一个事务中执行，成功返回0,失败回滚并返回-1
-        /// </summary>
-        public static int ExecuteBatch(out string strReturn, IEnumerable<(string Sql, MySqlParameter[] Parms)> commands)
-        {
-            strReturn = "";
-            using (MySqlConnection connection = new MySqlConnection(connectionString))
-            {
-                connection.Open();
-                using (MySqlTransaction tran = connection.BeginTransaction())
-                {
-                    try
-                    {
-                        foreach (var command in commands)
-                        {
-                            using (MySqlCommand cmd = new MySqlCommand(command.Sql, connection, tran))
-                            {
-                                cmd.Parameters.AddRange(command.Parms);
-                                cmd.ExecuteNonQuery();
-                            }
-                        }
-                        tran.Commit();
-                        return 0;
-                    }
-                    catch (Exception ex)
-                    {
-                        tran.Rollback();
-                        strReturn = ex.Message;
-                        return -1;
-                    }
-                }
-            }
-        }
         #endregion
-
-        /// <summary>
-        /// 按 orderField(空则按主键)排序，取满足条件的当前记录的上一条或下一条的主键;没有时返回空串
-        /// </summary>
-        public static string GetPrevOrNextPrimaryKey(string table, string pkField, string currentId, string strWhere, string orderField, Enums.UpDownType type)
-        {
-            string order = string.IsNullOrWhiteSpace(orderField) ? pkField : orderField;
-            bool prev = type == Enums.UpDownType.Prev;
-            string sql = "SELECT " + pkField + " FROM " + table + " WHERE (" + order + "," + pkField + ")" + (prev ? "<" : ">")
-                + "(SELECT " + order + "," + pkField + " FROM " + table + " WHERE " + pkField + "=@id)"
-                + (string.IsNullOrWhiteSpace(strWhere) ? "" : " AND (" + strWhere + ")")
-                + " ORDER BY " + order + (prev ? " DESC," : ",") + pkField + (prev ? " DESC" : "") + " LIMIT 1";
-            object id = GetSingle(sql, new MySqlParameter("@id", currentId));
-            return id == null ? "" : id.ToString();
-        }
     }
 }

@@ -34,17 +34,17 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public bool ExistByNumber(string EmployeeNumber)
         {
-            return ExistBy("EmployeeNumber", EmployeeNumber);
+            return DbHelperMySQL.Exists(Table, "EmployeeNumber", EmployeeNumber);
         }
 
         public bool ExistByPassword(string CarryPassword)
         {
-            return ExistBy("CarryPassword", CarryPassword);
+            return DbHelperMySQL.Exists(Table, "CarryPassword", CarryPassword);
         }
 
         public bool ExistByExtensionNum(string ExtensionNum)
         {
-            return ExistBy("ExtensionNum", ExtensionNum);
+            return DbHelperMySQL.Exists(Table, "ExtensionNum", ExtensionNum);
         }
 
         public bool ExistByExtensionList(string ExtensionList)
@@ -52,11 +52,6 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             string[] list = ExtensionList.Split(',').Select(e => e.Trim()).ToArray();
             MySqlParameter[] parms = list.Select((e, i) => new MySqlParameter("@e" + i, e)).ToArray();
             return Convert.ToInt32(DbHelperMySQL.GetSingle("SELECT COUNT(1) FROM d_Employee WHERE ExtensionNum IN (" + string.Join(",", parms.Select(p => p.ParameterName)) + ")", parms)) > 0;
-        }
-
-        private static bool ExistBy(string column, string value)
-        {
-            return Convert.ToInt32(DbHelperMySQL.GetSingle("SELECT COUNT(1) FROM d_Employee WHERE " + column + "=@v", new MySqlParameter("@v", value))) > 0;
         }
         #endregion
 
@@ -280,7 +275,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public Employee GetModel(int EmployeeID)
         {
-            return DbHelperMySQL.ToModel<Employee>(DbHelperMySQL.Query("SELECT * FROM d_Employee WHERE EmployeeID=@id", new MySqlParameter("@id", EmployeeID)));
+            return DbHelperMySQL.GetModel<Employee>("SELECT * FROM d_Employee WHERE EmployeeID=@id", new MySqlParameter("@id", EmployeeID));
         }
 
         public DataTable GetDataTable(string strWhere)

@@ -7,12 +7,11 @@ using TELSALIA.BillCommon.Models.DataModel;
 namespace TELSALIA.BillCommon.DataAccess.MariaDB
 {
     /// <summary>
-    /// 数据访问类:d_TelephoneArea(固话区号)
+    /// 数据访问类:d_TelephoneArea
     /// </summary>
     public class TelephoneareaService : ITelephoneareaService
     {
         private const string Table = "d_TelephoneArea";
-        private static readonly string[] Columns = DbHelperMySQL.Columns(typeof(Telephonearea), "TelephoneAreaID");
 
         #region  成员方法
         public bool Exists(int TelephoneAreaID)
@@ -22,17 +21,21 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public bool Exists(string areaCode)
         {
-            return System.Convert.ToInt32(DbHelperMySQL.GetSingle("SELECT COUNT(1) FROM d_TelephoneArea WHERE AreaCode=@AreaCode", new MySqlParameter("@AreaCode", areaCode))) > 0;
+            return DbHelperMySQL.Exists(Table, "AreaCode", areaCode);
         }
 
         public int Add(Telephonearea model, out string strReturn)
         {
-            return DbHelperMySQL.Execute(out strReturn, DbHelperMySQL.InsertSql(Table, Columns), DbHelperMySQL.Parameters(model));
+            return DbHelperMySQL.Execute(out strReturn,
+                "INSERT INTO d_TelephoneArea(AreaCode,Area,AreaName) VALUES(@AreaCode,@Area,@AreaName)",
+                DbHelperMySQL.Parameters(model));
         }
 
         public int Update(Telephonearea model, out string strReturn)
         {
-            return DbHelperMySQL.Execute(out strReturn, DbHelperMySQL.UpdateSql(Table, Columns) + " WHERE TelephoneAreaID=@TelephoneAreaID", DbHelperMySQL.Parameters(model));
+            return DbHelperMySQL.Execute(out strReturn,
+                "UPDATE d_TelephoneArea SET AreaCode=@AreaCode,Area=@Area,AreaName=@AreaName WHERE TelephoneAreaID=@TelephoneAreaID",
+                DbHelperMySQL.Parameters(model));
         }
 
         public int Delete(string condition, out string strReturn)
@@ -47,15 +50,12 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public Telephonearea GetModel(int TelephoneAreaID)
         {
-            return DbHelperMySQL.ToModel<Telephonearea>(DbHelperMySQL.Query("SELECT * FROM d_TelephoneArea WHERE TelephoneAreaID=@id", new MySqlParameter("@id", TelephoneAreaID)));
+            return DbHelperMySQL.GetModel<Telephonearea>("SELECT * FROM d_TelephoneArea WHERE TelephoneAreaID=@id", new MySqlParameter("@id", TelephoneAreaID));
         }
 
-        /// <summary>
-        /// 第0列为 TelephoneAreaID
-        /// </summary>
         public DataTable GetDataTable(string strWhere)
         {
-            return DbHelperMySQL.Query("SELECT TelephoneAreaID,AreaCode,Area,AreaName FROM d_TelephoneArea" + DbHelperMySQL.Where(strWhere));
+            return DbHelperMySQL.GetDataTable(Table, strWhere);
         }
 
         public string GetPrevOrNextPrimaryKey(string table, string pkField, string currentId, string strWhere, string orderField, Enums.UpDownType type)

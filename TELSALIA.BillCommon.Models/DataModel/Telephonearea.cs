@@ -3,7 +3,7 @@ using System;
 namespace TELSALIA.BillCommon.Models.DataModel
 {
     /// <summary>
-    /// 固话区号:d_TelephoneArea
+    /// 电话区号:d_TelephoneArea
     /// </summary>
     [Serializable]
     public class Telephonearea
@@ -12,8 +12,14 @@ namespace TELSALIA.BillCommon.Models.DataModel
         { }
         #region Model
         public int TelephoneAreaID { get; set; }
+        /// <summary>
+        /// 区号(3-6位，以0开头)
+        /// </summary>
         public string AreaCode { get; set; }
         public string Area { get; set; }
+        /// <summary>
+        /// 地区名称
+        /// </summary>
         public string AreaName { get; set; }
         #endregion Model
     }
