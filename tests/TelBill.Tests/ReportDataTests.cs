@@ -16,7 +16,8 @@ namespace TelBill.Tests
     public class ReportDataTests
     {
         private static readonly object Lock = new object();
-        private static int dA, dB, dC;
+        private const int dA = 9101, dB = 9102;
+        private static bool recorded;
         private const string Day = " 1=1  and RecordDate>='2024-02-29 00:00:00' and RecordDate<='2024-02-29 23:59:59'";
         private const string TwoDays = " 1=1  and RecordDate>='2024-02-29 00:00:00' and RecordDate<='2024-03-01 23:59:59'";
         private readonly CalldayrecordManager manager = new CalldayrecordManager();
@@ -25,9 +26,10 @@ namespace TelBill.Tests
         {
             lock (Lock)
             {
-                if (dA == 0)
+                if (!recorded)
                 {
                     Record();
+                    recorded = true;
                 }
             }
         }
@@ -40,18 +42,15 @@ namespace TelBill.Tests
         /// <summary>
         /// 报表一部: 张报表 6101 (two 市话 and one 国内长途 out), 李报表 6102 (one 市话 answered, one missed);
         /// 报表二部: 王报表 6103 (国际长途 with a carry password the next day, 市话 two months ago), 赵报表 6104 (no calls);
-        /// 报表三部: nobody.
+        /// 报表三部: nobody. (Fixed IDs: other tests count on the low department IDs being free.)
         /// </summary>
         private static void Record()
         {
             string strReturn;
-            var departmentManager = new DepartmentManager();
-            dA = departmentManager.Add_GetID(new Department { DepartmentName = "报表一部" }, out strReturn);
-            dB = departmentManager.Add_GetID(new Department { DepartmentName = "报表二部" }, out strReturn);
-            dC = departmentManager.Add_GetID(new Department { DepartmentName = "报表三部" }, out strReturn);
+            DatabaseFixture.Execute("INSERT INTO d_Department(DepartmentID,DepartmentName) VALUES(9101,'报表一部'),(9102,'报表二部'),(9103,'报表三部')");
             DatabaseFixture.Execute("INSERT INTO d_Employee(EmployeeID,EmployeeName,ExtensionNum,DepartmentID) VALUES"
                 + string.Format("(9101,'张报表','6101',{0}),(9102,'李报表','6102',{0}),(9103,'王报表','6103',{1}),(9104,'赵报表','6104',{1})", dA, dB));
-            var departments = departmentManager.GetModelList("");
+            var departments = new DepartmentManager().GetModelList("");
             var callrecordManager = new CallrecordManager();
             foreach (CallRecord call in new[]
             {
