@@ -276,6 +276,10 @@ CREATE TABLE d_AppConfig (
   ConfigValue VARCHAR(1000) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
+-- 界面语言(CN/EN);各话务类型附加费(市话,国内,港澳台,国际,IP,特服,拨号,本地来电,本地其他)
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('LanguageSet','CN');
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('Surcharge_Wineshop','0,0,0,0,0,0,0,0,0');
+
 
 -- ---------------------------------------------------------------- dashboards (wake-up, hang-up SMS)
 
