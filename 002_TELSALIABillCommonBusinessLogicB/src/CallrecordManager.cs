@@ -1280,11 +1280,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 // The area text has every "市" removed and single quotes doubled before it goes
                 // into a LIKE pattern. Column 0 of each matching telephone-area row is collected
                 // as an ID. If nothing matches, the array is empty and the next condition becomes
-                // "TelephoneAreaID in ()".
+                // "TelephoneAreaID in (NULL)", which matches no row.
                 string[] strTelephoneareaID = DataTableToArray(telephoneareaManager.GetDataTable($"AreaName LIKE '%{model.Area.Replace("市", "").Replace("'", "''")}%'"), 0);
                 // The telephone-area IDs are joined with commas, unquoted, into an IN list. Column
                 // 0 of each matching row is taken as a charge-scheme ID.
-                string[] strChargecontainareaID = DataTableToArray(chargecontainareaManager.GetDataTable($"TelephoneAreaID in ({string.Join(",", strTelephoneareaID)})"), 0);
+                string[] strChargecontainareaID = DataTableToArray(chargecontainareaManager.GetDataTable($"TelephoneAreaID in ({string.Join(",", strTelephoneareaID.Append("NULL"))})"), 0);
                 List<string> strConditionList = new List<string>();
                 // The charge-scheme filter is added only when at least one ID was found. With
                 // none, the query is not narrowed by area at all.

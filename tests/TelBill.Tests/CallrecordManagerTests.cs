@@ -61,6 +61,28 @@ namespace TelBill.Tests
         }
 
         [Fact]
+        public void Skipped_and_untyped_calls_leave_out_their_statistics()
+        {
+            string strReturn;
+            // UploadState -1:只写员工日统计
+            CallRecord skipped = Call("8151", "去电", "普通", "本地400/800", "00:00:20", 0.10M, new DateTime(2026, 12, 1, 0, 30, 0));
+            skipped.UploadState = -1;
+            manager.Add_Count(skipped, Departments, out strReturn);
+            DataRow day = Row("SELECT * FROM d_Calldayrecord WHERE ExtensionNum='8151'");
+            Assert.Equal(new object[] { 1, 20, 0.10M, 1 }, new[] { day["Count400800"], day["Duration400800"], day["Charge400800"], day["One"] });
+            Assert.Equal(0, DbHelperMySQL.SelectCount("d_CallInOutRecord", "EmployeeName='王8151'"));
+            Assert.Equal(0, DbHelperMySQL.SelectCount("d_Areadayrecord", "AreaName='天津'"));
+
+            // 未知话务类型:没有员工日统计，来去电和区域照常
+            CallRecord unknown = Call("8152", "来电", "普通", "未知", "00:01:00", 0M, new DateTime(2026, 12, 1, 1, 0, 0), "天津");
+            manager.Add_Count(unknown, Departments, out strReturn);
+            Assert.Equal(0, DbHelperMySQL.SelectCount("d_Calldayrecord", "ExtensionNum='8152'"));
+            DataRow inOut = Row("SELECT * FROM d_CallInOutRecord WHERE EmployeeName='王8152'");
+            Assert.Equal(new object[] { 1, 60 }, new[] { inOut["CallInPickedUpCount"], inOut["CallInPickedUpDuration"] });
+            Assert.Equal("来电", Row("SELECT * FROM d_Areadayrecord WHERE AreaName='天津'")["CallDirection"]);
+        }
+
+        [Fact]
         public void Calls_are_rolled_up_per_employee_and_day()
         {
             string strReturn;
@@ -144,6 +166,9 @@ namespace TelBill.Tests
             query.OperatorID = 0;
             Assert.Equal(new[] { 601, 603, 604 }, manager.GetModelList(query).Select(c => c.ChargeSchemeID).OrderBy(i => i));
             Assert.Empty(manager.GetModelList(new Chargescheme { Area = "" }));
+            // 区号表中没有的地区不按地区筛选
+            Assert.Equal(new[] { 602, 605 }, manager.GetModelList(new Chargescheme { Area = "拉萨", OperatorID = 1, HeadCode = "0574", TelephoneTrafficType = "2" })
+                .Concat(manager.GetModelList(new Chargescheme { Area = "拉萨", TargetNum = "", TelephoneTrafficType = "1" })).Select(c => c.ChargeSchemeID));
         }
 
         [Fact]
