@@ -143,7 +143,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             list.Find(p => p.ParameterName == "@CallDirection").Value = Code(Directions, model.CallDirection);
             list.Find(p => p.ParameterName == "@CallType").Value = Code(CallTypes, model.CallType);
             list.Find(p => p.ParameterName == "@TelephoneTrafficType").Value = TrafficTypeCode(model.TelephoneTrafficType);
-            list.Add(new MySqlParameter("@CarryPassword", model.Password));
+            list.Add(new MySqlParameter("@CarryPassword", (object)model.Password ?? DBNull.Value));
             return list.ToArray();
         }
 
