@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Linq;
 using MySqlConnector;
+using TELSALIA.BillCommon.Models.CustomModel;
 
 namespace TELSALIA.BillCommon.DataAccess.MariaDB
 {
@@ -126,7 +128,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             return Execute(out strReturn, "DELETE FROM " + table + Where(condition));
         }
 
-        public static bool Exists(string table, string key, int id)
+        public static bool Exists(string table, string key, object id)
         {
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + " WHERE " + key + "=@id", new MySqlParameter("@id", id))) > 0;
         }
@@ -161,6 +163,49 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         public static int SelectCount(string table, string strWhere)
         {
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + Where(strWhere)));
+        }
+        /// <summary>
+        /// 按 orderField(空时按主键)顺序取当前记录的上一条/下一条的主键;没有时返回空串
+        /// </summary>
+        public static string GetPrevOrNextPrimaryKey(string table, string key, string id, string strWhere, string orderField, Enums.UpDownType type)
+        {
+            string order = string.IsNullOrWhiteSpace(orderField) ? key : orderField;
+            bool prev = type == Enums.UpDownType.Prev;
+            object result = GetSingle("SELECT " + key + " FROM " + table + " WHERE " + order + (prev ? "<" : ">")
+                + "(SELECT " + order + " FROM " + table + " WHERE " + key + "=@id)"
+                + (string.IsNullOrWhiteSpace(strWhere) ? "" : " AND (" + strWhere + ")")
+                + " ORDER BY " + order + (prev ? " DESC" : "") + " LIMIT 1", new MySqlParameter("@id", id));
+            return result == null ? "" : result.ToString();
+        }
+
+        /// <summary>
+        /// 由实体的每个公共属性生成参数 @属性名(null 为 DBNull)
+        /// </summary>
+        public static MySqlParameter[] Parameters(object model)
+        {
+            return model.GetType().GetProperties()
+                .Select(p => new MySqlParameter("@" + p.Name, p.GetValue(model, null) ?? DBNull.Value)).ToArray();
+        }
+
+        /// <summary>
+        /// 查询第一行并按同名列填充实体;没有记录时返回 null
+        /// </summary>
+        public static T GetModel<T>(string SQLString, params MySqlParameter[] cmdParms) where T : class, new()
+        {
+            DataTable dt = Query(SQLString, cmdParms);
+            if (dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            T model = new T();
+            foreach (var p in typeof(T).GetProperties())
+            {
+                if (dt.Columns.Contains(p.Name) && dt.Rows[0][p.Name] != DBNull.Value)
+                {
+                    p.SetValue(model, Convert.ChangeType(dt.Rows[0][p.Name], p.PropertyType), null);
+                }
+            }
+            return model;
         }
         #endregion
     }
