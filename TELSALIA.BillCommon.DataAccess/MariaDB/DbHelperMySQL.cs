@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
@@ -76,6 +77,66 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
                 da.Fill(dt);
                 return dt;
             }
+        }
+
+        /// <summary>
+        /// 多条语句在一个事务中执行，成功返回0,失败回滚并返回-1
+        /// </summary>
+        public static int ExecuteBatch(out string strReturn, System.Collections.Generic.IEnumerable<(string Sql, MySqlParameter[] Parms)> commands)
+        {
+            strReturn = "";
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            {
+                connection.Open();
+                using (MySqlTransaction tran = connection.BeginTransaction())
+                {
+                    try
+                    {
+                        foreach (var command in commands)
+                        {
+                            using (MySqlCommand cmd = new MySqlCommand(command.Sql, connection, tran))
+                            {
+                                cmd.Parameters.AddRange(command.Parms);
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
+                        tran.Commit();
+                        return 0;
+                    }
+                    catch (Exception ex)
+                    {
+                        tran.Rollback();
+                        strReturn = ex.Message;
+                        return -1;
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region 按实体属性(即列名)拼写语句
+        /// <summary>
+        /// 实体类的属性名(即列名)，except 中的除外
+        /// </summary>
+        public static string[] Columns(Type modelType, params string[] except)
+        {
+            return modelType.GetProperties().Select(p => p.Name).Where(n => !except.Contains(n)).ToArray();
+        }
+
+        /// <summary>
+        /// INSERT INTO table(a,b) VALUES(@a,@b)
+        /// </summary>
+        public static string InsertSql(string table, string[] columns)
+        {
+            return "INSERT INTO " + table + "(" + string.Join(",", columns) + ") VALUES(@" + string.Join(",@", columns) + ")";
+        }
+
+        /// <summary>
+        /// UPDATE table SET a=@a,b=@b (条件由调用方接上)
+        /// </summary>
+        public static string UpdateSql(string table, string[] columns)
+        {
+            return "UPDATE " + table + " SET " + string.Join(",", columns.Select(c => c + "=@" + c));
         }
         #endregion
 
@@ -188,24 +249,28 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         }
 
         /// <summary>
+        /// DataTable 转实体列表：与列同名的属性取该列的值(NULL 保留默认值)
+        /// </summary>
+        public static List<T> ToList<T>(DataTable dt) where T : new()
+        {
+            var properties = typeof(T).GetProperties().Where(p => p.CanWrite && dt.Columns.Contains(p.Name)).ToArray();
+            return dt.Rows.Cast<DataRow>().Select(row =>
+            {
+                T model = new T();
+                foreach (var p in properties.Where(p => row[p.Name] != DBNull.Value))
+                {
+                    p.SetValue(model, Convert.ChangeType(row[p.Name], p.PropertyType));
+                }
+                return model;
+            }).ToList();
+        }
+
+        /// <summary>
         /// 查询第一行并按同名列填充实体;没有记录时返回 null
         /// </summary>
         public static T GetModel<T>(string SQLString, params MySqlParameter[] cmdParms) where T : class, new()
         {
-            DataTable dt = Query(SQLString, cmdParms);
-            if (dt.Rows.Count == 0)
-            {
-                return null;
-            }
-            T model = new T();
-            foreach (var p in typeof(T).GetProperties())
-            {
-                if (dt.Columns.Contains(p.Name) && dt.Rows[0][p.Name] != DBNull.Value)
-                {
-                    p.SetValue(model, Convert.ChangeType(dt.Rows[0][p.Name], p.PropertyType), null);
-                }
-            }
-            return model;
+            return ToList<T>(Query(SQLString, cmdParms)).FirstOrDefault();
         }
         #endregion
     }

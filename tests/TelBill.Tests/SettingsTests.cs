@@ -101,6 +101,22 @@ namespace TelBill.Tests
             Assert.Equal(1, manager.SelectCount("IsStart=1"));
             Assert.Equal(2, manager.getDataTable("").Rows.Count);
             Assert.Equal(0, manager.Delete("", out s));
+
+            // the recipients get their extension numbers from the employees
+            var employees = new EmployeeManager();
+            Assert.Equal(0, employees.Add(new Employee { EmployeeNumber = "W001", EmployeeName = "值班员", ExtensionNum = "8600" }, out s));
+            int employeeID = employees.GetModelList("EmployeeNumber='W001'").Single().EmployeeID;
+            var recipients = new PhoneWarningEmployeeManager();
+            Assert.Equal(0, recipients.Add(new PhoneWarningEmployee { EmployeeID = employeeID }, out s));
+            Assert.Equal(0, recipients.Add(new PhoneWarningEmployee { EmployeeID = -1 }, out s));
+            PhoneWarningEmployee recipient = recipients.GetModelList("EmployeeID=" + employeeID).Single();
+            Assert.Equal("8600", recipient.ExtensionNum);
+            Assert.Null(recipients.GetModelList("EmployeeID=-1").Single().ExtensionNum);
+            recipient.EmployeeID = -2;
+            Assert.Equal(0, recipients.Update(recipient, out s));
+            Assert.Equal(1, recipients.getDataTable("EmployeeID=-2").Rows.Count);
+            Assert.Equal(0, recipients.Delete("", out s));
+            Assert.Equal(0, employees.Delete("EmployeeID=" + employeeID, out s));
         }
 
         [Fact]
