@@ -270,20 +270,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         /// </summary>
         public static T GetModel<T>(string SQLString, params MySqlParameter[] cmdParms) where T : class, new()
         {
-            DataTable dt = Query(SQLString, cmdParms);
-            if (dt.Rows.Count == 0)
-            {
-                return null;
-            }
-            T model = new T();
-            foreach (var p in typeof(T).GetProperties())
-            {
-                if (dt.Columns.Contains(p.Name) && dt.Rows[0][p.Name] != DBNull.Value)
-                {
-                    p.SetValue(model, Convert.ChangeType(dt.Rows[0][p.Name], p.PropertyType), null);
-                }
-            }
-            return model;
+            return ToList<T>(Query(SQLString, cmdParms)).FirstOrDefault();
         }
         #endregion
     }
