@@ -19,7 +19,7 @@ namespace TelBill.Tests
         public DatabaseFixture()
         {
             // The code writes DateTime.ToString() into SQL; the program runs under zh-CN (DESIGN.md).
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+            CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
             string server = "Server=127.0.0.1;Port=3306;User ID=telbill;Password=telbill;Character Set=utf8mb4;";
             using (var connection = new MySqlConnection(server))
             {
