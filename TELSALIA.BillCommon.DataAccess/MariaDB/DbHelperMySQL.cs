@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Linq;
 using MySqlConnector;
+using TELSALIA.BillCommon.Models.CustomModel;
 
 namespace TELSALIA.BillCommon.DataAccess.MariaDB
 {
@@ -75,6 +78,66 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
                 return dt;
             }
         }
+
+        /// <summary>
+        /// 多条语句在一个事务中执行，成功返回0,失败回滚并返回-1
+        /// </summary>
+        public static int ExecuteBatch(out string strReturn, System.Collections.Generic.IEnumerable<(string Sql, MySqlParameter[] Parms)> commands)
+        {
+            strReturn = "";
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            {
+                connection.Open();
+                using (MySqlTransaction tran = connection.BeginTransaction())
+                {
+                    try
+                    {
+                        foreach (var command in commands)
+                        {
+                            using (MySqlCommand cmd = new MySqlCommand(command.Sql, connection, tran))
+                            {
+                                cmd.Parameters.AddRange(command.Parms);
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
+                        tran.Commit();
+                        return 0;
+                    }
+                    catch (Exception ex)
+                    {
+                        tran.Rollback();
+                        strReturn = ex.Message;
+                        return -1;
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region 按实体属性(即列名)拼写语句
+        /// <summary>
+        /// 实体类的属性名(即列名)，except 中的除外
+        /// </summary>
+        public static string[] Columns(Type modelType, params string[] except)
+        {
+            return modelType.GetProperties().Select(p => p.Name).Where(n => !except.Contains(n)).ToArray();
+        }
+
+        /// <summary>
+        /// INSERT INTO table(a,b) VALUES(@a,@b)
+        /// </summary>
+        public static string InsertSql(string table, string[] columns)
+        {
+            return "INSERT INTO " + table + "(" + string.Join(",", columns) + ") VALUES(@" + string.Join(",@", columns) + ")";
+        }
+
+        /// <summary>
+        /// UPDATE table SET a=@a,b=@b (条件由调用方接上)
+        /// </summary>
+        public static string UpdateSql(string table, string[] columns)
+        {
+            return "UPDATE " + table + " SET " + string.Join(",", columns.Select(c => c + "=@" + c));
+        }
         #endregion
 
         #region 通用方法(表名、条件由调用方给出，条件不带 WHERE，空串表示全部)
@@ -126,7 +189,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             return Execute(out strReturn, "DELETE FROM " + table + Where(condition));
         }
 
-        public static bool Exists(string table, string key, int id)
+        public static bool Exists(string table, string key, object id)
         {
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + " WHERE " + key + "=@id", new MySqlParameter("@id", id))) > 0;
         }
@@ -161,6 +224,53 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         public static int SelectCount(string table, string strWhere)
         {
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + Where(strWhere)));
+        }
+        /// <summary>
+        /// 按 orderField(空时按主键)顺序取当前记录的上一条/下一条的主键;没有时返回空串
+        /// </summary>
+        public static string GetPrevOrNextPrimaryKey(string table, string key, string id, string strWhere, string orderField, Enums.UpDownType type)
+        {
+            string order = string.IsNullOrWhiteSpace(orderField) ? key : orderField;
+            bool prev = type == Enums.UpDownType.Prev;
+            object result = GetSingle("SELECT " + key + " FROM " + table + " WHERE " + order + (prev ? "<" : ">")
+                + "(SELECT " + order + " FROM " + table + " WHERE " + key + "=@id)"
+                + (string.IsNullOrWhiteSpace(strWhere) ? "" : " AND (" + strWhere + ")")
+                + " ORDER BY " + order + (prev ? " DESC" : "") + " LIMIT 1", new MySqlParameter("@id", id));
+            return result == null ? "" : result.ToString();
+        }
+
+        /// <summary>
+        /// 由实体的每个公共属性生成参数 @属性名(null 为 DBNull)
+        /// </summary>
+        public static MySqlParameter[] Parameters(object model)
+        {
+            return model.GetType().GetProperties()
+                .Select(p => new MySqlParameter("@" + p.Name, p.GetValue(model, null) ?? DBNull.Value)).ToArray();
+        }
+
+        /// <summary>
+        /// DataTable 转实体列表：与列同名的属性取该列的值(NULL 保留默认值)
+        /// </summary>
+        public static List<T> ToList<T>(DataTable dt) where T : new()
+        {
+            var properties = typeof(T).GetProperties().Where(p => p.CanWrite && dt.Columns.Contains(p.Name)).ToArray();
+            return dt.Rows.Cast<DataRow>().Select(row =>
+            {
+                T model = new T();
+                foreach (var p in properties.Where(p => row[p.Name] != DBNull.Value))
+                {
+                    p.SetValue(model, Convert.ChangeType(row[p.Name], p.PropertyType));
+                }
+                return model;
+            }).ToList();
+        }
+
+        /// <summary>
+        /// 查询第一行并按同名列填充实体;没有记录时返回 null
+        /// </summary>
+        public static T GetModel<T>(string SQLString, params MySqlParameter[] cmdParms) where T : class, new()
+        {
+            return ToList<T>(Query(SQLString, cmdParms)).FirstOrDefault();
         }
         #endregion
     }
