@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # One command from a clean checkout: installs what is needed, builds, starts the services the
-# tests use (MariaDB on 127.0.0.1:3306; the web program on 127.0.0.1:TELBILL_TEST_PORT, default
-# 8081) and runs every test, then stops the web host it started.
+# tests use (MariaDB on 127.0.0.1:3306; slapd on 127.0.0.1:3389; the web program on
+# 127.0.0.1:TELBILL_TEST_PORT, default 8081) and runs every test, then stops the web host it started.
 # TELBILL_TEST_DB names the test database (default telbill_test); it is recreated by the tests.
 set -e
 cd "$(dirname "$0")/.."
@@ -10,6 +10,7 @@ DB=${TELBILL_TEST_DB:-telbill_test}
 PORT=${TELBILL_TEST_PORT:-8081}
 bash tools/install.sh
 bash tools/db.sh "$DB"
+bash tools/ldap.sh
 dotnet build TelBill.slnx -nologo -v q
 # The web tests use the program as the start command runs it, on the test database: a copy of the
 # web root under run/ whose connection names that database.
