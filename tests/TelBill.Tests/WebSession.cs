@@ -36,6 +36,17 @@ namespace TelBill.Tests
             return Read(client.PostAsync(path, new FormUrlEncodedContent(fields)).Result);
         }
 
+        /// <summary>GETs a path; returns the body as bytes, for a downloaded file (fails on an error status).</summary>
+        public byte[] GetBytes(string path)
+        {
+            HttpResponseMessage response = client.GetAsync(path).Result;
+            if (!response.IsSuccessStatusCode)
+            {
+                Read(response);
+            }
+            return response.Content.ReadAsByteArrayAsync().Result;
+        }
+
         /// <summary>Signs in on the sign-in page; returns the page that follows.</summary>
         public string SignIn(string userName, string password)
         {
