@@ -1443,7 +1443,7 @@ namespace ReportWeb_MVC.Controllers
                 if (type != "全部")
                 {
                     strSb.AppendFormat(" AND RecordDate >= '{0} 00:00:00'", startdata );
-                    strSb.AppendFormat(" AND RecordDate < '{0} 23:59:59'", enddata);
+                    strSb.AppendFormat(" AND RecordDate <= '{0} 23:59:59'", enddata);
                     HttpContext.Session["_dtrange"] = startdata + "—" + enddata;
                 }
                 else
@@ -1566,7 +1566,7 @@ namespace ReportWeb_MVC.Controllers
 
                 string DepartmentName = SqlIdList(Request["DepartmentName"]);
 
-                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<='{1}'", startdata, enddata);
+                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<'{1}'", startdata, enddata);
               
                 if (DepartmentName != "0" && DepartmentName.Length > 0)
                 {
@@ -1591,7 +1591,7 @@ namespace ReportWeb_MVC.Controllers
             }
             else if (TypeWhere == "0")
             {
-                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<='{1}'", startdata, enddata);
+                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<'{1}'", startdata, enddata);
             }
             
             HttpContext.Session["_dtrange"] = startdata;
@@ -1719,7 +1719,7 @@ namespace ReportWeb_MVC.Controllers
                 #region 带入条件执行
                 string DepartmentName = SqlIdList(Request["DepartmentID"]);
 
-                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<='{1}'", startdata, enddata);
+                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<'{1}'", startdata, enddata);
 
                 if (!string.IsNullOrEmpty(DepartmentName))
                 {
@@ -1730,7 +1730,7 @@ namespace ReportWeb_MVC.Controllers
             }
             else if (TypeWhere == "0")
             {
-                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<='{1}'", startdata, enddata);
+                strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<'{1}'", startdata, enddata);
             }
 
             HttpContext.Session["_dtrange"] = startdata;
@@ -2268,7 +2268,7 @@ namespace ReportWeb_MVC.Controllers
                             string TrafficCost = language == "EN" ? "Traffic Cost" : "话务费用";
                             string TrafficCount = language == "EN" ? "Traffic Count" : "话务数量";
                             string TrafficDuration = language == "EN" ? "Traffic Duration" : "话务时长";
-                            if (!table.Columns.Contains("序号"))
+                            if (!table.Columns.Contains(num))
                             {
                                 table.Columns.Add(TrafficDuration);
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
@@ -2516,7 +2516,7 @@ namespace ReportWeb_MVC.Controllers
                         else if (eMethod == "DCallTime")
                         {
                             #region 部门话务时段统计
-                            excelName = language == "EN" ? "Dept call hours" : "员工话务时段统计";
+                            excelName = language == "EN" ? "Dept call hours" : "部门话务时段统计";
                             if (!table.Columns.Contains(num))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
@@ -2766,7 +2766,7 @@ namespace ReportWeb_MVC.Controllers
                                 table.Columns["RowNum"].ColumnName = language == "EN" ? "Number" : "序号";
                                 table.Columns["EmployeeName"].ColumnName = language == "EN" ? "Employee Name" : "员工姓名";
                                 table.Columns["ExtensionNum"].ColumnName = language == "EN" ? "Extension Num" : "分机号码";
-                                table.Columns["DepartmentName"].ColumnName = language == "EN" ? "Department Name" : "部门名称";
+                                table.Columns["DepartmentName"].ColumnName = language == "EN" ? "DepartmentName" : "部门名称";
                             }
                         }
                         int iPaperType = 1;
