@@ -264,6 +264,27 @@ namespace TelBill.Tests
         }
 
         [Fact]
+        public void English_exports_repeat_and_split_by_department()
+        {
+            DatabaseFixture.Execute("UPDATE d_AppConfig SET ConfigValue='EN' WHERE ConfigKey='LanguageSet'");
+            try
+            {
+                using (var web = new WebSession())
+                {
+                    Load(web, "EmployeeCarryPasswordCallChargeRanking", "EmployeeCarryPassword", Form("DepartmentName", "9202"));
+                    Assert.Contains("6666", ExportHolds(web, "ECarryPassword", "Traffic Duration"));
+                    ExportHolds(web, "ECarryPassword", "Traffic Duration");
+                    Load(web, "IdleExtensionNumStatistics", "LoadIdleExtensionNum", "Type", "0");
+                    Assert.Contains(Export(web, "EIdleExtensionNum", "2"), f => f.Contains("丁页面"));
+                }
+            }
+            finally
+            {
+                DatabaseFixture.Execute("UPDATE d_AppConfig SET ConfigValue='CN' WHERE ConfigKey='LanguageSet'");
+            }
+        }
+
+        [Fact]
         public void Export_of_a_loaded_report_in_each_paper_type()
         {
             using (var web = new WebSession())
