@@ -15,21 +15,10 @@ namespace TelBill.Tests
     /// recorded through CallrecordManager.Add and Add_Count (2023-05-10/11, departments 9201-9203).
     /// </summary>
     [Collection("Database")]
-    public class ReportPageTests
+    public class ReportPageTests : IClassFixture<ReportPageTests.Calls>
     {
-        private static readonly object Lock = new object();
-        private static bool recorded;
-
-        public ReportPageTests()
+        public ReportPageTests(Calls calls)
         {
-            lock (Lock)
-            {
-                if (!recorded)
-                {
-                    Record();
-                    recorded = true;
-                }
-            }
         }
 
         /// <summary>
@@ -37,41 +26,44 @@ namespace TelBill.Tests
         /// 页面子部 9203 under 9201: 戊页面 7205 (内线); 页面二部 9202: 丙页面 7203 (国际长途 at 23:59:59 with password 6666,
         /// and a call at 2023-06-01 00:00:00; rent 30, messages 2), 丁页面 7204 (no calls; rent 10).
         /// </summary>
-        private static void Record()
+        public class Calls
         {
-            string strReturn;
-            DatabaseFixture.Execute("INSERT INTO d_Department(DepartmentID,DepartmentName,ParentDepartmentID) VALUES(9201,'页面一部',0),(9202,'页面二部',0),(9203,'页面子部',9201)");
-            DatabaseFixture.Execute("INSERT INTO d_Employee(EmployeeID,EmployeeName,ExtensionNum,DepartmentID,MonthlyRent,MessageCharge) VALUES"
-                + "(9201,'甲页面','7201',9201,20,5),(9202,'乙页面','7202',9201,0,0),(9203,'丙页面','7203',9202,30,2),(9204,'丁页面','7204',9202,10,0),(9205,'戊页面','7205',9203,0,0)");
-            var departments = new DepartmentManager().GetModelList("");
-            var callrecordManager = new CallrecordManager();
-            foreach (CallRecord call in new[]
+            public Calls()
             {
-                Call(9201, 9201, "去电", "普通", "市话", "00:01:00", 0.20M, new DateTime(2023, 5, 10, 9, 10, 0), "页面A"),
-                Call(9201, 9201, "去电", "普通", "国内长途", "00:02:00", 1.50M, new DateTime(2023, 5, 10, 14, 5, 0), "页面A"),
-                Call(9202, 9201, "来电", "普通", "市话", "00:00:45", 0M, new DateTime(2023, 5, 10, 10, 0, 0), "页面A"),
-                Call(9202, 9201, "来电", "未接", "市话", "00:00:00", 0M, new DateTime(2023, 5, 10, 11, 0, 0), "页面A"),
-                Call(9205, 9203, "内线", "普通", "内部分机", "00:00:20", 0M, new DateTime(2023, 5, 10, 16, 0, 0), ""),
-                Call(9203, 9202, "去电", "普通", "国际长途", "00:05:00", 12.00M, new DateTime(2023, 5, 11, 23, 59, 59), "页面B", "6666"),
-                Call(9203, 9202, "去电", "普通", "国内长途", "00:01:00", 3.00M, new DateTime(2023, 6, 1, 0, 0, 0), "页面B")
-            })
-            {
-                Assert.Equal(0, callrecordManager.Add(call, departments, out strReturn));
-                callrecordManager.Add_Count(call, departments, out strReturn);
-                Assert.Equal("", strReturn);
+                string strReturn;
+                DatabaseFixture.Execute("INSERT INTO d_Department(DepartmentID,DepartmentName,ParentDepartmentID) VALUES(9201,'页面一部',0),(9202,'页面二部',0),(9203,'页面子部',9201)");
+                DatabaseFixture.Execute("INSERT INTO d_Employee(EmployeeID,EmployeeName,ExtensionNum,DepartmentID,MonthlyRent,MessageCharge) VALUES"
+                    + "(9201,'甲页面','7201',9201,20,5),(9202,'乙页面','7202',9201,0,0),(9203,'丙页面','7203',9202,30,2),(9204,'丁页面','7204',9202,10,0),(9205,'戊页面','7205',9203,0,0)");
+                var departments = new DepartmentManager().GetModelList("");
+                var callrecordManager = new CallrecordManager();
+                foreach (CallRecord call in new[]
+                {
+                    Call(9201, 9201, "去电", "普通", "市话", "00:01:00", 0.20M, new DateTime(2023, 5, 10, 9, 10, 0), "页面A"),
+                    Call(9201, 9201, "去电", "普通", "国内长途", "00:02:00", 1.50M, new DateTime(2023, 5, 10, 14, 5, 0), "页面A"),
+                    Call(9202, 9201, "来电", "普通", "市话", "00:00:45", 0M, new DateTime(2023, 5, 10, 10, 0, 0), "页面A"),
+                    Call(9202, 9201, "来电", "未接", "市话", "00:00:00", 0M, new DateTime(2023, 5, 10, 11, 0, 0), "页面A"),
+                    Call(9205, 9203, "内线", "普通", "内部分机", "00:00:20", 0M, new DateTime(2023, 5, 10, 16, 0, 0), ""),
+                    Call(9203, 9202, "去电", "普通", "国际长途", "00:05:00", 12.00M, new DateTime(2023, 5, 11, 23, 59, 59), "页面B", "6666"),
+                    Call(9203, 9202, "去电", "普通", "国内长途", "00:01:00", 3.00M, new DateTime(2023, 6, 1, 0, 0, 0), "页面B")
+                })
+                {
+                    Assert.Equal(0, callrecordManager.Add(call, departments, out strReturn));
+                    callrecordManager.Add_Count(call, departments, out strReturn);
+                    Assert.Equal("", strReturn);
+                }
             }
-        }
 
-        private static CallRecord Call(int employeeID, int departmentID, string direction, string type, string trafficType, string duration,
-            decimal charge, DateTime date, string areaName, string password = "")
-        {
-            return new CallRecord
+            private static CallRecord Call(int employeeID, int departmentID, string direction, string type, string trafficType, string duration,
+                decimal charge, DateTime date, string areaName, string password = "")
             {
-                EmployeeID = employeeID, ExtensionNum = (employeeID - 2000).ToString(), EmployeeName = "甲乙丙丁戊"[employeeID - 9201] + "页面",
-                DepartmentID = departmentID, CallDirection = direction, CallType = type, TelephoneTrafficType = trafficType, CallDuration = duration,
-                Charge = charge, CallDate = date, StartTime = date.ToString("yyyy-MM-dd HH:mm:ss"), EndTime = "", CallNumber = "02866668888",
-                Area = areaName, AreaName = areaName, TrunkNum = "1", Password = password, SubfieldID = "1"
-            };
+                return new CallRecord
+                {
+                    EmployeeID = employeeID, ExtensionNum = (employeeID - 2000).ToString(), EmployeeName = "甲乙丙丁戊"[employeeID - 9201] + "页面",
+                    DepartmentID = departmentID, CallDirection = direction, CallType = type, TelephoneTrafficType = trafficType, CallDuration = duration,
+                    Charge = charge, CallDate = date, StartTime = date.ToString("yyyy-MM-dd HH:mm:ss"), EndTime = "", CallNumber = "02866668888",
+                    Area = areaName, AreaName = areaName, TrunkNum = "1", Password = password, SubfieldID = "1"
+                };
+            }
         }
 
         /// <summary>The filters the page form sends when its search button is pressed (2023-05-10 to 11).</summary>
