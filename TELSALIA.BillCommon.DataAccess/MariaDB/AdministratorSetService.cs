@@ -22,21 +22,21 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         {
             return DbHelperMySQL.Execute(out strReturn,
                 "INSERT INTO d_AdministratorSet(UserName,AdministratorName,ContactInformation,PassWord,QueryRight,Remark) VALUES(@UserName,@AdministratorName,@ContactInformation,@PassWord,@QueryRight,@Remark)",
-                Parameters(model));
+                DbHelperMySQL.Parameters(model));
         }
 
         public int Update(AdministratorSet model, out string strReturn)
         {
             return DbHelperMySQL.Execute(out strReturn,
                 "UPDATE d_AdministratorSet SET UserName=@UserName,AdministratorName=@AdministratorName,ContactInformation=@ContactInformation,PassWord=@PassWord,QueryRight=@QueryRight,Remark=@Remark WHERE AdministratorID=@AdministratorID",
-                Parameters(model));
+                DbHelperMySQL.Parameters(model));
         }
 
         public int Update_New(AdministratorSet model, out string strReturn)
         {
             return DbHelperMySQL.Execute(out strReturn,
                 "UPDATE d_AdministratorSet SET AdministratorName=@AdministratorName,ContactInformation=@ContactInformation,PassWord=@PassWord,QueryRight=@QueryRight,Remark=@Remark WHERE UserName=@UserName",
-                Parameters(model));
+                DbHelperMySQL.Parameters(model));
         }
 
         public int Delete(string condition, out string strReturn)
@@ -46,22 +46,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public AdministratorSet GetModel(string userName)
         {
-            DataTable dt = DbHelperMySQL.Query("SELECT * FROM d_AdministratorSet WHERE UserName=@UserName LIMIT 1", new MySqlParameter("@UserName", userName));
-            if (dt.Rows.Count == 0)
-            {
-                return null;
-            }
-            DataRow row = dt.Rows[0];
-            return new AdministratorSet
-            {
-                AdministratorID = (int)row["AdministratorID"],
-                UserName = row["UserName"].ToString(),
-                AdministratorName = row["AdministratorName"].ToString(),
-                ContactInformation = row["ContactInformation"].ToString(),
-                PassWord = row["PassWord"].ToString(),
-                QueryRight = row["QueryRight"].ToString(),
-                Remark = row["Remark"].ToString()
-            };
+            return DbHelperMySQL.GetModel<AdministratorSet>("SELECT * FROM d_AdministratorSet WHERE UserName=@UserName LIMIT 1", new MySqlParameter("@UserName", userName));
         }
 
         public object GetObject(string filedName, string condition)
@@ -79,19 +64,5 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             return DbHelperMySQL.GetDataTable(Table, strWhere);
         }
         #endregion  成员方法
-
-        private static MySqlParameter[] Parameters(AdministratorSet model)
-        {
-            return new[]
-            {
-                new MySqlParameter("@AdministratorID", model.AdministratorID),
-                new MySqlParameter("@UserName", model.UserName),
-                new MySqlParameter("@AdministratorName", model.AdministratorName),
-                new MySqlParameter("@ContactInformation", model.ContactInformation),
-                new MySqlParameter("@PassWord", model.PassWord),
-                new MySqlParameter("@QueryRight", model.QueryRight),
-                new MySqlParameter("@Remark", model.Remark)
-            };
-        }
     }
 }
