@@ -383,6 +383,11 @@ CREATE TABLE d_AppConfig (
 -- 界面语言(CN/EN);各话务类型附加费(市话,国内,港澳台,国际,IP,特服,拨号,本地来电,本地其他)
 INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('LanguageSet','CN');
 INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('Surcharge_Wineshop','0,0,0,0,0,0,0,0,0');
+-- 挂机短信:短信平台账户(stubs/SmsPlatform 的账户)、短信类型;值机演示:话务员分机(逗号分隔)
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('MsgUserName','telbill');
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('MsgPassword','telbill@sms');
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('MsgType','1');
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('AttendantNum','8000,8001');
 
 
 -- ---------------------------------------------------------------- dashboards (wake-up, hang-up SMS)

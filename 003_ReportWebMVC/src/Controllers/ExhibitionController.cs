@@ -256,7 +256,7 @@ namespace ReportWeb_MVC.Controllers
             // Only extensions marked as team number or recording take part in the recording
             // figures. A call counts when either end is one of them.
             List<Employee> listEmployee = employeeManager.GetModelList("TeamNumber='true' or IsRecording='true'");
-            StringBuilder extensionSb = new StringBuilder();
+            StringBuilder extensionSb = new StringBuilder(",NULL");
             foreach (Employee model in listEmployee)
             {
                 extensionSb.AppendFormat(",'{0}'", model.ExtensionNum);
