@@ -383,8 +383,34 @@ CREATE TABLE d_AppConfig (
 -- 界面语言(CN/EN);各话务类型附加费(市话,国内,港澳台,国际,IP,特服,拨号,本地来电,本地其他)
 INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('LanguageSet','CN');
 INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('Surcharge_Wineshop','0,0,0,0,0,0,0,0,0');
+-- 挂机短信:短信平台账户(stubs/SmsPlatform 的账户)、短信类型;值机演示:话务员分机(逗号分隔)
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('MsgUserName','telbill');
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('MsgPassword','telbill@sms');
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('MsgType','1');
+INSERT INTO d_AppConfig(ConfigKey,ConfigValue) VALUES('AttendantNum','8000,8001');
 
 
 -- ---------------------------------------------------------------- dashboards (wake-up, hang-up SMS)
+CREATE TABLE d_WakeRecord (
+  WakeRecordID INT AUTO_INCREMENT PRIMARY KEY,
+  ExtensionNum VARCHAR(50) NOT NULL DEFAULT '',
+  EmployeeID INT NOT NULL DEFAULT 0,
+  EmployeeName VARCHAR(50) NOT NULL DEFAULT '',
+  WakeDate DATETIME NOT NULL,
+  WakeResult VARCHAR(20) NOT NULL DEFAULT '',   -- 成功 / 失败 / 无应答
+  KEY IX_WakeRecord_WakeDate (WakeDate)
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE d_HangUpSmsSendRecord (
+  HangUpSmsSendRecordID INT AUTO_INCREMENT PRIMARY KEY,
+  ExtensionNum VARCHAR(50) NOT NULL DEFAULT '',
+  CallNumber VARCHAR(50) NOT NULL DEFAULT '',
+  CallDirection VARCHAR(10) NOT NULL DEFAULT '',   -- 来电 / 去电 / 未接
+  MsgContent VARCHAR(500) NOT NULL DEFAULT '',
+  MsgCount INT NOT NULL DEFAULT 1,
+  SendDate DATETIME NULL,
+  SendResult INT NOT NULL DEFAULT 0,   -- 0 成功
+  KEY IX_HangUpSmsSendRecord_SendDate (SendDate)
+) DEFAULT CHARSET=utf8mb4;
 
 
