@@ -29,11 +29,24 @@ namespace TelBill.Tests
             }
         }
 
+        /// <summary>
+        /// Mono's LDAP client (Novell.Directory.Ldap) now and then throws NullReferenceException while
+        /// disconnecting in DirectorySearcher.Dispose, after Sync's work is done; Sync can be repeated, so it is run again.
+        /// </summary>
         private static bool Sync(out string strReturn)
         {
-            using (DirectoryEntry de = Entry("dc=telbill,dc=test"))
+            for (int attempt = 1; ; attempt++)
             {
-                return new EmployeeManager().Sync(de, out strReturn);
+                try
+                {
+                    using (DirectoryEntry de = Entry("dc=telbill,dc=test"))
+                    {
+                        return new EmployeeManager().Sync(de, out strReturn);
+                    }
+                }
+                catch (NullReferenceException ex) when (attempt < 3 && ex.StackTrace.Contains("Novell.Directory.Ldap.Connection.shutdown"))
+                {
+                }
             }
         }
 
