@@ -21,17 +21,25 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         #region 执行SQL
         /// <summary>
-        /// 执行SQL语句，返回影响的记录数
+        /// 打开连接，带参数执行命令
         /// </summary>
-        public static int ExecuteSql(string SQLString, params MySqlParameter[] cmdParms)
+        private static T Run<T>(string SQLString, MySqlParameter[] cmdParms, Func<MySqlCommand, T> execute)
         {
             using (MySqlConnection connection = new MySqlConnection(connectionString))
             using (MySqlCommand cmd = new MySqlCommand(SQLString, connection))
             {
                 connection.Open();
                 cmd.Parameters.AddRange(cmdParms);
-                return cmd.ExecuteNonQuery();
+                return execute(cmd);
             }
+        }
+
+        /// <summary>
+        /// 执行SQL语句，返回影响的记录数
+        /// </summary>
+        public static int ExecuteSql(string SQLString, params MySqlParameter[] cmdParms)
+        {
+            return Run(SQLString, cmdParms, cmd => cmd.ExecuteNonQuery());
         }
 
         /// <summary>
@@ -39,14 +47,11 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         /// </summary>
         public static int ExecuteInsert(string SQLString, params MySqlParameter[] cmdParms)
         {
-            using (MySqlConnection connection = new MySqlConnection(connectionString))
-            using (MySqlCommand cmd = new MySqlCommand(SQLString, connection))
+            return Run(SQLString, cmdParms, cmd =>
             {
-                connection.Open();
-                cmd.Parameters.AddRange(cmdParms);
                 cmd.ExecuteNonQuery();
                 return (int)cmd.LastInsertedId;
-            }
+            });
         }
 
         /// <summary>
@@ -54,13 +59,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         /// </summary>
         public static object GetSingle(string SQLString, params MySqlParameter[] cmdParms)
         {
-            using (MySqlConnection connection = new MySqlConnection(connectionString))
-            using (MySqlCommand cmd = new MySqlCommand(SQLString, connection))
-            {
-                connection.Open();
-                cmd.Parameters.AddRange(cmdParms);
-                return cmd.ExecuteScalar();
-            }
+            return Run(SQLString, cmdParms, cmd => cmd.ExecuteScalar());
         }
 
         /// <summary>
@@ -82,7 +81,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         /// <summary>
         /// 多条语句在一个事务中执行，成功返回0,失败回滚并返回-1
         /// </summary>
-        public static int ExecuteBatch(out string strReturn, System.Collections.Generic.IEnumerable<(string Sql, MySqlParameter[] Parms)> commands)
+        public static int ExecuteBatch(out string strReturn, IEnumerable<(string Sql, MySqlParameter[] Parms)> commands)
         {
             strReturn = "";
             using (MySqlConnection connection = new MySqlConnection(connectionString))
