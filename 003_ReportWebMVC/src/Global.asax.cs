@@ -27,6 +27,7 @@ namespace ReportWeb_MVC
         {
             AreaRegistration.RegisterAllAreas();
             RegisterRoutes(RouteTable.Routes);
+            Models.PdfFontResolver.Register();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using MySqlConnector;
 using TELSALIA.BillCommon.DataAccess.IDAL;
 using TELSALIA.BillCommon.Models.DataModel;
@@ -35,14 +36,18 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public int Update_ReservedFile(string ReservedFile, string ids, out string strReturn)
         {
-            return DbHelperMySQL.Execute(out strReturn, "UPDATE d_ContactsList SET ReservedFile=@ReservedFile WHERE ContactsListID IN (" + ids + ")",
-                new MySqlParameter("@ReservedFile", ReservedFile));
+            MySqlParameter[] parms;
+            string inList = DbHelperMySQL.InList(ids, out parms);
+            return DbHelperMySQL.Execute(out strReturn, "UPDATE d_ContactsList SET ReservedFile=@ReservedFile WHERE ContactsListID IN (" + inList + ")",
+                parms.Append(new MySqlParameter("@ReservedFile", ReservedFile)).ToArray());
         }
 
         public int Update_OrderByTop(int OrderByTop, string ids, out string strReturn)
         {
-            return DbHelperMySQL.Execute(out strReturn, "UPDATE d_ContactsList SET OrderByTop=@OrderByTop WHERE ContactsListID IN (" + ids + ")",
-                new MySqlParameter("@OrderByTop", OrderByTop));
+            MySqlParameter[] parms;
+            string inList = DbHelperMySQL.InList(ids, out parms);
+            return DbHelperMySQL.Execute(out strReturn, "UPDATE d_ContactsList SET OrderByTop=@OrderByTop WHERE ContactsListID IN (" + inList + ")",
+                parms.Append(new MySqlParameter("@OrderByTop", OrderByTop)).ToArray());
         }
 
         public int Delete(string condition, out string strReturn)

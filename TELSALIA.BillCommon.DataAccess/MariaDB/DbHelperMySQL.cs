@@ -239,6 +239,15 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         }
 
         /// <summary>
+        /// 逗号分隔的值列表转为参数 @p0,@p1…,返回 IN ( ) 中的参数名列表
+        /// </summary>
+        public static string InList(string values, out MySqlParameter[] parms)
+        {
+            parms = values.Split(',').Select((v, i) => new MySqlParameter("@p" + i, v.Trim())).ToArray();
+            return string.Join(",", parms.Select(p => p.ParameterName));
+        }
+
+        /// <summary>
         /// 由实体的每个公共属性生成参数 @属性名(null 为 DBNull)
         /// </summary>
         public static MySqlParameter[] Parameters(object model)

@@ -49,9 +49,9 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public bool ExistByExtensionList(string ExtensionList)
         {
-            string[] list = ExtensionList.Split(',').Select(e => e.Trim()).ToArray();
-            MySqlParameter[] parms = list.Select((e, i) => new MySqlParameter("@e" + i, e)).ToArray();
-            return Convert.ToInt32(DbHelperMySQL.GetSingle("SELECT COUNT(1) FROM d_Employee WHERE ExtensionNum IN (" + string.Join(",", parms.Select(p => p.ParameterName)) + ")", parms)) > 0;
+            MySqlParameter[] parms;
+            string inList = DbHelperMySQL.InList(ExtensionList, out parms);
+            return Convert.ToInt32(DbHelperMySQL.GetSingle("SELECT COUNT(1) FROM d_Employee WHERE ExtensionNum IN (" + inList + ")", parms)) > 0;
         }
         #endregion
 

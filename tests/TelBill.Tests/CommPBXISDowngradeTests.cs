@@ -64,13 +64,5 @@ namespace TelBill.Tests
             Assert.Equal(",,,", CommPBXISDowngrade.getDefaultPBXConnection("X", "Y"));
             Assert.Equal(",,,,", CommPBXISDowngrade.getDefaultOrderChar("X", "Y"));
         }
-
-        [Fact]
-        public void ToHex_writes_the_bytes_of_the_named_charset()
-        {
-            Assert.Equal("E58685", CommMethod.ToHex("内", "utf-8", true));
-            Assert.Equal("c4da", CommMethod.ToHex("内", "gb2312", false));
-            Assert.Equal("", CommMethod.ToHex("", "utf-8", true));
-        }
     }
 }

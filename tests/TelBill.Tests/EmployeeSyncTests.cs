@@ -22,29 +22,44 @@ namespace TelBill.Tests
 
         private static void SetTelephone(string dn, string number)
         {
-            using (DirectoryEntry user = Entry(dn))
+            Repeatable(() =>
             {
-                user.Properties["telephoneNumber"].Value = number;
-                user.CommitChanges();
-            }
+                using (DirectoryEntry user = Entry(dn))
+                {
+                    user.Properties["telephoneNumber"].Value = number;
+                    user.CommitChanges();
+                }
+                return true;
+            });
+        }
+
+        private static bool Sync(out string strReturn)
+        {
+            string message = null;
+            bool result = Repeatable(() =>
+            {
+                using (DirectoryEntry de = Entry("dc=telbill,dc=test"))
+                {
+                    return new EmployeeManager().Sync(de, out message);
+                }
+            });
+            strReturn = message;
+            return result;
         }
 
         /// <summary>
         /// Mono's LDAP client (Novell.Directory.Ldap) now and then throws NullReferenceException while
-        /// disconnecting in DirectorySearcher.Dispose, after Sync's work is done; Sync can be repeated, so it is run again.
+        /// disconnecting (Dispose), after the step's work is done; these steps can be repeated, so such a step is run again.
         /// </summary>
-        private static bool Sync(out string strReturn)
+        private static T Repeatable<T>(Func<T> step)
         {
             for (int attempt = 1; ; attempt++)
             {
                 try
                 {
-                    using (DirectoryEntry de = Entry("dc=telbill,dc=test"))
-                    {
-                        return new EmployeeManager().Sync(de, out strReturn);
-                    }
+                    return step();
                 }
-                catch (NullReferenceException ex) when (attempt < 3 && ex.StackTrace.Contains("Novell.Directory.Ldap.Connection.shutdown"))
+                catch (NullReferenceException ex) when (attempt < 5 && ex.StackTrace.Contains("Novell.Directory.Ldap.Connection.shutdown"))
                 {
                 }
             }

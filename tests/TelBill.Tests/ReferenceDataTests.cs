@@ -14,6 +14,7 @@ namespace TelBill.Tests
         {
             string s;
             var manager = new TelephoneareaManager();
+            Assert.Equal(0, manager.Delete("", out s)); // rows other tests left
             TelephoneareaManager.telphoneDic.Clear();
             Assert.Equal(0, manager.Add(new Telephonearea { AreaCode = "010", Area = "北京", AreaName = "北京市" }, out s));
             Assert.Equal(0, manager.Add(new Telephonearea { AreaCode = "075", Area = "广东", AreaName = "广东" }, out s));

@@ -136,11 +136,11 @@ namespace TelBill.Tests
             Assert.Equal(1, calls.PageSelect(1, 10, "").Rows.Count);
 
             var traffic = new OperatorTrafficManager();
-            Assert.Equal(0, traffic.Add(new OperatorTraffic { AnswerCount = 12, CallOutCount = 4, ReservedFile = "2026-12-01" }, out s));
-            Assert.Equal(0, traffic.Add(new OperatorTraffic { AnswerCount = 3, CallOutCount = 1, ReservedFile = "2027-01-01" }, out s));
-            // the web filters the month with DateTime.ToString() bounds (zh-CN: 2026/12/1 0:00:00)
+            Assert.Equal(0, traffic.Add(new OperatorTraffic { AnswerCount = 12, CallOutCount = 4, ReservedFile = "2020-12-01" }, out s));
+            Assert.Equal(0, traffic.Add(new OperatorTraffic { AnswerCount = 3, CallOutCount = 1, ReservedFile = "2021-01-01" }, out s));
+            // the web filters the month with DateTime.ToString() bounds (zh-CN: 2020/12/1 0:00:00); a past month, as the dashboards count the current one
             var zh = new System.Globalization.CultureInfo("zh-CN");
-            var rows = traffic.GetDataTable("ReservedFile>='" + new DateTime(2026, 12, 1).ToString(zh) + "' and ReservedFile<='" + new DateTime(2026, 12, 31).ToString(zh) + "'");
+            var rows = traffic.GetDataTable("ReservedFile>='" + new DateTime(2020, 12, 1).ToString(zh) + "' and ReservedFile<='" + new DateTime(2020, 12, 31).ToString(zh) + "'");
             Assert.Equal(12, (int)rows.Rows.Cast<System.Data.DataRow>().Single()["AnswerCount"]);
             Assert.Equal(0, traffic.Delete("", out s));
             Assert.Equal(0, traffic.GetDataTable("").Rows.Count);

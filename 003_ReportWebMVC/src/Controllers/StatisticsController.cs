@@ -3532,7 +3532,6 @@ namespace ReportWeb_MVC.Controllers
         {
             try
             {
-                PdfFontResolver.Register();
                 // 创建新的PDF文档
                 PdfSharp.Pdf.PdfDocument document = new PdfSharp.Pdf.PdfDocument();
                 document.Info.Title = "Data Export";

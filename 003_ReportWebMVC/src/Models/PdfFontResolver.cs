@@ -16,17 +16,11 @@ namespace ReportWeb_MVC.Models
         private static byte[] fontData;
 
         /// <summary>
-        /// 设置 PDFsharp 的字体解析器（只设置一次，PDF 导出前调用）
+        /// 设置 PDFsharp 的字体解析器(程序启动时调用一次)
         /// </summary>
         public static void Register()
         {
-            lock (locker)
-            {
-                if (!(GlobalFontSettings.FontResolver is PdfFontResolver))
-                {
-                    GlobalFontSettings.FontResolver = new PdfFontResolver();
-                }
-            }
+            GlobalFontSettings.FontResolver = new PdfFontResolver();
         }
 
         public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic)
@@ -41,8 +35,7 @@ namespace ReportWeb_MVC.Models
             {
                 if (fontData == null)
                 {
-                    string path = ConfigurationManager.AppSettings["PdfFontFile"];
-                    fontData = File.ReadAllBytes(string.IsNullOrEmpty(path) ? "/usr/share/fonts/truetype/arphic-gbsn00lp/gbsn00lp.ttf" : path);
+                    fontData = File.ReadAllBytes(ConfigurationManager.AppSettings["PdfFontFile"]);
                 }
                 return fontData;
             }
