@@ -80,13 +80,12 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public DataTable GetDataTable(string fields, string strWhere)
         {
-            return DbHelperMySQL.Query("SELECT " + fields + " FROM d_CallRecord" + DbHelperMySQL.Where(strWhere));
+            return DbHelperMySQL.GetDataTable("d_CallRecord", strWhere, fields);
         }
 
         public DataTable GetDataTable(string Table, string ShowField, string where, string orderby)
         {
-            return DbHelperMySQL.Query("SELECT " + ShowField + " FROM " + Table + DbHelperMySQL.Where(where)
-                + (string.IsNullOrWhiteSpace(orderby) ? "" : " ORDER BY " + orderby));
+            return DbHelperMySQL.GetDataTable(Table, where, ShowField, orderby);
         }
 
         public string GetMaxCallTime(string fields, string condition)

@@ -67,8 +67,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
 
         public DataTable GetDataTable(string Fields, string condition, string orderby)
         {
-            return DbHelperMySQL.Query("SELECT " + Fields + " FROM d_ContactsList" + DbHelperMySQL.Where(condition)
-                + (string.IsNullOrWhiteSpace(orderby) ? "" : " ORDER BY " + orderby));
+            return DbHelperMySQL.GetDataTable("d_ContactsList", condition, Fields, orderby);
         }
 
         public DataTable PageSelect(int PageIndex, int PageSize, string Where)

@@ -193,9 +193,12 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
             return Convert.ToInt32(GetSingle("SELECT COUNT(1) FROM " + table + " WHERE " + key + "=@id", new MySqlParameter("@id", id))) > 0;
         }
 
-        public static DataTable GetDataTable(string table, string strWhere)
+        /// <summary>
+        /// 查询 fields 列(默认全部)，orderby 非空时排序
+        /// </summary>
+        public static DataTable GetDataTable(string table, string strWhere, string fields = "*", string orderby = "")
         {
-            return Query("SELECT * FROM " + table + Where(strWhere));
+            return Query("SELECT " + fields + " FROM " + table + Where(strWhere) + (string.IsNullOrWhiteSpace(orderby) ? "" : " ORDER BY " + orderby));
         }
 
         /// <summary>
@@ -214,9 +217,9 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         /// <summary>
         /// 分页查询，pageIndex 从1开始
         /// </summary>
-        public static DataTable PageSelect(string table, string key, int pageSize, int pageIndex, string strWhere)
+        public static DataTable PageSelect(string table, string key, int pageSize, int pageIndex, string strWhere, string fields = "*")
         {
-            return Query("SELECT * FROM " + table + Where(strWhere) + " ORDER BY " + key + " LIMIT @size OFFSET @offset",
+            return Query("SELECT " + fields + " FROM " + table + Where(strWhere) + " ORDER BY " + key + " LIMIT @size OFFSET @offset",
                 new MySqlParameter("@size", pageSize), new MySqlParameter("@offset", Math.Max(pageIndex - 1, 0) * pageSize));
         }
 

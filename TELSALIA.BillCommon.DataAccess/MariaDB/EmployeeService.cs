@@ -312,8 +312,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
         /// </summary>
         public DataTable PageSelect(int PageIndex, int PageSize, string File, string Where)
         {
-            return DbHelperMySQL.Query("SELECT " + File + " FROM d_Employee" + DbHelperMySQL.Where(Where) + " ORDER BY EmployeeID LIMIT @size OFFSET @offset",
-                new MySqlParameter("@size", PageSize), new MySqlParameter("@offset", Math.Max(PageIndex - 1, 0) * PageSize));
+            return DbHelperMySQL.PageSelect(Table, "EmployeeID", PageSize, PageIndex, Where, File);
         }
 
         public int SelectCount(string Where)
