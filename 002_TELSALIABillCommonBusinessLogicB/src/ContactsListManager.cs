@@ -37,10 +37,10 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
             string[] strCs;
             if (dt != null)
             {
-                // The map holds only directories created in this call, keyed by new ID with the
-                // full '@' path as value. Paths that already exist in storage are not looked up
-                // and are created again.
+                // The map starts with the stored directories, keyed by ID with the full '@' path
+                // as value, and gains each directory created in this call.
                 dicContactsDirectory = new Dictionary<int, string>();
+                GetdicContactsDirectory(cd.GetDataTable(""), dicContactsDirectory, 0);
                 if (dt.Columns.Contains("目录名称"))
                 {
                     string Names = "";

@@ -121,7 +121,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
                 decimal monthlyRent = 0M;
                 if (Cell(row, "月租") != null && !decimal.TryParse(Cell(row, "月租"), out monthlyRent))
                 {
-                    errors.Add("月租", "不是数字");
+                    errors.Add("月租", "月租不是数字");
                 }
                 model.MonthlyRent = monthlyRent;
                 if (string.IsNullOrEmpty(model.ExtensionNum))
@@ -140,7 +140,7 @@ namespace TELSALIA.BillCommon.DataAccess.MariaDB
                 if (errors.Count > 0)
                 {
                     rowResult.Add(row, errors);
-                    ErrorMessage += string.Format("第{0}行:{1};", n, string.Join(",", errors.Select(e => e.Key + e.Value)));
+                    ErrorMessage += string.Format("第{0}行:{1};", n, string.Join(",", errors.Values));
                 }
             }
             return ErrorMessage == "";

@@ -89,9 +89,14 @@ namespace TelBill.Tests
             Assert.Equal(zhang.ContactsDirectoryID, contacts.GetModel("ContactName='李四'").ContactsDirectoryID);
             Assert.Equal("WXM", contacts.GetModel("ContactName='王小明'").ContactPinYin);
 
-            // a queue weight given to the import wins over the column
+            // a queue weight given to the import wins over the column; stored paths are reused, a new one is created
+            dt.Rows.Add("集团@行政部", "赵六", "", "", "", "", "", "", "", "");
             Assert.Equal(0, contacts.InsertModel(dt, "admin", out rowResult, "9"));
-            Assert.Equal(3, contacts.SelectCount("ReservedFile='9'"));
+            Assert.Equal(4, contacts.SelectCount("ReservedFile='9'"));
+            tree = directories.GetModelList(directories.GetDataTable(""));
+            Assert.Equal(4, tree.Count);
+            Assert.Equal(zhang.ContactsDirectoryID, contacts.GetModel("ContactName='张三' AND ReservedFile='9'").ContactsDirectoryID);
+            Assert.Equal("集团@行政部", directories.GetContactsDirectorys(tree, contacts.GetModel("ContactName='赵六'").ContactsDirectoryID));
 
             string s;
             contacts.Delete("", out s);

@@ -160,7 +160,7 @@ namespace TelBill.Tests
             Assert.Equal(new[] { table.Rows[2], table.Rows[3] }, rowResult.Keys);
             Assert.Equal("分机号码不能为空", rowResult[table.Rows[2]]["分机号码"]);
             Assert.Equal(new[] { "月租", "分机号码" }, rowResult[table.Rows[3]].Keys);
-            Assert.Contains("第3行", error);
+            Assert.Contains("第3行:分机号码不能为空;第4行:月租不是数字,分机号码已存在;", error);
 
             // 再次导入不重复建部门
             table.Rows.RemoveAt(3);
