@@ -91,6 +91,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 isCallCount = "true";
             }
             strReturn = "";
+            string strAdd;
             string recorddate = model.CallDate.ToString("yyyy-MM-dd HH:mm:ss");
             string str_TrafficType = "";
             decimal charge = model.Charge;
@@ -296,8 +297,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                         CallDirection = "2";
                     }
                     callTwo.CallDirection = CallDirection;
-                    // strReturn is overwritten by each later Add. After this method it holds only
-                    // the last write's message.
+                    // The later Adds append their messages to this one, so a failed daily row is
+                    // still reported after them.
                     calldayrecordManager.Add(callTwo, out strReturn);
                 }
             }
@@ -338,7 +339,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     callArea.SubfieldID = model.SubfieldID;
                     callArea.PBXBrand = model.PBXBrand;
                     callArea.PBXModel = model.PBXModel;
-                    callInOutRecordManager.Add(callArea, out strReturn);
+                    callInOutRecordManager.Add(callArea, out strAdd);
+                    strReturn += strAdd;
                 }
                 #endregion
 
@@ -367,7 +369,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     areaDay.AreaName = model.AreaName;
                     areaDay.Area = model.Area;
                     areaDay.RecordDate = Convert.ToDateTime(recorddate);
-                    areadayrecordManager.Add(areaDay, out strReturn);
+                    areadayrecordManager.Add(areaDay, out strAdd);
+                    strReturn += strAdd;
 
                 }
                 #endregion

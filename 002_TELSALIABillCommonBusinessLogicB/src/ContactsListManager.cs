@@ -50,9 +50,9 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                         Names = "";
                         NamesC = dr["目录名称"].ToString().Trim();//目录 @分割
                         // A lookup result of 0 means not found, so a directory stored with ID 0
-                        // could not be told apart.
+                        // could not be told apart. A blank cell names no directory and creates none.
                         ContactsDirectoryID = GetContactsDirectoryID(dicContactsDirectory, NamesC);//联系人目录进行唯一性过滤
-                        if (ContactsDirectoryID == 0)//当目录不存在时
+                        if (ContactsDirectoryID == 0 && NamesC != "")//当目录不存在时
                         {
                             // Walks the path one level at a time. Example: "A@B" checks "A",
                             // creating it with parent 0, then "A@B", creating B with A's new ID as

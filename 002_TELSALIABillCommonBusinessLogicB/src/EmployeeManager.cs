@@ -844,7 +844,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                                 employeeModel.MessageCharge = 0M;
                                 Employeess.Add(employeeModel);
                                 if (this.Add(employeeModel, out strReturn) == 0) { continue; }//添加成功后执行下一条记录的插入，否则插入失败结束插入
-                                else { return false; }//添加失败则直接返回错误
+                                else { results.Dispose(); root.Dispose(); return false; }//添加失败则直接返回错误
                             }//更新
                             else
                             {
@@ -854,7 +854,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                                 employeeModel.EmployeeName = name;
                                 employeeModel.Email = email;
                                 EmployeessU.Add(employeeModel);
-                                if (this.Update(employeeModel, out strReturn, "") != 0) { return false; }
+                                if (this.Update(employeeModel, out strReturn, "") != 0) { results.Dispose(); root.Dispose(); return false; }
                             }
                         }
 

@@ -143,7 +143,10 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 {
                     // The cache holds 7-digit prefixes, so "13800138000" looks in "1380" for
                     // "1380013". A short number or a missing key throws, which becomes null.
-                    mb = mobileDic[callNum.Substring(0, 4)][callNum.Substring(0, 7)];
+                    lock (mobileDic)
+                    {
+                        mb = mobileDic[callNum.Substring(0, 4)][callNum.Substring(0, 7)];
+                    }
                 }
                 catch
                 {
@@ -187,12 +190,13 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         public int Update(Mobilarea model, out string strReturn)
         {
             strReturn = string.Empty;
+            // The stored HeadCode is read before updating, so the entry under it can be evicted
+            // when the update changes HeadCode.
+            Mobilarea old = dal.GetModel(model.MobilAreaID);
             int i = dal.Update(model, out strReturn);
             if (i == 0)
             {
-                // The entry is removed by the new HeadCode, so if the update changed HeadCode the
-                // old key stays cached.
-                RemoveMobileDic(new string[] { model.HeadCode });
+                RemoveMobileDic(new string[] { old == null ? model.HeadCode : old.HeadCode });
                 AddMobileDic(model);
             }
             return i;

@@ -27,11 +27,10 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// </summary>
         public void GetTelphoneDic()
         {
-            // Clear runs before the lock is taken, so a reader on another thread can see an empty
-            // cache while it reloads.
-            telphoneDic.Clear();
+            // Clear runs under the lock, so a reader on another thread waits for the reload.
             lock (telphoneDic)
             {
+                telphoneDic.Clear();
                 // A duplicate AreaCode in the data makes Add throw part way through, leaving a
                 // partly filled cache.
                 List<Telephonearea> list = GetModelList("");

@@ -89,12 +89,14 @@ namespace TelBill.Tests
             Assert.Equal(zhang.ContactsDirectoryID, contacts.GetModel("ContactName='李四'").ContactsDirectoryID);
             Assert.Equal("WXM", contacts.GetModel("ContactName='王小明'").ContactPinYin);
 
-            // a queue weight given to the import wins over the column; stored paths are reused, a new one is created
+            // a queue weight given to the import wins over the column; stored paths are reused, a new one is created, a blank one makes none
+            dt.Rows.Add("", "钱七", "", "", "", "", "", "", "", "");
             dt.Rows.Add("集团@行政部", "赵六", "", "", "", "", "", "", "", "");
             Assert.Equal(0, contacts.InsertModel(dt, "admin", out rowResult, "9"));
-            Assert.Equal(4, contacts.SelectCount("ReservedFile='9'"));
+            Assert.Equal(5, contacts.SelectCount("ReservedFile='9'"));
             tree = directories.GetModelList(directories.GetDataTable(""));
             Assert.Equal(4, tree.Count);
+            Assert.Equal(0, contacts.GetModel("ContactName='钱七'").ContactsDirectoryID);
             Assert.Equal(zhang.ContactsDirectoryID, contacts.GetModel("ContactName='张三' AND ReservedFile='9'").ContactsDirectoryID);
             Assert.Equal("集团@行政部", directories.GetContactsDirectorys(tree, contacts.GetModel("ContactName='赵六'").ContactsDirectoryID));
 

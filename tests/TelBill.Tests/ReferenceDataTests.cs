@@ -79,6 +79,13 @@ namespace TelBill.Tests
             sh.AreaName = "上海市";
             Assert.Equal(0, manager.Update(sh, out s));
             Assert.Equal("上海市", manager.GetModelByCallNum("15000012222").AreaName);
+            // a changed head code leaves the cache under its old one
+            sh.HeadCode = "1500002";
+            Assert.Equal(0, manager.Update(sh, out s));
+            Assert.Null(manager.GetModelByCallNum("15000012222"));
+            Assert.Equal("上海市", manager.GetModelByCallNum("15000022222").AreaName);
+            sh.HeadCode = "1500001";
+            Assert.Equal(0, manager.Update(sh, out s));
             Assert.True(manager.Exists("1500001"));
             Assert.Equal(3, manager.GetDataTableEnumerable("").Cast<object>().Count());
 
