@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using TELSALIA.BillCommon.BusinessLogic.BLL;
 using TELSALIA.BillCommon.Models.DataModel;
@@ -273,6 +274,24 @@ namespace TelBill.Tests
             finally
             {
                 DatabaseFixture.Execute("UPDATE d_AppConfig SET ConfigValue='CN' WHERE ConfigKey='LanguageSet'");
+            }
+        }
+
+        [Fact]
+        public void Two_users_exporting_the_same_report_at_once_each_get_their_own()
+        {
+            using (var first = new WebSession())
+            using (var second = new WebSession())
+            {
+                Load(first, "Index", "LoadData", Form("DepartmentName", "9201"));
+                Load(second, "Index", "LoadData", Form("DepartmentName", "9202"));
+                for (int round = 0; round < 5; round++)
+                {
+                    Task<string>[] files = new[] { first, second }.Select(web => Task.Run(() => Export(web, "ECallCount", "1").Single())).ToArray();
+                    Assert.Contains("甲页面", files[0].Result);
+                    Assert.DoesNotContain("丙页面", files[0].Result);
+                    Assert.Contains("丙页面", files[1].Result);
+                }
             }
         }
 

@@ -804,16 +804,19 @@ namespace ReportWeb_MVC.Controllers
             webReq.ContentLength = byteArray.Length;
             // ContentLength is set from the byte count, so exactly that many bytes must be written
             // before the response is requested.
-            Stream newStream = webReq.GetRequestStream();
-            newStream.Write(byteArray, 0, byteArray.Length);//写入参数
-            newStream.Close();
-            HttpWebResponse response = (HttpWebResponse)webReq.GetResponse();
+            using (Stream newStream = webReq.GetRequestStream())
+            {
+                newStream.Write(byteArray, 0, byteArray.Length);//写入参数
+                newStream.Close();
+            }
+            using (HttpWebResponse response = (HttpWebResponse)webReq.GetResponse())
             // The reply is decoded with the system's default code page, not the request encoding.
-            StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.Default);
-            ret = sr.ReadToEnd();
-            sr.Close();
-            response.Close();
-            newStream.Close();
+            using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.Default))
+            {
+                ret = sr.ReadToEnd();
+                sr.Close();
+                response.Close();
+            }
 
             XmlDocument xmlDoc = new XmlDocument();
             // With no resolver, external entities and DTD references in the reply are not fetched.

@@ -3485,8 +3485,10 @@ namespace ReportWeb_MVC.Controllers
             string language = appConfigManager.GetModel("LanguageSet");
             string fileName = (language == "EN" ? "Bill Classify Totals" : "账单分类汇总") + DateTime.Now.ToString("yyyyMMdd") + fileW;
             string filePath = Path.Combine(Server.MapPath(@"~\Temp"), fileName);
+            // As in DownloadFile, only a file inside the Temp folder is sent.
+            string baseDir = Path.GetFullPath(Server.MapPath(@"~\Temp")).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
-            if (!System.IO.File.Exists(filePath))
+            if (!System.IO.File.Exists(filePath) || !Path.GetFullPath(filePath).StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
             {
                 return HttpNotFound("文件不存在");
             }
@@ -3521,7 +3523,7 @@ namespace ReportWeb_MVC.Controllers
             }
             catch (Exception)
             {
-                return File(new byte[0], "application/pdf", (language == "EN" ? "Bill Classify Totals" : "账单分类汇总") + DateTime.Now.ToString("yyyyMMdd") + ".pdf");
+                throw;
             }
         }
 

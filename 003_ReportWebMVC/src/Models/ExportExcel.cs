@@ -140,10 +140,11 @@ namespace ReportWeb_MVC.Models
                     List<string> listFilePath = new List<string>();
                     List<string> listFileName = new List<string>();
                     DateTime nowTime = DateTime.Now;
-                    // The date stamp has day resolution only. Two exports with the same FileName
-                    // on the same day produce the same intermediate file names and overwrite each
-                    // other.
+                    // The date stamp has day resolution only, so the intermediate files on disk
+                    // also get workName, one per export: two exports with the same FileName on the
+                    // same day do not share them. The names inside the zip keep the date stamp.
                     string namenowTime = nowTime.ToString("yyyyMMdd");
+                    string workName = Guid.NewGuid().ToString("N");
 
 
                     // Type 4 writes tab-separated text. Each header and each value is followed by
@@ -153,7 +154,7 @@ namespace ReportWeb_MVC.Models
                     {
                         string filePath1 = "";
 
-                        filePath1 = _filePath + "\\" + _fileName.Replace(".xls", "") + namenowTime + ".txt";
+                        filePath1 = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + namenowTime + ".txt";
 
                         using (StreamWriter sw = new StreamWriter(filePath1, false))
                         {
@@ -335,13 +336,13 @@ namespace ReportWeb_MVC.Models
                                     for (int i = 1; i <= totalPage; i++)
                                     {
                                         DataTable itable = getOnePageTable(table, i, (_size));
-                                        // Output name pattern:
+                                        // Output name pattern (in the zip; on disk workName goes first):
                                         // department-baseNameyyyyMMdd_page.xls. For example,
                                         // department A with FileName report.xls on page 2 gives
                                         // "A-report20240101_2.xls". The department name goes
                                         // straight into the file name, so it must be valid in a
                                         // path.
-                                        filePathnew = string.Format("{0}/{1}-{2}{3}_{4}.xls", filePath1, tableName.ToString(), _fileName.Replace(".xls", ""), namenowTime, i.ToString());
+                                        filePathnew = string.Format("{0}/{5}{1}-{2}{3}_{4}.xls", filePath1, tableName.ToString(), _fileName.Replace(".xls", ""), namenowTime, i.ToString(), workName);
 
 
                                         listFilePath.Add(filePathnew);
@@ -357,7 +358,11 @@ namespace ReportWeb_MVC.Models
                             long tricks = dateTime.Ticks;
                             string tricksStr = tricks.ToString();
                             ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + tricksStr + ".zip", 9);
-
+                            //删除源文件
+                            foreach (var item in listFilePath)
+                            {
+                                File.Delete(item);
+                            }
                             strReturn = _filePath + "\\" + tricksStr + ".zip";
                             return 0;
                         }
@@ -371,7 +376,7 @@ namespace ReportWeb_MVC.Models
                                 // department that spans a page boundary therefore appears on a
                                 // sheet in each of the two workbooks.
                                 itable = getOnePageTable(datatable, i, (_size));
-                                filePathnew = _filePath + "\\" + _fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls";
+                                filePathnew = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls";
 
                                 listFilePath.Add(filePathnew);
                                 listFileName.Add(string.Format("{0}{1}_{2}.xls", _fileName.Replace(".xls", ""), namenowTime, i.ToString()));
@@ -448,6 +453,11 @@ namespace ReportWeb_MVC.Models
                             long tricks = dateTime.Ticks;
                             string tricksStr = tricks.ToString();
                             ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + tricksStr + ".zip", 9);
+                            //删除源文件
+                            foreach (var item in listFilePath)
+                            {
+                                File.Delete(item);
+                            }
                             strReturn = _filePath + "\\" + tricksStr + ".zip";
 
                             return 0;
@@ -464,7 +474,7 @@ namespace ReportWeb_MVC.Models
                         for (int i = 1; i <= totalPage; i++)
                         {
                             itable = getOnePageTable(datatable, i, (_size));
-                            filePath1 = _filePath + "\\" + _fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls";
+                            filePath1 = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls";
 
                             listFilePath.Add(filePath1);
                             listFileName.Add(_fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls");
