@@ -10,6 +10,6 @@ PORT=${TELBILL_PORT:-8080}
 bash tools/install.sh
 bash tools/db.sh telbill
 bash tools/sms.sh start 8090
-dotnet build 003_ReportWebMVC/ReportWeb_MVC.csproj -nologo -v q
-bash tools/host.sh start "web-$PORT" 003_ReportWebMVC/src "$PORT"
+dotnet build ReportWeb_MVC/ReportWeb_MVC.csproj -nologo -v q
+bash tools/host.sh start "web-$PORT" ReportWeb_MVC "$PORT"
 echo "ReportWeb_MVC: http://127.0.0.1:$PORT/  (sign in: admin / admin)"

@@ -19,7 +19,7 @@ dotnet build TelBill.slnx -nologo -v q
 RUN=run/test-$PORT
 bash tools/host.sh stop "test-$PORT"
 rm -rf "$RUN/root" && mkdir -p "$RUN/root"
-cp -a 003_ReportWebMVC/src/. "$RUN/root/"
+cp -a ReportWeb_MVC/. "$RUN/root/"
 rm -rf "$RUN/root/\\Temp" "$RUN/root/Logs"
 sed -i "s/Database=telbill;/Database=$DB;/; s#127.0.0.1:8090/#127.0.0.1:$SMS_PORT/#" "$RUN/root/Web.config"
 trap 'bash tools/host.sh stop "test-$PORT"; bash tools/sms.sh stop "$SMS_PORT"' EXIT
