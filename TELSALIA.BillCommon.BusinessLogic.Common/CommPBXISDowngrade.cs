@@ -32,7 +32,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
             // Known brand+model keys. Huawei and Toshiba are matched on Brand alone, and every
             // other entry on Brand and Model joined with no separator. The three getDefault*
             // methods hold copies of this list, and their value tables line up with it by index.
-            string[] array = new string[]
+            string[] brandKeys = new string[]
             {
                 "ERICSSONiPECS-UCP",
                 "AvayaIP Office",
@@ -89,13 +89,13 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 return true;
             }
-            foreach (string text in array)
+            foreach (string brandKey in brandKeys)
             {
                 // This test does not depend on the loop variable. It only decides whether each
                 // entry is compared with Brand or with Brand + Model.
                 if (Brand == "华为" || Brand == "Toshiba")
                 {
-                    if (Brand == text)
+                    if (Brand == brandKey)
                     {
                         if (!isCheckInOut)
                         {
@@ -113,7 +113,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 {
                     // For these brands the key passed on is the joined Brand + Model, because the
                     // getOrder branches compare against joined names such as "NECSV8100".
-                    if (Brand + Model == text)
+                    if (Brand + Model == brandKey)
                     {
                         if (!isCheckInOut)
                         {
@@ -1557,7 +1557,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
 
         /// <summary>
         /// Default strRegulate text for a brand, in ascending order: internal, local, national,
-        /// international. array2[i] is the value for array[i], so the two lists must stay the same
+        /// international. defaultOrders[i] is the value for brandKeys[i], so the two lists must stay the same
         /// length and in the same order. An unmatched brand gets ",,,,", which splits into five
         /// empty entries. Some rows end with a comma and some do not, so the entry count is not the
         /// same for every brand. AvayaCM's row carries a fifth value for the full-bar entry.
@@ -1573,7 +1573,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
             }
             else
             {
-                string[] array = new string[]
+                string[] brandKeys = new string[]
                 {
                     "ERICSSONiPECS-UCP",
                     "AvayaIP Office",
@@ -1611,7 +1611,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                     "AlcatelSHAlcatel",
                     "微铃VIP系列"
                 };
-                string[] array2 = new string[]
+                string[] defaultOrders = new string[]
                 {
                     "777,333,222,111,",
                     "Agent,Default,,Boss,",
@@ -1649,29 +1649,29 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                     "internal,local,long_distance,international,",
                     "0,1,2,3,"
                 };
-                // num walks array and array2 together. The loop does not stop at a match, and
-                // because the keys differ, at most one row is picked.
-                int num = 0;
+                // index walks brandKeys and defaultOrders together. The loop does not stop at a match,
+                // and because the keys differ, at most one row is picked.
+                int index = 0;
 
-                foreach (string text in array)
+                foreach (string brandKey in brandKeys)
                 {
                     // Huawei and Toshiba are matched on brand alone, as in ISDowngrade. For them,
                     // Model has no effect.
                     if (Brand == "华为" || Brand == "Toshiba")
                     {
-                        if (Brand == text)
+                        if (Brand == brandKey)
                         {
-                            result = array2[num];
+                            result = defaultOrders[index];
                         }
                     }
                     else
                     {
-                        if (Brand + Model == text)
+                        if (Brand + Model == brandKey)
                         {
-                            result = array2[num];
+                            result = defaultOrders[index];
                         }
                     }
-                    num++;
+                    index++;
                 }
             }
             return result;
@@ -1680,8 +1680,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
         /// <summary>
         /// Default connection text as four comma-separated fields. Where the first field is filled
         /// it holds an address, and the second holds a port. The unmatched default ",,," gives four
-        /// empty fields. A '|' inside a field holds alternatives, as in the 潮流UCM row. array2 is
-        /// aligned with array by index, as in getDefaultOrderChar.
+        /// empty fields. A '|' inside a field holds alternatives, as in the 潮流UCM row.
+        /// defaultConnections is aligned with brandKeys by index, as in getDefaultOrderChar.
         /// </summary>
         public static string getDefaultPBXConnection(string Brand, string Model)
         {
@@ -1694,7 +1694,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
             }
             else
             {
-                string[] array = new string[]
+                string[] brandKeys = new string[]
                 {
                     "ERICSSONiPECS-UCP",
                     "AvayaIP Office",
@@ -1732,7 +1732,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                     "AlcatelSHAlcatel",
                     "微铃VIP系列"
                 };
-                string[] array2 = new string[]
+                string[] defaultConnections = new string[]
                 {
                     ",,,",
                     ",50805,Administrator,Administrator",
@@ -1772,25 +1772,25 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 };
                 // The index pairing and single-match rule here are the same as in
                 // getDefaultOrderChar.
-                int num = 0;
+                int index = 0;
 
-                foreach (string text in array)
+                foreach (string brandKey in brandKeys)
                 {
                     if (Brand == "华为" || Brand == "Toshiba")
                     {
-                        if (Brand == text)
+                        if (Brand == brandKey)
                         {
-                            result = array2[num];
+                            result = defaultConnections[index];
                         }
                     }
                     else
                     {
-                        if (Brand + Model == text)
+                        if (Brand + Model == brandKey)
                         {
-                            result = array2[num];
+                            result = defaultConnections[index];
                         }
                     }
-                    num++;
+                    index++;
                 }
             }
             return result;
@@ -1814,7 +1814,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
             }
             else
             {
-                string[] array = new string[]
+                string[] brandKeys = new string[]
                 {
                     "ERICSSONiPECS-UCP",
                     "AvayaIP Office",
@@ -1855,7 +1855,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 // Each row reverses the matching row of getDefaultOrderChar. Keep the two tables
                 // in step when a level code changes. A few rows, such as those for NECSV8300 and
                 // NECSV8500, also fill the incoming and full-bar slots ("5", "6").
-                string[] array2 = new string[]
+                string[] defaultOrders = new string[]
                 {
                     "111,222,333,777,,",
                     "Boss,,Default,Agent,,",
@@ -1893,26 +1893,26 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                     "international,long_distance,local,internal,,",
                     "3,2,1,0,,"
                 };
-                // The same index pairing applies to array and array2 here.
-                int num = 0;
+                // The same index pairing applies to brandKeys and defaultOrders here.
+                int index = 0;
 
-                foreach (string text in array)
+                foreach (string brandKey in brandKeys)
                 {
                     if (Brand == "华为" || Brand == "Toshiba")
                     {
-                        if (Brand == text)
+                        if (Brand == brandKey)
                         {
-                            result = array2[num];
+                            result = defaultOrders[index];
                         }
                     }
                     else
                     {
-                        if (Brand + Model == text)
+                        if (Brand + Model == brandKey)
                         {
-                            result = array2[num];
+                            result = defaultOrders[index];
                         }
                     }
-                    num++;
+                    index++;
                 }
             }
             return result;
