@@ -140,36 +140,33 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
         /// </summary>
         private static string getOrder(string Brand, string ExtensionNum, string TelephoneTrafficType)
         {
-            string[] array = null;
-            // A null strRegulate leaves array null, and every branch below then takes its "too
-            // short" path.
+            string[] levelCodes = null;
+            // A null strRegulate leaves levelCodes null, and every branch below then takes its
+            // "too short" path.
             if (CommPBXISDowngrade.strRegulate != null)
             {
-                array = CommPBXISDowngrade.strRegulate.Split(new char[]
-                {
-                    ','
-                });
+                levelCodes = CommPBXISDowngrade.strRegulate.Split(',');
             }
             string result = "";
             // Ericsson emits a full line command: "$02 <extension> <class>" ended by CR LF. For
             // example, extension 8001 with a local class of "333" gives "$02 8001 333\r\n".
             if (Brand == "ERICSSONiPECS-UCP" || Brand == "ERICSSONiPECS-eMG")
             {
-                if (array != null && array.Length >= 4)
+                if (levelCodes != null && levelCodes.Length >= 4)
                 {
                     switch (TelephoneTrafficType)
                     {
                         case "内线":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[0]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[0]);
                             break;
                         case "市话":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[1]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[1]);
                             break;
                         case "国内长途":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[2]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[2]);
                             break;
                         case "国际长途":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[3]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[3]);
                             break;
                     }
                 }
@@ -200,21 +197,21 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
             // leaves the result set here unchanged.
             if (Brand == "AvayaIP Office" || Brand == "AvayaS8100" || Brand == "AvayaIP Office(R11)")
             {
-                if (array != null && array.Length >= 4)
+                if (levelCodes != null && levelCodes.Length >= 4)
                 {
                     switch (TelephoneTrafficType)
                     {
                         case "内线":
-                            result = array[0];
+                            result = levelCodes[0];
                             break;
                         case "市话":
-                            result = array[1];
+                            result = levelCodes[1];
                             break;
                         case "国内长途":
-                            result = array[2];
+                            result = levelCodes[2];
                             break;
                         case "国际长途":
-                            result = array[3];
+                            result = levelCodes[3];
                             break;
                     }
                 }
@@ -227,7 +224,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
             // outgoingrights inter,". In this method the trailing comma is kept.
             if (Brand == "华为")
             {
-                if (array != null && array.Length >= 4)
+                if (levelCodes != null && levelCodes.Length >= 4)
                 {
                     StringBuilder sb = new StringBuilder();
 
@@ -237,7 +234,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                             // For internal, local rights ([1]) are removed first. The first
                             // element is handled outside the loop, which is why the loop starts at
                             // 1.
-                            string[] newStrIdd_A1 = array[1].Split('|');
+                            string[] newStrIdd_A1 = levelCodes[1].Split('|');
                             sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A1[0]));
                             for (int i = 1; i < newStrIdd_A1.Length; i++)
                             {
@@ -245,13 +242,13 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
                             // National rights ([2]) are removed next.
-                            string[] delStrlocal_B1 = array[2].Split('|');
+                            string[] delStrlocal_B1 = levelCodes[2].Split('|');
                             for (int i = 0; i < delStrlocal_B1.Length; i++)
                             {
                                 string ss = delStrlocal_B1[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
-                            string[] delStrIdd_C1 = array[3].Split('|');//删idd
+                            string[] delStrIdd_C1 = levelCodes[3].Split('|');//删idd
                             for (int i = 0; i < delStrIdd_C1.Length; i++)
                             {
                                 string ss = delStrIdd_C1[i];
@@ -259,7 +256,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                             }
                             // The internal right is added last, after every higher right has been
                             // deleted.
-                            string[] addStrInternal_E1 = array[0].Split('|');//增inter
+                            string[] addStrInternal_E1 = levelCodes[0].Split('|');//增inter
                             for (int i = 0; i < addStrInternal_E1.Length; i++)
                             {
                                 string ss = addStrInternal_E1[i];
@@ -270,26 +267,26 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         case "市话":
                             // For local, only national ([2]) and international ([3]) are deleted.
                             // Internal and local are then added back.
-                            string[] newStrDdd_A2 = array[2].Split('|');
+                            string[] newStrDdd_A2 = levelCodes[2].Split('|');
                             sb.Append(string.Format("del outgoingrights {0},", newStrDdd_A2[0]));
                             for (int i = 1; i < newStrDdd_A2.Length; i++)
                             {
                                 string ss = newStrDdd_A2[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
-                            string[] delStrIdd_C2 = array[3].Split('|');//删idd
+                            string[] delStrIdd_C2 = levelCodes[3].Split('|');//删idd
                             for (int i = 0; i < delStrIdd_C2.Length; i++)
                             {
                                 string ss = delStrIdd_C2[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
-                            string[] addStrl_D2 = array[0].Split('|');//增inter
+                            string[] addStrl_D2 = levelCodes[0].Split('|');//增inter
                             for (int i = 0; i < addStrl_D2.Length; i++)
                             {
                                 string ss = addStrl_D2[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrInternal_E2 = array[1].Split('|');//增local
+                            string[] addStrInternal_E2 = levelCodes[1].Split('|');//增local
                             for (int i = 0; i < addStrInternal_E2.Length; i++)
                             {
                                 string ss = addStrInternal_E2[i];
@@ -300,26 +297,26 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         case "国内长途":
                             // For national, only international ([3]) is deleted. The three lower
                             // levels are added.
-                            string[] newStrDdd_A3 = array[3].Split('|');
+                            string[] newStrDdd_A3 = levelCodes[3].Split('|');
                             sb.Append(string.Format("del outgoingrights {0},", newStrDdd_A3[0]));
                             for (int i = 1; i < newStrDdd_A3.Length; i++)
                             {
                                 string ss = newStrDdd_A3[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
-                            string[] addStrInter_C3 = array[0].Split('|');//增inter
+                            string[] addStrInter_C3 = levelCodes[0].Split('|');//增inter
                             for (int i = 0; i < addStrInter_C3.Length; i++)
                             {
                                 string ss = addStrInter_C3[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrl_D3 = array[1].Split('|');//增local
+                            string[] addStrl_D3 = levelCodes[1].Split('|');//增local
                             for (int i = 0; i < addStrl_D3.Length; i++)
                             {
                                 string ss = addStrl_D3[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrInternal_E3 = array[2].Split('|');//增ddd
+                            string[] addStrInternal_E3 = levelCodes[2].Split('|');//增ddd
                             for (int i = 0; i < addStrInternal_E3.Length; i++)
                             {
                                 string ss = addStrInternal_E3[i];
@@ -330,26 +327,26 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         case "国际长途":
                             // For international, nothing is deleted. All four levels are added,
                             // starting with internal ([0]).
-                            string[] newStrDdd_A4 = array[0].Split('|');
+                            string[] newStrDdd_A4 = levelCodes[0].Split('|');
                             sb.Append(string.Format("add outgoingrights {0},", newStrDdd_A4[0]));
                             for (int i = 1; i < newStrDdd_A4.Length; i++)
                             {
                                 string ss = newStrDdd_A4[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrlocal_B4 = array[1].Split('|');//增local
+                            string[] addStrlocal_B4 = levelCodes[1].Split('|');//增local
                             for (int i = 0; i < addStrlocal_B4.Length; i++)
                             {
                                 string ss = addStrlocal_B4[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrDdd_C4 = array[2].Split('|');//增ddd
+                            string[] addStrDdd_C4 = levelCodes[2].Split('|');//增ddd
                             for (int i = 0; i < addStrDdd_C4.Length; i++)
                             {
                                 string ss = addStrDdd_C4[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrIdd_D4 = array[3].Split('|');//增idd
+                            string[] addStrIdd_D4 = levelCodes[3].Split('|');//增idd
                             for (int i = 0; i < addStrIdd_D4.Length; i++)
                             {
                                 string ss = addStrIdd_D4[i];
@@ -366,45 +363,45 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 // five entries, and the fifth ([4]) serves the 禁拨 (full bar) type.
                 if (Brand == "AvayaCM")
                 {
-                    if (array != null && array.Length >= 5)
+                    if (levelCodes != null && levelCodes.Length >= 5)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = CommMethod.ToHex(array[0], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[0], "utf-8", true);
                                 break;
                             case "市话":
-                                result = CommMethod.ToHex(array[1], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[1], "utf-8", true);
                                 break;
                             case "国内长途":
-                                result = CommMethod.ToHex(array[2], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[2], "utf-8", true);
                                 break;
                             case "国际长途":
-                                result = CommMethod.ToHex(array[3], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[3], "utf-8", true);
                                 break;
                             case "禁拨":
-                                result = CommMethod.ToHex(array[4], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[4], "utf-8", true);
                                 break;
                         }
                     }
                 }
                 else if (Brand == "迅时OM" || Brand == "迅时WROC")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                         }
                     }
@@ -415,72 +412,72 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                     Brand == "昌德讯CDX8000-D256B" || Brand == "EquiinetSINA" || Brand == "CiscoCallManager" 
                     || Brand == "潮流UCM")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "Toshiba")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "恒捷E800")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         // This builder is never read. Only result is returned.
                         StringBuilder sb = new StringBuilder();
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[0]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[0]);
                                 break;
                             case "市话":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[1]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[1]);
                                 break;
                             case "国内长途":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[2]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[2]);
                                 break;
                             case "国际长途":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[3]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[3]);
                                 break;
                         }
                     }
                 }
                 else if(Brand == "朗视S")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
@@ -488,41 +485,41 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 result = "NONE";
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2] + "," + array[1];
+                                result = levelCodes[2] + "," + levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[3] + "," + array[2] + "," + array[1];
+                                result = levelCodes[3] + "," + levelCodes[2] + "," + levelCodes[1];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "三汇UC系列" || Brand == "AlcatelSHAlcatel")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "IPPBXIPPBX")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
@@ -530,34 +527,34 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 result = "";
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2] + "," + array[1];
+                                result = levelCodes[2] + "," + levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[3] + "," + array[2] + "," + array[1];
+                                result = levelCodes[3] + "," + levelCodes[2] + "," + levelCodes[1];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "SIEMENSHiPath4000")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
 
                         }
@@ -565,21 +562,21 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "星网锐捷SU系列-API")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
 
                         }
@@ -587,21 +584,21 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "鼎信通达UC")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
 
                         }
@@ -609,21 +606,21 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "朗视P")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
 
                         }
@@ -631,21 +628,21 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "网经OfficeTen")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
 
                         }
@@ -653,42 +650,42 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "通利JP10-BTS")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "亿联UME")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
 
                         }
@@ -696,21 +693,21 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "微铃VIP系列")
                 {
-                    if (array != null && array.Length >= 4)
+                    if (levelCodes != null && levelCodes.Length >= 4)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "市话":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国内长途":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                         }
                     }
@@ -730,34 +727,31 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
         /// </summary>
         private static string getOrder_CheckInOut(string Brand, string ExtensionNum, string TelephoneTrafficType, string HUAWEIGradeStatus = "false")
         {
-            string[] array = null;
+            string[] levelCodes = null;
             if (CommPBXISDowngrade.strRegulate_CheckInOut != null)
             {
-                array = CommPBXISDowngrade.strRegulate_CheckInOut.Split(new char[]
-                {
-                    ','
-                });
+                levelCodes = CommPBXISDowngrade.strRegulate_CheckInOut.Split(',');
             }
             string result = "";
             // Ericsson uses the same "$02" line as getOrder, but the indexes are reversed to match
             // the descending layout. The built-in fallback codes are unchanged.
             if (Brand == "ERICSSONiPECS-UCP" || Brand == "ERICSSONiPECS-eMG")
             {
-                if (array != null && array.Length >= 4)
+                if (levelCodes != null && levelCodes.Length >= 4)
                 {
                     switch (TelephoneTrafficType)
                     {
                         case "内线":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[3]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[3]);
                             break;
                         case "市话":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[2]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[2]);
                             break;
                         case "国内长途":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[1]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[1]);
                             break;
                         case "国际长途":
-                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, array[0]);
+                            result = string.Format("$02 {0} {1}\r\n", ExtensionNum, levelCodes[0]);
                             break;
                     }
                 }
@@ -784,34 +778,34 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
             {
                 // Avaya needs six entries here, because the incoming (限制外线呼入) and full (全部限制)
                 // restriction types read [4] and [5].
-                if (array != null && array.Length >= 6)
+                if (levelCodes != null && levelCodes.Length >= 6)
                 {
                     switch (TelephoneTrafficType)
                     {
                         case "内线":
-                            result = array[3];
+                            result = levelCodes[3];
                             break;
                         case "市话":
-                            result = array[2];
+                            result = levelCodes[2];
                             break;
                         case "国内长途":
-                            result = array[1];
+                            result = levelCodes[1];
                             break;
                         case "国际长途":
-                            result = array[0];
+                            result = levelCodes[0];
                             break;
                         case "限制外线呼入":
-                            result = array[4];
+                            result = levelCodes[4];
                             break;
                         case "全部限制":
-                            result = array[5];
+                            result = levelCodes[5];
                             break;
                     }
                 }
             }
             if (Brand == "华为")
             {
-                if (array != null && array.Length >= 4)
+                if (levelCodes != null && levelCodes.Length >= 4)
                 {
                     StringBuilder sb = new StringBuilder();
                     // Grade mode wipes every outgoing right first: the four named rights "number
@@ -929,7 +923,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         {
                             case "内线":
                                 // For internal, international rights ([0]) are deleted first.
-                                string[] newStrIdd_A1 = array[0].Split('|');
+                                string[] newStrIdd_A1 = levelCodes[0].Split('|');
                                 sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A1[0]));
                                 for (int i = 1; i < newStrIdd_A1.Length; i++)
                                 {
@@ -938,26 +932,26 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 }
                                 // An empty national entry becomes a plain "del outgoingrights
                                 // ddd".
-                                if (array[1] == "")
+                                if (levelCodes[1] == "")
                                 {
                                     sb.Append("del outgoingrights ddd,");
                                 }
                                 else
                                 {
-                                    string[] delStrDdd_B1 = array[1].Split('|');//删ddd
+                                    string[] delStrDdd_B1 = levelCodes[1].Split('|');//删ddd
                                     for (int i = 0; i < delStrDdd_B1.Length; i++)
                                     {
                                         string ss = delStrDdd_B1[i];
                                         sb.Append(string.Format("del outgoingrights {0},", ss));
                                     }
                                 }
-                                if (array[2] == "")
+                                if (levelCodes[2] == "")
                                 {
                                     sb.Append("del outgoingrights local,");
                                 }
                                 else
                                 {
-                                    string[] delStrlocal_C1 = array[2].Split('|');//删local
+                                    string[] delStrlocal_C1 = levelCodes[2].Split('|');//删local
                                     for (int i = 0; i < delStrlocal_C1.Length; i++)
                                     {
                                         string ss = delStrlocal_C1[i];
@@ -966,7 +960,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 }
                                 // The internal right comes from [3], the last of the four in this
                                 // layout.
-                                string[] addStrInternal_E1 = array[3].Split('|');//增inter
+                                string[] addStrInternal_E1 = levelCodes[3].Split('|');//增inter
                                 for (int i = 0; i < addStrInternal_E1.Length; i++)
                                 {
                                     string ss = addStrInternal_E1[i];
@@ -978,40 +972,40 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 // For local, international and national are deleted. Local is then
                                 // added, from [2] or as plain "local" when empty, and internal is
                                 // added after it.
-                                string[] newStrIdd_A2 = array[0].Split('|');
+                                string[] newStrIdd_A2 = levelCodes[0].Split('|');
                                 sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A2[0]));
                                 for (int i = 1; i < newStrIdd_A2.Length; i++)
                                 {
                                     string ss = newStrIdd_A2[i];
                                     sb.Append(string.Format("del outgoingrights {0},", ss));
                                 }
-                                if (array[1] == "")
+                                if (levelCodes[1] == "")
                                 {
                                     sb.Append("del outgoingrights ddd,");
                                 }
                                 else
                                 {
-                                    string[] delStrDdd_B2 = array[1].Split('|');//删ddd
+                                    string[] delStrDdd_B2 = levelCodes[1].Split('|');//删ddd
                                     for (int i = 0; i < delStrDdd_B2.Length; i++)
                                     {
                                         string ss = delStrDdd_B2[i];
                                         sb.Append(string.Format("del outgoingrights {0},", ss));
                                     }
                                 }
-                                if (array[2] == "")
+                                if (levelCodes[2] == "")
                                 {
                                     sb.Append("add outgoingrights local,");
                                 }
                                 else
                                 {
-                                    string[] addStrl_C2 = array[2].Split('|');//增local
+                                    string[] addStrl_C2 = levelCodes[2].Split('|');//增local
                                     for (int i = 0; i < addStrl_C2.Length; i++)
                                     {
                                         string ss = addStrl_C2[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
-                                string[] addStrInternal_E2 = array[3].Split('|');//增inter
+                                string[] addStrInternal_E2 = levelCodes[3].Split('|');//增inter
                                 for (int i = 0; i < addStrInternal_E2.Length; i++)
                                 {
                                     string ss = addStrInternal_E2[i];
@@ -1022,40 +1016,40 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                             case "国内长途":
                                 // For national, only international is deleted. National, local and
                                 // internal are added.
-                                string[] newStrIdd_A3 = array[0].Split('|');
+                                string[] newStrIdd_A3 = levelCodes[0].Split('|');
                                 sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A3[0]));
                                 for (int i = 1; i < newStrIdd_A3.Length; i++)
                                 {
                                     string ss = newStrIdd_A3[i];
                                     sb.Append(string.Format("del outgoingrights {0},", ss));
                                 }
-                                if (array[1] == "")
+                                if (levelCodes[1] == "")
                                 {
                                     sb.Append("add outgoingrights ddd,");
                                 }
                                 else
                                 {
-                                    string[] addStrDdd_B3 = array[1].Split('|');//增ddd
+                                    string[] addStrDdd_B3 = levelCodes[1].Split('|');//增ddd
                                     for (int i = 0; i < addStrDdd_B3.Length; i++)
                                     {
                                         string ss = addStrDdd_B3[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
-                                if (array[2] == "")
+                                if (levelCodes[2] == "")
                                 {
                                     sb.Append("add outgoingrights local,");
                                 }
                                 else
                                 {
-                                    string[] addStrl_C3 = array[2].Split('|');//增local
+                                    string[] addStrl_C3 = levelCodes[2].Split('|');//增local
                                     for (int i = 0; i < addStrl_C3.Length; i++)
                                     {
                                         string ss = addStrl_C3[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
-                                string[] addStrInternal_E3 = array[3].Split('|');//增inter
+                                string[] addStrInternal_E3 = levelCodes[3].Split('|');//增inter
                                 for (int i = 0; i < addStrInternal_E3.Length; i++)
                                 {
                                     string ss = addStrInternal_E3[i];
@@ -1066,40 +1060,40 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                             case "国际长途":
                                 // For international, nothing is deleted. [0] is added first, and
                                 // then the lower levels.
-                                string[] newStrDdd_A4 = array[0].Split('|');
+                                string[] newStrDdd_A4 = levelCodes[0].Split('|');
                                 sb.Append(string.Format("add outgoingrights {0},", newStrDdd_A4[0]));
                                 for (int i = 1; i < newStrDdd_A4.Length; i++)
                                 {
                                     string ss = newStrDdd_A4[i];
                                     sb.Append(string.Format("add outgoingrights {0},", ss));
                                 }
-                                if (array[1] == "")
+                                if (levelCodes[1] == "")
                                 {
                                     sb.Append("add outgoingrights ddd,");
                                 }
                                 else
                                 {
-                                    string[] addStrDdd_B4 = array[1].Split('|');//增ddd
+                                    string[] addStrDdd_B4 = levelCodes[1].Split('|');//增ddd
                                     for (int i = 0; i < addStrDdd_B4.Length; i++)
                                     {
                                         string ss = addStrDdd_B4[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
-                                if (array[2] == "")
+                                if (levelCodes[2] == "")
                                 {
                                     sb.Append("add outgoingrights local,");
                                 }
                                 else
                                 {
-                                    string[] addStrl_C4 = array[2].Split('|');//增local
+                                    string[] addStrl_C4 = levelCodes[2].Split('|');//增local
                                     for (int i = 0; i < addStrl_C4.Length; i++)
                                     {
                                         string ss = addStrl_C4[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
-                                string[] addStrl_D4 = array[3].Split('|');//增inter
+                                string[] addStrl_D4 = levelCodes[3].Split('|');//增inter
                                 for (int i = 0; i < addStrl_D4.Length; i++)
                                 {
                                     string ss = addStrl_D4[i];
@@ -1141,54 +1135,54 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 // the descending indexes plus [4]/[5].
                 if (Brand == "AvayaCM")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = CommMethod.ToHex(array[3], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[3], "utf-8", true);
                                 break;
                             case "市话":
-                                result = CommMethod.ToHex(array[2], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[2], "utf-8", true);
                                 break;
                             case "国内长途":
-                                result = CommMethod.ToHex(array[1], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[1], "utf-8", true);
                                 break;
                             case "国际长途":
-                                result = CommMethod.ToHex(array[0], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[0], "utf-8", true);
                                 break;
                             case "限制外线呼入":
-                                result = CommMethod.ToHex(array[4], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[4], "utf-8", true);
                                 break;
                             case "全部限制":
-                                result = CommMethod.ToHex(array[5], "utf-8", true);
+                                result = CommMethod.ToHex(levelCodes[5], "utf-8", true);
                                 break;
                         }
                     }
                 }
                 else if (Brand == "迅时OM" || Brand == "迅时WROC")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
@@ -1198,61 +1192,61 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                     Brand == "天波S10" || Brand == "TadiranAeonix" || Brand == "NECSV8500" ||
                     Brand == "昌德讯CDX8000-D256B" || Brand == "EquiinetSINA" || Brand == "潮流UCM")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "恒捷E800")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[3]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[3]);
                                 break;
                             case "市话":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[2]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[2]);
                                 break;
                             case "国内长途":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[1]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[1]);
                                 break;
                             case "国际长途":
-                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, array[0]);
+                                result = string.Format("~20*{0}*29*{1}#", ExtensionNum, levelCodes[0]);
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "朗视S")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
@@ -1260,53 +1254,53 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 result = "NONE";
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1] + "," + array[2];
+                                result = levelCodes[1] + "," + levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[0] + "," + array[1] + "," + array[2];
+                                result = levelCodes[0] + "," + levelCodes[1] + "," + levelCodes[2];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "三汇UC系列" || Brand == "AlcatelSHAlcatel")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "IPPBXIPPBX")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
@@ -1314,73 +1308,73 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 result = "NONE";
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1] + "," + array[2];
+                                result = levelCodes[1] + "," + levelCodes[2];
                                 break;
                             case "国际长途":
-                                result = array[0] + "," + array[1] + "," + array[2];
+                                result = levelCodes[0] + "," + levelCodes[1] + "," + levelCodes[2];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "SIEMENSHiPath4000")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "星网锐捷SU系列-API")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
 
                         }
@@ -1388,27 +1382,27 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "鼎信通达UC")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
 
                         }
@@ -1416,108 +1410,108 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "朗视P")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "网经OfficeTen")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "通利JP10-BTS")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
                 }
                 else if (Brand == "亿联UME")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
 
                         }
@@ -1525,27 +1519,27 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 }
                 else if (Brand == "微铃VIP系列")
                 {
-                    if (array != null && array.Length >= 6)
+                    if (levelCodes != null && levelCodes.Length >= 6)
                     {
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
-                                result = array[3];
+                                result = levelCodes[3];
                                 break;
                             case "市话":
-                                result = array[2];
+                                result = levelCodes[2];
                                 break;
                             case "国内长途":
-                                result = array[1];
+                                result = levelCodes[1];
                                 break;
                             case "国际长途":
-                                result = array[0];
+                                result = levelCodes[0];
                                 break;
                             case "限制外线呼入":
-                                result = array[4];
+                                result = levelCodes[4];
                                 break;
                             case "全部限制":
-                                result = array[5];
+                                result = levelCodes[5];
                                 break;
                         }
                     }
