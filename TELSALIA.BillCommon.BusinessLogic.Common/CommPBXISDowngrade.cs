@@ -234,18 +234,18 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                             // For internal, local rights ([1]) are removed first. The first
                             // element is handled outside the loop, which is why the loop starts at
                             // 1.
-                            string[] newStrIdd_A1 = levelCodes[1].Split('|');
-                            sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A1[0]));
-                            for (int i = 1; i < newStrIdd_A1.Length; i++)
+                            string[] delStrlocal_A1 = levelCodes[1].Split('|');
+                            sb.Append(string.Format("del outgoingrights {0},", delStrlocal_A1[0]));
+                            for (int i = 1; i < delStrlocal_A1.Length; i++)
                             {
-                                string ss = newStrIdd_A1[i];
+                                string ss = delStrlocal_A1[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
                             // National rights ([2]) are removed next.
-                            string[] delStrlocal_B1 = levelCodes[2].Split('|');
-                            for (int i = 0; i < delStrlocal_B1.Length; i++)
+                            string[] delStrDdd_B1 = levelCodes[2].Split('|');
+                            for (int i = 0; i < delStrDdd_B1.Length; i++)
                             {
-                                string ss = delStrlocal_B1[i];
+                                string ss = delStrDdd_B1[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
                             string[] delStrIdd_C1 = levelCodes[3].Split('|');//删idd
@@ -267,11 +267,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         case "市话":
                             // For local, only national ([2]) and international ([3]) are deleted.
                             // Internal and local are then added back.
-                            string[] newStrDdd_A2 = levelCodes[2].Split('|');
-                            sb.Append(string.Format("del outgoingrights {0},", newStrDdd_A2[0]));
-                            for (int i = 1; i < newStrDdd_A2.Length; i++)
+                            string[] delStrDdd_A2 = levelCodes[2].Split('|');
+                            sb.Append(string.Format("del outgoingrights {0},", delStrDdd_A2[0]));
+                            for (int i = 1; i < delStrDdd_A2.Length; i++)
                             {
-                                string ss = newStrDdd_A2[i];
+                                string ss = delStrDdd_A2[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
                             string[] delStrIdd_C2 = levelCodes[3].Split('|');//删idd
@@ -280,16 +280,16 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 string ss = delStrIdd_C2[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
-                            string[] addStrl_D2 = levelCodes[0].Split('|');//增inter
-                            for (int i = 0; i < addStrl_D2.Length; i++)
+                            string[] addStrInternal_D2 = levelCodes[0].Split('|');//增inter
+                            for (int i = 0; i < addStrInternal_D2.Length; i++)
                             {
-                                string ss = addStrl_D2[i];
+                                string ss = addStrInternal_D2[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrInternal_E2 = levelCodes[1].Split('|');//增local
-                            for (int i = 0; i < addStrInternal_E2.Length; i++)
+                            string[] addStrlocal_E2 = levelCodes[1].Split('|');//增local
+                            for (int i = 0; i < addStrlocal_E2.Length; i++)
                             {
-                                string ss = addStrInternal_E2[i];
+                                string ss = addStrlocal_E2[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
                             result = sb.ToString();
@@ -297,11 +297,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         case "国内长途":
                             // For national, only international ([3]) is deleted. The three lower
                             // levels are added.
-                            string[] newStrDdd_A3 = levelCodes[3].Split('|');
-                            sb.Append(string.Format("del outgoingrights {0},", newStrDdd_A3[0]));
-                            for (int i = 1; i < newStrDdd_A3.Length; i++)
+                            string[] delStrIdd_A3 = levelCodes[3].Split('|');
+                            sb.Append(string.Format("del outgoingrights {0},", delStrIdd_A3[0]));
+                            for (int i = 1; i < delStrIdd_A3.Length; i++)
                             {
-                                string ss = newStrDdd_A3[i];
+                                string ss = delStrIdd_A3[i];
                                 sb.Append(string.Format("del outgoingrights {0},", ss));
                             }
                             string[] addStrInter_C3 = levelCodes[0].Split('|');//增inter
@@ -310,16 +310,16 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 string ss = addStrInter_C3[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrl_D3 = levelCodes[1].Split('|');//增local
-                            for (int i = 0; i < addStrl_D3.Length; i++)
+                            string[] addStrlocal_D3 = levelCodes[1].Split('|');//增local
+                            for (int i = 0; i < addStrlocal_D3.Length; i++)
                             {
-                                string ss = addStrl_D3[i];
+                                string ss = addStrlocal_D3[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
-                            string[] addStrInternal_E3 = levelCodes[2].Split('|');//增ddd
-                            for (int i = 0; i < addStrInternal_E3.Length; i++)
+                            string[] addStrDdd_E3 = levelCodes[2].Split('|');//增ddd
+                            for (int i = 0; i < addStrDdd_E3.Length; i++)
                             {
-                                string ss = addStrInternal_E3[i];
+                                string ss = addStrDdd_E3[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
                             result = sb.ToString();
@@ -327,11 +327,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         case "国际长途":
                             // For international, nothing is deleted. All four levels are added,
                             // starting with internal ([0]).
-                            string[] newStrDdd_A4 = levelCodes[0].Split('|');
-                            sb.Append(string.Format("add outgoingrights {0},", newStrDdd_A4[0]));
-                            for (int i = 1; i < newStrDdd_A4.Length; i++)
+                            string[] addStrInternal_A4 = levelCodes[0].Split('|');
+                            sb.Append(string.Format("add outgoingrights {0},", addStrInternal_A4[0]));
+                            for (int i = 1; i < addStrInternal_A4.Length; i++)
                             {
-                                string ss = newStrDdd_A4[i];
+                                string ss = addStrInternal_A4[i];
                                 sb.Append(string.Format("add outgoingrights {0},", ss));
                             }
                             string[] addStrlocal_B4 = levelCodes[1].Split('|');//增local
@@ -923,11 +923,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                         {
                             case "内线":
                                 // For internal, international rights ([0]) are deleted first.
-                                string[] newStrIdd_A1 = levelCodes[0].Split('|');
-                                sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A1[0]));
-                                for (int i = 1; i < newStrIdd_A1.Length; i++)
+                                string[] delStrIdd_A1 = levelCodes[0].Split('|');
+                                sb.Append(string.Format("del outgoingrights {0},", delStrIdd_A1[0]));
+                                for (int i = 1; i < delStrIdd_A1.Length; i++)
                                 {
-                                    string ss = newStrIdd_A1[i];
+                                    string ss = delStrIdd_A1[i];
                                     sb.Append(string.Format("del outgoingrights {0},", ss));
                                 }
                                 // An empty national entry becomes a plain "del outgoingrights
@@ -972,11 +972,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 // For local, international and national are deleted. Local is then
                                 // added, from [2] or as plain "local" when empty, and internal is
                                 // added after it.
-                                string[] newStrIdd_A2 = levelCodes[0].Split('|');
-                                sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A2[0]));
-                                for (int i = 1; i < newStrIdd_A2.Length; i++)
+                                string[] delStrIdd_A2 = levelCodes[0].Split('|');
+                                sb.Append(string.Format("del outgoingrights {0},", delStrIdd_A2[0]));
+                                for (int i = 1; i < delStrIdd_A2.Length; i++)
                                 {
-                                    string ss = newStrIdd_A2[i];
+                                    string ss = delStrIdd_A2[i];
                                     sb.Append(string.Format("del outgoingrights {0},", ss));
                                 }
                                 if (levelCodes[1] == "")
@@ -998,10 +998,10 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 }
                                 else
                                 {
-                                    string[] addStrl_C2 = levelCodes[2].Split('|');//增local
-                                    for (int i = 0; i < addStrl_C2.Length; i++)
+                                    string[] addStrlocal_C2 = levelCodes[2].Split('|');//增local
+                                    for (int i = 0; i < addStrlocal_C2.Length; i++)
                                     {
-                                        string ss = addStrl_C2[i];
+                                        string ss = addStrlocal_C2[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
@@ -1016,11 +1016,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                             case "国内长途":
                                 // For national, only international is deleted. National, local and
                                 // internal are added.
-                                string[] newStrIdd_A3 = levelCodes[0].Split('|');
-                                sb.Append(string.Format("del outgoingrights {0},", newStrIdd_A3[0]));
-                                for (int i = 1; i < newStrIdd_A3.Length; i++)
+                                string[] delStrIdd_A3 = levelCodes[0].Split('|');
+                                sb.Append(string.Format("del outgoingrights {0},", delStrIdd_A3[0]));
+                                for (int i = 1; i < delStrIdd_A3.Length; i++)
                                 {
-                                    string ss = newStrIdd_A3[i];
+                                    string ss = delStrIdd_A3[i];
                                     sb.Append(string.Format("del outgoingrights {0},", ss));
                                 }
                                 if (levelCodes[1] == "")
@@ -1042,10 +1042,10 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 }
                                 else
                                 {
-                                    string[] addStrl_C3 = levelCodes[2].Split('|');//增local
-                                    for (int i = 0; i < addStrl_C3.Length; i++)
+                                    string[] addStrlocal_C3 = levelCodes[2].Split('|');//增local
+                                    for (int i = 0; i < addStrlocal_C3.Length; i++)
                                     {
-                                        string ss = addStrl_C3[i];
+                                        string ss = addStrlocal_C3[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
@@ -1060,11 +1060,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                             case "国际长途":
                                 // For international, nothing is deleted. [0] is added first, and
                                 // then the lower levels.
-                                string[] newStrDdd_A4 = levelCodes[0].Split('|');
-                                sb.Append(string.Format("add outgoingrights {0},", newStrDdd_A4[0]));
-                                for (int i = 1; i < newStrDdd_A4.Length; i++)
+                                string[] addStrIdd_A4 = levelCodes[0].Split('|');
+                                sb.Append(string.Format("add outgoingrights {0},", addStrIdd_A4[0]));
+                                for (int i = 1; i < addStrIdd_A4.Length; i++)
                                 {
-                                    string ss = newStrDdd_A4[i];
+                                    string ss = addStrIdd_A4[i];
                                     sb.Append(string.Format("add outgoingrights {0},", ss));
                                 }
                                 if (levelCodes[1] == "")
@@ -1086,17 +1086,17 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                                 }
                                 else
                                 {
-                                    string[] addStrl_C4 = levelCodes[2].Split('|');//增local
-                                    for (int i = 0; i < addStrl_C4.Length; i++)
+                                    string[] addStrlocal_C4 = levelCodes[2].Split('|');//增local
+                                    for (int i = 0; i < addStrlocal_C4.Length; i++)
                                     {
-                                        string ss = addStrl_C4[i];
+                                        string ss = addStrlocal_C4[i];
                                         sb.Append(string.Format("add outgoingrights {0},", ss));
                                     }
                                 }
-                                string[] addStrl_D4 = levelCodes[3].Split('|');//增inter
-                                for (int i = 0; i < addStrl_D4.Length; i++)
+                                string[] addStrInternal_D4 = levelCodes[3].Split('|');//增inter
+                                for (int i = 0; i < addStrInternal_D4.Length; i++)
                                 {
-                                    string ss = addStrl_D4[i];
+                                    string ss = addStrInternal_D4[i];
                                     sb.Append(string.Format("add outgoingrights {0},", ss));
                                 }
                                 result = sb.ToString();
