@@ -456,8 +456,6 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
                 {
                     if (levelCodes != null && levelCodes.Length >= 4)
                     {
-                        // This builder is never read. Only result is returned.
-                        StringBuilder sb = new StringBuilder();
                         switch (TelephoneTrafficType)
                         {
                             case "内线":
