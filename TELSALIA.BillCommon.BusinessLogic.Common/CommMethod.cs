@@ -18,7 +18,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.Common
 
         /// <summary>
         /// 把字符串按指定字符集编码，再把每个字节写成两位十六进制。
-        /// 调用方的第三个参数含义无法从代码中看出，这里取最直接的理解：true 为大写字母，false 为小写字母。
+        /// 第三个参数为 true 时用大写字母，false 时用小写字母。
         /// 例:ToHex("4","utf-8",true) 得 "34"。
         /// </summary>
         public static string ToHex(string s, string charset, bool isUpper)
