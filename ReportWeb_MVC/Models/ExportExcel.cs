@@ -81,8 +81,7 @@ namespace ReportWeb_MVC.Models
             //当结束阶段，删除文件
             try
             {
-                string filePath = _filePath + "\\" + _fileName;
-                File.Delete(filePath);
+                File.Delete(_filePath + "\\" + _fileName);
             }
             catch
             {
@@ -128,9 +127,7 @@ namespace ReportWeb_MVC.Models
                     // The Temp folder is created under the application root through
                     // Server.MapPath. The output still goes to _filePath, which callers are
                     // expected to point at that folder.
-                    bool b = CreateDirectory("~\\Temp");
-
-                    if (!b)
+                    if (!CreateDirectory("~\\Temp"))
                     {
                         strReturn = (language == "EN") ? "Temp file creation failed" : "创建Temp文件失败";
 
@@ -139,11 +136,10 @@ namespace ReportWeb_MVC.Models
 
                     List<string> listFilePath = new List<string>();
                     List<string> listFileName = new List<string>();
-                    DateTime nowTime = DateTime.Now;
                     // The date stamp has day resolution only, so the intermediate files on disk
                     // also get workName, one per export: two exports with the same FileName on the
                     // same day do not share them. The names inside the zip keep the date stamp.
-                    string namenowTime = nowTime.ToString("yyyyMMdd");
+                    string dateStamp = DateTime.Now.ToString("yyyyMMdd");
                     string workName = Guid.NewGuid().ToString("N");
 
 
@@ -152,11 +148,9 @@ namespace ReportWeb_MVC.Models
                     // text is appended as-is after the last row.
                     if (type == 4)
                     {
-                        string filePath1 = "";
+                        string txtFilePath = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + dateStamp + ".txt";
 
-                        filePath1 = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + namenowTime + ".txt";
-
-                        using (StreamWriter sw = new StreamWriter(filePath1, false))
+                        using (StreamWriter sw = new StreamWriter(txtFilePath, false))
                         {
                             try
                             {
@@ -193,30 +187,27 @@ namespace ReportWeb_MVC.Models
 
                         }
 
-                        listFilePath.Add(filePath1);
-                        listFileName.Add(_fileName.Replace(".xls", "") + namenowTime + ".txt");
+                        listFilePath.Add(txtFilePath);
+                        listFileName.Add(_fileName.Replace(".xls", "") + dateStamp + ".txt");
 
 
-                        DateTime dateTime = DateTime.Now;
                         // Zip names come from DateTime.Ticks, which gives one name per 100 ns.
                         // That keeps repeated exports in the same folder apart, unlike the
                         // date-stamped inner files.
-                        long tricks = dateTime.Ticks;
-                        string tricksStr = tricks.ToString();
+                        string ticks = DateTime.Now.Ticks.ToString();
 
-                        ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + tricksStr + ".zip", 9);
+                        ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + ticks + ".zip", 9);
                         //删除源文件
                         foreach (var item in listFilePath)
                         {
                             File.Delete(item);
                         }
 
-                        strReturn = _filePath + "\\" + tricksStr + ".zip";
+                        strReturn = _filePath + "\\" + ticks + ".zip";
                         return 0;
                     }
                     else if (type != 1)
                     {
-                        string filePath1 = _filePath;
                         string filePathnew = "";
                         // Type 3 makes one workbook file per department, and per page inside that
                         // department. Type 2 pages the whole table first and then splits each page
@@ -335,18 +326,18 @@ namespace ReportWeb_MVC.Models
                                     int totalPage = getTotalPage(table.Rows.Count, _size);
                                     for (int i = 1; i <= totalPage; i++)
                                     {
-                                        DataTable itable = getOnePageTable(table, i, (_size));
+                                        DataTable itable = getOnePageTable(table, i, _size);
                                         // Output name pattern (in the zip; on disk workName goes first):
                                         // department-baseNameyyyyMMdd_page.xls. For example,
                                         // department A with FileName report.xls on page 2 gives
                                         // "A-report20240101_2.xls". The department name goes
                                         // straight into the file name, so it must be valid in a
                                         // path.
-                                        filePathnew = string.Format("{0}/{5}{1}-{2}{3}_{4}.xls", filePath1, tableName.ToString(), _fileName.Replace(".xls", ""), namenowTime, i.ToString(), workName);
+                                        filePathnew = string.Format("{0}/{5}{1}-{2}{3}_{4}.xls", _filePath, tableName, _fileName.Replace(".xls", ""), dateStamp, i.ToString(), workName);
 
 
                                         listFilePath.Add(filePathnew);
-                                        listFileName.Add(string.Format("{0}-{1}{2}_{3}.xls", tableName.ToString(), _fileName.Replace(".xls", ""), namenowTime, i.ToString()));
+                                        listFileName.Add(string.Format("{0}-{1}{2}_{3}.xls", tableName, _fileName.Replace(".xls", ""), dateStamp, i.ToString()));
                                         // Type 3 passed here means the workbook is only saved to
                                         // disk; nothing is written to the response.
                                         this.WorkSave(filePathnew, itable, 3, language, datetime_range);
@@ -354,16 +345,14 @@ namespace ReportWeb_MVC.Models
                                 }
 
                             }
-                            DateTime dateTime = DateTime.Now;
-                            long tricks = dateTime.Ticks;
-                            string tricksStr = tricks.ToString();
-                            ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + tricksStr + ".zip", 9);
+                            string ticks = DateTime.Now.Ticks.ToString();
+                            ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + ticks + ".zip", 9);
                             //删除源文件
                             foreach (var item in listFilePath)
                             {
                                 File.Delete(item);
                             }
-                            strReturn = _filePath + "\\" + tricksStr + ".zip";
+                            strReturn = _filePath + "\\" + ticks + ".zip";
                             return 0;
                         }
                         else
@@ -375,11 +364,11 @@ namespace ReportWeb_MVC.Models
                                 // Paging happens before the department split in this branch. A
                                 // department that spans a page boundary therefore appears on a
                                 // sheet in each of the two workbooks.
-                                itable = getOnePageTable(datatable, i, (_size));
-                                filePathnew = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls";
+                                itable = getOnePageTable(datatable, i, _size);
+                                filePathnew = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls";
 
                                 listFilePath.Add(filePathnew);
-                                listFileName.Add(string.Format("{0}{1}_{2}.xls", _fileName.Replace(".xls", ""), namenowTime, i.ToString()));
+                                listFileName.Add(string.Format("{0}{1}_{2}.xls", _fileName.Replace(".xls", ""), dateStamp, i.ToString()));
 
                                 //------------拆分-----\\
 
@@ -449,16 +438,14 @@ namespace ReportWeb_MVC.Models
                                 //------------拆分-----\\
 
                             }
-                            DateTime dateTime = DateTime.Now;
-                            long tricks = dateTime.Ticks;
-                            string tricksStr = tricks.ToString();
-                            ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + tricksStr + ".zip", 9);
+                            string ticks = DateTime.Now.Ticks.ToString();
+                            ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + ticks + ".zip", 9);
                             //删除源文件
                             foreach (var item in listFilePath)
                             {
                                 File.Delete(item);
                             }
-                            strReturn = _filePath + "\\" + tricksStr + ".zip";
+                            strReturn = _filePath + "\\" + ticks + ".zip";
 
                             return 0;
                         }
@@ -473,25 +460,23 @@ namespace ReportWeb_MVC.Models
                         string filePath1 = "";
                         for (int i = 1; i <= totalPage; i++)
                         {
-                            itable = getOnePageTable(datatable, i, (_size));
-                            filePath1 = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls";
+                            itable = getOnePageTable(datatable, i, _size);
+                            filePath1 = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls";
 
                             listFilePath.Add(filePath1);
-                            listFileName.Add(_fileName.Replace(".xls", "") + namenowTime + "_" + i.ToString() + ".xls");
+                            listFileName.Add(_fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls");
 
                             this.WorkSave(filePath1, itable, 3, language, datetime_range, null);
 
                         }
-                        DateTime dateTime = DateTime.Now;
-                        long tricks = dateTime.Ticks;
-                        string tricksStr = tricks.ToString();
-                        ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + tricksStr + ".zip", 9);
+                        string ticks = DateTime.Now.Ticks.ToString();
+                        ZipFileMain(listFilePath.ToArray(), listFileName.ToArray(), _filePath + "\\" + ticks + ".zip", 9);
                         //删除源文件
                         foreach (var item in listFilePath)
                         {
                             File.Delete(item);
                         }
-                        strReturn = _filePath + "\\" + tricksStr + ".zip";
+                        strReturn = _filePath + "\\" + ticks + ".zip";
                         return 0;
                     }
 
@@ -544,9 +529,7 @@ namespace ReportWeb_MVC.Models
             {
                 try
                 {
-                    bool b = CreateDirectory("~\\Temp");
-
-                    if (!b)
+                    if (!CreateDirectory("~\\Temp"))
                     {
                         strReturn = (language == "EN") ? "Temp file creation failed" : "创建Temp文件失败";
 
@@ -554,10 +537,9 @@ namespace ReportWeb_MVC.Models
                     }
 
 
-                    DateTime nowTime = DateTime.Now;
-                    string namenowTime = nowTime.ToString("yyyyMMdd");
+                    string dateStamp = DateTime.Now.ToString("yyyyMMdd");
 
-                    string filePath1 = _filePath + "\\" + _fileName.Replace(".xls", "") + namenowTime + ".xls";
+                    string filePath1 = _filePath + "\\" + _fileName.Replace(".xls", "") + dateStamp + ".xls";
 
                     this.WorkSave_BBC(filePath1, datatable);
 
@@ -882,8 +864,7 @@ namespace ReportWeb_MVC.Models
             // Rounds up to whole pages, so a partial last page still counts. With pageSize 65000,
             // 130000 rows give 2 pages and 130001 rows give 3. Zero rows give 0 pages, so callers'
             // page loops never run on an empty table.
-            int tPage = totalCount % pageSize > 0 ? totalCount / pageSize + 1 : totalCount / pageSize;
-            return tPage;
+            return totalCount % pageSize > 0 ? totalCount / pageSize + 1 : totalCount / pageSize;
         }
 
 
@@ -986,7 +967,7 @@ namespace ReportWeb_MVC.Models
                     // set on the entry before it is written.
                     byte[] buffer = new byte[fs.Length];
                     fs.Read(buffer, 0, buffer.Length);
-                    ZipEntry entry = new ZipEntry(fileName[i].ToString())
+                    ZipEntry entry = new ZipEntry(fileName[i])
                     {
                         DateTime = DateTime.Now,
                         Size = fs.Length
