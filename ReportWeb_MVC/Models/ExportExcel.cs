@@ -208,7 +208,7 @@ namespace ReportWeb_MVC.Models
                     }
                     else if (type != 1)
                     {
-                        string filePathnew = "";
+                        string pageFilePath = "";
                         // Type 3 makes one workbook file per department, and per page inside that
                         // department. Type 2 pages the whole table first and then splits each page
                         // into one sheet per department.
@@ -227,13 +227,13 @@ namespace ReportWeb_MVC.Models
                                     // depends on the language, so a table whose columns do not
                                     // match the language throws here and the outer catch reports
                                     // it. The totals row is left out of every group.
-                                    string departmentId = row["DepartmentName"].ToString();
-                                    if (departmentId != "Total")
+                                    string departmentName = row["DepartmentName"].ToString();
+                                    if (departmentName != "Total")
                                     {
                                         DataTable newDataTable = null;
-                                        if (htFile.ContainsKey(departmentId))
+                                        if (htFile.ContainsKey(departmentName))
                                         {
-                                            newDataTable = htFile[departmentId] as DataTable;
+                                            newDataTable = htFile[departmentName] as DataTable;
                                         }
                                         else
                                         {
@@ -241,7 +241,7 @@ namespace ReportWeb_MVC.Models
                                             // but no rows. ItemArray then copies the values into a
                                             // new row, so the source table is not changed.
                                             newDataTable = datatable.Clone();
-                                            htFile[departmentId] = newDataTable;
+                                            htFile[departmentName] = newDataTable;
 
                                         }
 
@@ -258,18 +258,18 @@ namespace ReportWeb_MVC.Models
                                 for (int i = 0, isize = datatable.Rows.Count; i < isize; i++)
                                 {
                                     DataRow row = datatable.Rows[i];
-                                    string departmentId = row["部门名称"].ToString();
-                                    if (departmentId != "合计")
+                                    string departmentName = row["部门名称"].ToString();
+                                    if (departmentName != "合计")
                                     {
                                         DataTable newDataTable = null;
-                                        if (htFile.ContainsKey(departmentId))
+                                        if (htFile.ContainsKey(departmentName))
                                         {
-                                            newDataTable = htFile[departmentId] as DataTable;
+                                            newDataTable = htFile[departmentName] as DataTable;
                                         }
                                         else
                                         {
                                             newDataTable = datatable.Clone();
-                                            htFile[departmentId] = newDataTable;
+                                            htFile[departmentName] = newDataTable;
 
                                         }
 
@@ -326,21 +326,21 @@ namespace ReportWeb_MVC.Models
                                     int totalPage = getTotalPage(table.Rows.Count, _size);
                                     for (int i = 1; i <= totalPage; i++)
                                     {
-                                        DataTable itable = getOnePageTable(table, i, _size);
+                                        DataTable pageTable = getOnePageTable(table, i, _size);
                                         // Output name pattern (in the zip; on disk workName goes first):
                                         // department-baseNameyyyyMMdd_page.xls. For example,
                                         // department A with FileName report.xls on page 2 gives
                                         // "A-report20240101_2.xls". The department name goes
                                         // straight into the file name, so it must be valid in a
                                         // path.
-                                        filePathnew = string.Format("{0}/{5}{1}-{2}{3}_{4}.xls", _filePath, tableName, _fileName.Replace(".xls", ""), dateStamp, i.ToString(), workName);
+                                        pageFilePath = string.Format("{0}/{5}{1}-{2}{3}_{4}.xls", _filePath, tableName, _fileName.Replace(".xls", ""), dateStamp, i.ToString(), workName);
 
 
-                                        listFilePath.Add(filePathnew);
+                                        listFilePath.Add(pageFilePath);
                                         listFileName.Add(string.Format("{0}-{1}{2}_{3}.xls", tableName, _fileName.Replace(".xls", ""), dateStamp, i.ToString()));
                                         // Type 3 passed here means the workbook is only saved to
                                         // disk; nothing is written to the response.
-                                        this.WorkSave(filePathnew, itable, 3, language, datetime_range);
+                                        this.WorkSave(pageFilePath, pageTable, 3, language, datetime_range);
                                     }
                                 }
 
@@ -358,16 +358,16 @@ namespace ReportWeb_MVC.Models
                         else
                         {
                             int totalPage = getTotalPage(datatable.Rows.Count, _size);
-                            DataTable itable;
+                            DataTable pageTable;
                             for (int i = 1; i <= totalPage; i++)
                             {
                                 // Paging happens before the department split in this branch. A
                                 // department that spans a page boundary therefore appears on a
                                 // sheet in each of the two workbooks.
-                                itable = getOnePageTable(datatable, i, _size);
-                                filePathnew = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls";
+                                pageTable = getOnePageTable(datatable, i, _size);
+                                pageFilePath = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls";
 
-                                listFilePath.Add(filePathnew);
+                                listFilePath.Add(pageFilePath);
                                 listFileName.Add(string.Format("{0}{1}_{2}.xls", _fileName.Replace(".xls", ""), dateStamp, i.ToString()));
 
                                 //------------拆分-----\\
@@ -377,21 +377,21 @@ namespace ReportWeb_MVC.Models
                                 if (language == "EN")
                                 {
                                     //循环数据集，生成对应的数据表
-                                    for (int j = 0, jsize = itable.Rows.Count; j < jsize; j++)
+                                    for (int j = 0, jsize = pageTable.Rows.Count; j < jsize; j++)
                                     {
-                                        DataRow row = itable.Rows[j];
-                                        string departmentId = row["DepartmentName"].ToString();
-                                        if (departmentId != "Total")
+                                        DataRow row = pageTable.Rows[j];
+                                        string departmentName = row["DepartmentName"].ToString();
+                                        if (departmentName != "Total")
                                         {
                                             DataTable newDataTable = null;
-                                            if (htFile.ContainsKey(departmentId))
+                                            if (htFile.ContainsKey(departmentName))
                                             {
-                                                newDataTable = htFile[departmentId] as DataTable;
+                                                newDataTable = htFile[departmentName] as DataTable;
                                             }
                                             else
                                             {
-                                                newDataTable = itable.Clone();
-                                                htFile[departmentId] = newDataTable;
+                                                newDataTable = pageTable.Clone();
+                                                htFile[departmentName] = newDataTable;
 
                                             }
 
@@ -405,21 +405,21 @@ namespace ReportWeb_MVC.Models
                                 else
                                 {
                                     //循环数据集，生成对应的数据表
-                                    for (int j = 0, jsize = itable.Rows.Count; j < jsize; j++)
+                                    for (int j = 0, jsize = pageTable.Rows.Count; j < jsize; j++)
                                     {
-                                        DataRow row = itable.Rows[j];
-                                        string departmentId = row["部门名称"].ToString();
-                                        if (departmentId != "合计")
+                                        DataRow row = pageTable.Rows[j];
+                                        string departmentName = row["部门名称"].ToString();
+                                        if (departmentName != "合计")
                                         {
                                             DataTable newDataTable = null;
-                                            if (htFile.ContainsKey(departmentId))
+                                            if (htFile.ContainsKey(departmentName))
                                             {
-                                                newDataTable = htFile[departmentId] as DataTable;
+                                                newDataTable = htFile[departmentName] as DataTable;
                                             }
                                             else
                                             {
-                                                newDataTable = itable.Clone();
-                                                htFile[departmentId] = newDataTable;
+                                                newDataTable = pageTable.Clone();
+                                                htFile[departmentName] = newDataTable;
 
                                             }
 
@@ -434,7 +434,7 @@ namespace ReportWeb_MVC.Models
                                 // The empty DataTable only feeds the column-span fallback in
                                 // WorkSave, which then merges the date cell across 6 columns. The
                                 // actual sheets come from htFile, one per department.
-                                this.WorkSave(filePathnew, new DataTable(), 3, language, datetime_range, htFile);
+                                this.WorkSave(pageFilePath, new DataTable(), 3, language, datetime_range, htFile);
                                 //------------拆分-----\\
 
                             }
@@ -456,17 +456,17 @@ namespace ReportWeb_MVC.Models
                         // is paged into workbooks of at most _size rows each, with no department
                         // split.
                         int totalPage = getTotalPage(datatable.Rows.Count, _size);
-                        DataTable itable;
-                        string filePath1 = "";
+                        DataTable pageTable;
+                        string pageFilePath = "";
                         for (int i = 1; i <= totalPage; i++)
                         {
-                            itable = getOnePageTable(datatable, i, _size);
-                            filePath1 = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls";
+                            pageTable = getOnePageTable(datatable, i, _size);
+                            pageFilePath = _filePath + "\\" + workName + _fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls";
 
-                            listFilePath.Add(filePath1);
+                            listFilePath.Add(pageFilePath);
                             listFileName.Add(_fileName.Replace(".xls", "") + dateStamp + "_" + i.ToString() + ".xls");
 
-                            this.WorkSave(filePath1, itable, 3, language, datetime_range, null);
+                            this.WorkSave(pageFilePath, pageTable, 3, language, datetime_range, null);
 
                         }
                         string ticks = DateTime.Now.Ticks.ToString();
@@ -539,11 +539,11 @@ namespace ReportWeb_MVC.Models
 
                     string dateStamp = DateTime.Now.ToString("yyyyMMdd");
 
-                    string filePath1 = _filePath + "\\" + _fileName.Replace(".xls", "") + dateStamp + ".xls";
+                    string xlsFilePath = _filePath + "\\" + _fileName.Replace(".xls", "") + dateStamp + ".xls";
 
-                    this.WorkSave_BBC(filePath1, datatable);
+                    this.WorkSave_BBC(xlsFilePath, datatable);
 
-                    return filePath1;
+                    return xlsFilePath;
 
                 }
                 catch (Exception ex)
@@ -566,19 +566,19 @@ namespace ReportWeb_MVC.Models
         /// <summary>
         /// 保存xls
         /// </summary>
-        /// <param name="filedName"></param>
+        /// <param name="filePath"></param>
         /// <param name="datatable"></param>
         /// <param name="type">3：是转存文件，不下载；其他：直接下载</param>
-        private void WorkSave(string filedName, DataTable datatable, int type, string language, string datetime_range, Hashtable hashtable = null)
+        private void WorkSave(string filePath, DataTable datatable, int type, string language, string datetime_range, Hashtable hashtable = null)
         {
-            string Number = (language == "EN") ? "Number" : "序号";
-            string Total = (language == "EN") ? "Total" : "合计";
+            string numberColumn = (language == "EN") ? "Number" : "序号";
+            string totalLabel = (language == "EN") ? "Total" : "合计";
             Workbook excel = new Workbook();
-            Aspose.Cells.Style style = excel.Styles[excel.Styles.Add()];//新增样式
-            style.HorizontalAlignment = TextAlignmentType.Center;//文字居中
-            style.ForegroundColor = System.Drawing.Color.FromArgb(153, 204, 0);//背景颜色
-            style.Pattern = BackgroundType.Solid;//单元格填充模式
-            style.Font.IsBold = true;//加粗
+            Aspose.Cells.Style headerStyle = excel.Styles[excel.Styles.Add()];//新增样式
+            headerStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
+            headerStyle.ForegroundColor = System.Drawing.Color.FromArgb(153, 204, 0);//背景颜色
+            headerStyle.Pattern = BackgroundType.Solid;//单元格填充模式
+            headerStyle.Font.IsBold = true;//加粗
 
             Aspose.Cells.Style mainStyle = excel.Styles[excel.Styles.Add()];//新增样式
             mainStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
@@ -610,7 +610,7 @@ namespace ReportWeb_MVC.Models
                     DataColumn col = datatable.Columns[i];
                     string columnName = col.Caption ?? col.ColumnName;
                     excel.Worksheets[0].Cells[rowCount, i].PutValue(columnName);
-                    excel.Worksheets[0].Cells[rowCount, i].Style = style;
+                    excel.Worksheets[0].Cells[rowCount, i].Style = headerStyle;
                 }
 
                 rowCount++;
@@ -621,7 +621,7 @@ namespace ReportWeb_MVC.Models
                         excel.Worksheets[0].Cells[rowCount, i].PutValue(row[i].ToString());
                         // A row is styled as a footer when any of its first three cells holds the
                         // totals label. This needs at least three columns, or the indexer throws.
-                        if (row[0].ToString() == Total || row[1].ToString() == Total || row[2].ToString() == Total)
+                        if (row[0].ToString() == totalLabel || row[1].ToString() == totalLabel || row[2].ToString() == totalLabel)
                         {
                             excel.Worksheets[0].Cells[rowCount, i].Style = footStyle;
                         }
@@ -649,7 +649,7 @@ namespace ReportWeb_MVC.Models
                 // 2, which keeps both the caption and the header visible.
                 excel.Worksheets[0].FreezePanes(2, 0, 2, datatable.Columns.Count);
                 excel.Worksheets[0].Cells.Merge(0, 0, 1, datetimerangeColSpan);
-                excel.Save(filedName);
+                excel.Save(filePath);
 
             }
             else
@@ -662,18 +662,18 @@ namespace ReportWeb_MVC.Models
                 {
                     if (keyName.Trim().Length > 0)
                     {
-                        DataTable itable = hashtable[keyName] as DataTable;
+                        DataTable departmentTable = hashtable[keyName] as DataTable;
 
 
-                        for (int i = 0; i < itable.Rows.Count; i++)
+                        for (int i = 0; i < departmentTable.Rows.Count; i++)
                         {
                             // This repeats the per-group renumbering for tables that arrive
                             // through the hashtable, so sheet numbering always starts at 1.
-                            if (itable.Columns.Contains(Number))
+                            if (departmentTable.Columns.Contains(numberColumn))
                             {
-                                if (itable.Rows[i][Number].ToString() != Total)
+                                if (departmentTable.Rows[i][numberColumn].ToString() != totalLabel)
                                 {
-                                    itable.Rows[i][Number] = i + 1;
+                                    departmentTable.Rows[i][numberColumn] = i + 1;
                                 }
                             }
 
@@ -690,24 +690,24 @@ namespace ReportWeb_MVC.Models
 
 
                         int rowCount = 1;
-                        for (int i = 0; i < itable.Columns.Count; i++)
+                        for (int i = 0; i < departmentTable.Columns.Count; i++)
                         {
-                            DataColumn col = itable.Columns[i];
+                            DataColumn col = departmentTable.Columns[i];
                             string columnName = col.Caption ?? col.ColumnName;
                             excel.Worksheets[keyName].Cells[rowCount, i].PutValue(columnName);
-                            excel.Worksheets[keyName].Cells[rowCount, i].Style = style;
+                            excel.Worksheets[keyName].Cells[rowCount, i].Style = headerStyle;
                         }
 
                         rowCount++;
-                        foreach (DataRow row in itable.Rows)
+                        foreach (DataRow row in departmentTable.Rows)
                         {
-                            for (int i = 0; i < itable.Columns.Count; i++)
+                            for (int i = 0; i < departmentTable.Columns.Count; i++)
                             {
                                 excel.Worksheets[keyName].Cells[rowCount, i].PutValue(row[i].ToString());
                                 // In department sheets only the first column is checked for the
                                 // totals label, unlike the three-column check used for the
                                 // single-sheet layout.
-                                if (row[0].ToString() == Total)
+                                if (row[0].ToString() == totalLabel)
                                 {
                                     excel.Worksheets[keyName].Cells[rowCount, i].Style = footStyle;
                                 }
@@ -723,20 +723,20 @@ namespace ReportWeb_MVC.Models
 
 
                         //自动适应宽度
-                        for (int i = 1; i < itable.Columns.Count; i++)
+                        for (int i = 1; i < departmentTable.Columns.Count; i++)
                         {
                             excel.Worksheets[keyName].AutoFitColumn(i, 0, 150);
                         }
-                        excel.Worksheets[keyName].FreezePanes(1, 0, 1, itable.Columns.Count);
+                        excel.Worksheets[keyName].FreezePanes(1, 0, 1, departmentTable.Columns.Count);
 
 
 
-                        excel.Worksheets[keyName].FreezePanes(2, 0, 2, itable.Columns.Count);
+                        excel.Worksheets[keyName].FreezePanes(2, 0, 2, departmentTable.Columns.Count);
                         excel.Worksheets[keyName].Cells.Merge(0, 0, 1, datetimerangeColSpan);
                     }
 
                 }
-                excel.Save(filedName);
+                excel.Save(filePath);
             }
 
             if (type != 3)
@@ -754,11 +754,11 @@ namespace ReportWeb_MVC.Models
                 response.AddHeader("content-disposition", "attachment;filename=" + HttpUtility.UrlEncode(_fileName, Encoding.UTF8));
                 response.ContentType = "application/octet-stream";
                 //输出文件内容
-                response.BinaryWrite(System.IO.File.ReadAllBytes(filedName));
+                response.BinaryWrite(System.IO.File.ReadAllBytes(filePath));
 
                 // The whole file has already been copied into the response buffer, so it can be
                 // deleted before End sends the response.
-                File.Delete(filedName);
+                File.Delete(filePath);
 
                 // Response.End throws ThreadAbortException to stop the request. Any caller's code
                 // after this point does not run.
@@ -772,16 +772,16 @@ namespace ReportWeb_MVC.Models
         /// <summary>
         /// 保存xls（特殊导出，导出所有数据到一个表格，而且不拆分）
         /// </summary>
-        /// <param name="filedName"></param>
+        /// <param name="filePath"></param>
         /// <param name="datatable"></param>
-        private void WorkSave_BBC(string filedName, DataTable datatable)
+        private void WorkSave_BBC(string filePath, DataTable datatable)
         {
             Workbook excel = new Workbook();
-            Aspose.Cells.Style style = excel.Styles[excel.Styles.Add()];//新增样式
-            style.HorizontalAlignment = TextAlignmentType.Center;//文字居中
-            style.ForegroundColor = System.Drawing.Color.FromArgb(153, 204, 0);//背景颜色
-            style.Pattern = BackgroundType.Solid;//单元格填充模式
-            style.Font.IsBold = true;//加粗
+            Aspose.Cells.Style headerStyle = excel.Styles[excel.Styles.Add()];//新增样式
+            headerStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
+            headerStyle.ForegroundColor = System.Drawing.Color.FromArgb(153, 204, 0);//背景颜色
+            headerStyle.Pattern = BackgroundType.Solid;//单元格填充模式
+            headerStyle.Font.IsBold = true;//加粗
 
             Aspose.Cells.Style mainStyle = excel.Styles[excel.Styles.Add()];//新增样式
             mainStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
@@ -795,7 +795,7 @@ namespace ReportWeb_MVC.Models
                 DataColumn col = datatable.Columns[i];
                 string columnName = col.Caption ?? col.ColumnName;
                 excel.Worksheets[0].Cells[rowCount, i].PutValue(columnName);
-                excel.Worksheets[0].Cells[rowCount, i].Style = style;
+                excel.Worksheets[0].Cells[rowCount, i].Style = headerStyle;
             }
 
             rowCount++;
@@ -815,7 +815,7 @@ namespace ReportWeb_MVC.Models
                 excel.Worksheets[0].AutoFitColumn(i, 0, 150);
             }
             excel.Worksheets[0].FreezePanes(1, 0, 1, datatable.Columns.Count);
-            excel.Save(filedName);
+            excel.Save(filePath);
         }
 
         /// <summary>
@@ -953,9 +953,9 @@ namespace ReportWeb_MVC.Models
 
         public void ZipFileMain(string[] filenames, string[] fileName, string name, int Level)
         {
-            ZipOutputStream s = new ZipOutputStream(System.IO.File.Create(name));
+            ZipOutputStream zipStream = new ZipOutputStream(System.IO.File.Create(name));
             ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
-            s.SetLevel(Level);  //压缩质量和压缩速度的平衡点
+            zipStream.SetLevel(Level);  //压缩质量和压缩速度的平衡点
 
             try
             {
@@ -977,8 +977,8 @@ namespace ReportWeb_MVC.Models
                     crc.Reset();
                     crc.Update(buffer);
                     entry.Crc = crc.Value;
-                    s.PutNextEntry(entry);
-                    s.Write(buffer, 0, buffer.Length);
+                    zipStream.PutNextEntry(entry);
+                    zipStream.Write(buffer, 0, buffer.Length);
                     i++;
                 }
             }
@@ -986,8 +986,8 @@ namespace ReportWeb_MVC.Models
             {
                 // Finish writes the zip central directory even if an entry failed. Without it the
                 // archive cannot be read.
-                s.Finish();
-                s.Close();
+                zipStream.Finish();
+                zipStream.Close();
 
             }
         }
