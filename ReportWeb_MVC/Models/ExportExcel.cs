@@ -574,16 +574,16 @@ namespace ReportWeb_MVC.Models
             string numberColumn = (language == "EN") ? "Number" : "序号";
             string totalLabel = (language == "EN") ? "Total" : "合计";
             Workbook excel = new Workbook();
-            Aspose.Cells.Style headerStyle = excel.Styles[excel.Styles.Add()];//新增样式
+            Style headerStyle = excel.Styles[excel.Styles.Add()];//新增样式
             headerStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
-            headerStyle.ForegroundColor = System.Drawing.Color.FromArgb(153, 204, 0);//背景颜色
+            headerStyle.ForegroundColor = Color.FromArgb(153, 204, 0);//背景颜色
             headerStyle.Pattern = BackgroundType.Solid;//单元格填充模式
             headerStyle.Font.IsBold = true;//加粗
 
-            Aspose.Cells.Style mainStyle = excel.Styles[excel.Styles.Add()];//新增样式
+            Style mainStyle = excel.Styles[excel.Styles.Add()];//新增样式
             mainStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
 
-            Aspose.Cells.Style footStyle = excel.Styles[excel.Styles.Add()];//新增样式
+            Style footStyle = excel.Styles[excel.Styles.Add()];//新增样式
             footStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
             footStyle.Font.IsBold = true;//加粗
 
@@ -754,7 +754,7 @@ namespace ReportWeb_MVC.Models
                 response.AddHeader("content-disposition", "attachment;filename=" + HttpUtility.UrlEncode(_fileName, Encoding.UTF8));
                 response.ContentType = "application/octet-stream";
                 //输出文件内容
-                response.BinaryWrite(System.IO.File.ReadAllBytes(filePath));
+                response.BinaryWrite(File.ReadAllBytes(filePath));
 
                 // The whole file has already been copied into the response buffer, so it can be
                 // deleted before End sends the response.
@@ -777,13 +777,13 @@ namespace ReportWeb_MVC.Models
         private void WorkSave_BBC(string filePath, DataTable datatable)
         {
             Workbook excel = new Workbook();
-            Aspose.Cells.Style headerStyle = excel.Styles[excel.Styles.Add()];//新增样式
+            Style headerStyle = excel.Styles[excel.Styles.Add()];//新增样式
             headerStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
-            headerStyle.ForegroundColor = System.Drawing.Color.FromArgb(153, 204, 0);//背景颜色
+            headerStyle.ForegroundColor = Color.FromArgb(153, 204, 0);//背景颜色
             headerStyle.Pattern = BackgroundType.Solid;//单元格填充模式
             headerStyle.Font.IsBold = true;//加粗
 
-            Aspose.Cells.Style mainStyle = excel.Styles[excel.Styles.Add()];//新增样式
+            Style mainStyle = excel.Styles[excel.Styles.Add()];//新增样式
             mainStyle.HorizontalAlignment = TextAlignmentType.Center;//文字居中
 
 
@@ -876,7 +876,7 @@ namespace ReportWeb_MVC.Models
         /// <param name="paths">要删除的临时文件地址</param>
         private void DownloadFile(string fileName, string filePath, string[] paths)
         {
-            System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath);
+            FileInfo fileInfo = new FileInfo(filePath);
             //以字符流的形式下载文件
 
 
@@ -897,11 +897,11 @@ namespace ReportWeb_MVC.Models
             // thread.
             response.Flush();
             //删除本地临时文件压缩包
-            System.IO.File.Delete(filePath);
+            File.Delete(filePath);
             //删除本地临时文件（excel）
             foreach (string path in paths)
             {
-                System.IO.File.Delete(path);
+                File.Delete(path);
             }
 
             response.End();
@@ -916,7 +916,7 @@ namespace ReportWeb_MVC.Models
         /// <param name="filePath">传输文件路径</param>
         public void DownloadFile(string fileName, string filePath)
         {
-            System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath);
+            FileInfo fileInfo = new FileInfo(filePath);
             //以字符流的形式下载文件
 
 
@@ -935,7 +935,7 @@ namespace ReportWeb_MVC.Models
             response.WriteFile(fileInfo.FullName);
             response.Flush();
             //删除本地临时文件压缩包
-            System.IO.File.Delete(filePath);
+            File.Delete(filePath);
 
             response.End();
 
@@ -953,7 +953,7 @@ namespace ReportWeb_MVC.Models
 
         public void ZipFileMain(string[] filenames, string[] fileName, string name, int Level)
         {
-            ZipOutputStream zipStream = new ZipOutputStream(System.IO.File.Create(name));
+            ZipOutputStream zipStream = new ZipOutputStream(File.Create(name));
             ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
             zipStream.SetLevel(Level);  //压缩质量和压缩速度的平衡点
 
@@ -962,7 +962,7 @@ namespace ReportWeb_MVC.Models
                 int i = 0;
                 foreach (string file in filenames)
                 {
-                    System.IO.FileStream fs = System.IO.File.OpenRead(file);
+                    FileStream fs = File.OpenRead(file);
                     // Each source file is read whole into memory so that its CRC and size can be
                     // set on the entry before it is written.
                     byte[] buffer = new byte[fs.Length];
