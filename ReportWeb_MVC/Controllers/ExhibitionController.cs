@@ -58,10 +58,10 @@ namespace ReportWeb_MVC.Controllers
             // This is the first day of the current month at midnight. For 2014-07-15 10:20:30 it
             // gives 2014-07-01 00:00:00. The value is kept as a string because it is placed
             // straight into the filter text.
-            string dtstartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
+            string monthStartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
             // This is one second before the first day of next month. For July that gives
             // 2014-07-31 23:59:59, so both bounds of the month are inclusive.
-            string dtendTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
+            string monthEndTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
             string strExtensionNum = "";//判断是否有分机权限
             // An extension filter in the session wins over the employee filter, and an empty
             // extension filter counts as absent. Both values are added to the condition as they
@@ -83,7 +83,7 @@ namespace ReportWeb_MVC.Controllers
             }
             // This single month list is the only source for both the week figures and the month
             // figures below.
-            List<CallRecord> recordlist = callrecordManager.GetModelList(" CallDate>='" + dtstartTime + "'  and CallDate<='" + dtendTime + "'" + strExtensionNum);
+            List<CallRecord> recordlist = callrecordManager.GetModelList(" CallDate>='" + monthStartTime + "'  and CallDate<='" + monthEndTime + "'" + strExtensionNum);
             decimal monthsum = 0, monthssum = 0, monthgnsum = 0, monthgjsum = 0, monthipsum = 0, monthqtsum = 0, monthgatsum = 0;
             int monthRecordCount = 0, monthssumCount = 0, monthgnsumCount = 0, monthgjsumCount = 0, monthipsumCount = 0, monthgatsumCount = 0;
             // DayOfWeek counts Sunday as 0. Moving Sunday to 7 makes the week run from Monday (1)
@@ -250,8 +250,8 @@ namespace ReportWeb_MVC.Controllers
             DateTime dtStartTime, dtEndTime;
             StringBuilder str = new StringBuilder();
             DateTime dateTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            string dtstartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
-            string dtendTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
+            string monthStartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
+            string monthEndTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
             EmployeeManager employeeManager = new EmployeeManager();
             // Only extensions marked as team number or recording take part in the recording
             // figures. A call counts when either end is one of them.
@@ -287,7 +287,7 @@ namespace ReportWeb_MVC.Controllers
                 // Unlike JFLoad, the employee name filter is not appended here.
                 strExtensionNum = System.Web.HttpContext.Current.Session["EmployeeID_Authority"].ToString();
             }
-            List<CallRecord> recordlist = callrecordManager.GetModelList(" CallDate>='" + dtstartTime + "'  and CallDate<='" + dtendTime + "' and " + strCallDirection + strExtensionNum);
+            List<CallRecord> recordlist = callrecordManager.GetModelList(" CallDate>='" + monthStartTime + "'  and CallDate<='" + monthEndTime + "' and " + strCallDirection + strExtensionNum);
             int monthtime = 0;
             int monthsum = 0;
             int monthsstime = 0;
@@ -491,8 +491,8 @@ namespace ReportWeb_MVC.Controllers
         {
             DataTable zj = null, zjgn = null, hj = null;
             DateTime dateTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            string dtstartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
-            string dtendTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
+            string monthStartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
+            string monthEndTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
             string strExtensionNum = "";//判断是否有分机权限
             if (System.Web.HttpContext.Current.Session["ExtensionNum_Authority"] != null && System.Web.HttpContext.Current.Session["ExtensionNum_Authority"].ToString().Length > 0)
             {
@@ -504,14 +504,14 @@ namespace ReportWeb_MVC.Controllers
             }
             // SUM returns null when no rows match. The row then still exists with an empty charge,
             // which is why the charge cell is checked for empty below.
-            zj = callrecordManager.GetDataTable("SUM(Charge) as Charge ,count(CallRecordID) as IDCount", " (CallNumber in (select ExtensionNum from d_Employee where ExtensionType='客房') or ExtensionNum in (select ExtensionNum from d_Employee where ExtensionType='客房')) and CallDate>='" + dtstartTime + "'  and CallDate<='" + dtendTime + "'" + strExtensionNum);//获取酒店一月通过坐机拨打的的电话费用总和与拨打的次数                 
+            zj = callrecordManager.GetDataTable("SUM(Charge) as Charge ,count(CallRecordID) as IDCount", " (CallNumber in (select ExtensionNum from d_Employee where ExtensionType='客房') or ExtensionNum in (select ExtensionNum from d_Employee where ExtensionType='客房')) and CallDate>='" + monthStartTime + "'  and CallDate<='" + monthEndTime + "'" + strExtensionNum);//获取酒店一月通过坐机拨打的的电话费用总和与拨打的次数                 
 
-            zjgn = callrecordManager.GetDataTable("SUM(Charge) as Charge ,count(CallRecordID) as IDCount", " (CallNumber in (select ExtensionNum from d_Employee where ExtensionType!='客房') or ExtensionNum in (select ExtensionNum from d_Employee where ExtensionType!='客房')) and CallDate>='" + dtstartTime + "'  and CallDate<='" + dtendTime + "'" + strExtensionNum);//获取酒店一月通过工号拨打的的电话费用总和与拨打的次数
+            zjgn = callrecordManager.GetDataTable("SUM(Charge) as Charge ,count(CallRecordID) as IDCount", " (CallNumber in (select ExtensionNum from d_Employee where ExtensionType!='客房') or ExtensionNum in (select ExtensionNum from d_Employee where ExtensionType!='客房')) and CallDate>='" + monthStartTime + "'  and CallDate<='" + monthEndTime + "'" + strExtensionNum);//获取酒店一月通过工号拨打的的电话费用总和与拨打的次数
 
             // For wake-up records, the session's employee name value is appended as the filter. It
             // is not the extension or ID filter.
-            hj = wakeRecordManager.GetDataTable("  WakeDate>='" + dtstartTime + "' and WakeDate<='" + dtendTime + "'" + System.Web.HttpContext.Current.Session["EmployeeName_Authority"]);//获取酒店一月的叫醒次数
-            string WakeSuccessRate = "0";
+            hj = wakeRecordManager.GetDataTable("  WakeDate>='" + monthStartTime + "' and WakeDate<='" + monthEndTime + "'" + System.Web.HttpContext.Current.Session["EmployeeName_Authority"]);//获取酒店一月的叫醒次数
+            string wakeSuccessRate = "0";
             if (hj != null && hj.Rows.Count > 0)
             {
                 DataRow[] successRows = hj.Select(" WakeResult='成功'");
@@ -522,11 +522,11 @@ namespace ReportWeb_MVC.Controllers
                 {
                     // The rate is a whole-number percent and is truncated. For example, 2
                     // successes out of 3 gives 200/3 = 66%.
-                    WakeSuccessRate = ((dt.Rows.Count * 100) / hj.Rows.Count).ToString() + "%"; //叫醒告诉成功率 
+                    wakeSuccessRate = ((dt.Rows.Count * 100) / hj.Rows.Count).ToString() + "%"; //叫醒告诉成功率 
                 }
                 else
                 {
-                    WakeSuccessRate = "0%"; //叫醒告诉成功率 
+                    wakeSuccessRate = "0%"; //叫醒告诉成功率 
                 }
             }
 
@@ -544,7 +544,7 @@ namespace ReportWeb_MVC.Controllers
             var operatorTrafficManager = new OperatorTrafficManager();
             // The attendant traffic table is filtered on ReservedFile as a date range within the
             // month.
-            DataTable dtOpeatorTraffic = operatorTrafficManager.GetDataTable("ReservedFile>='" + dtstartTime + "' and ReservedFile<='" + dtendTime + "'");//接听总数 + 呼出总数
+            DataTable dtOperatorTraffic = operatorTrafficManager.GetDataTable("ReservedFile>='" + monthStartTime + "' and ReservedFile<='" + monthEndTime + "'");//接听总数 + 呼出总数
 
             string zjStr = "0,0";
             string zjgnStr = "0,0";
@@ -564,23 +564,23 @@ namespace ReportWeb_MVC.Controllers
             {
                 // This gives the wake-up count and success rate, for example "3,66%". With no
                 // records it stays "0,0%".
-                hjStr = hj.Rows.Count.ToString() + "," + WakeSuccessRate;
+                hjStr = hj.Rows.Count.ToString() + "," + wakeSuccessRate;
             }
-            if (dtOpeatorTraffic != null && dtOpeatorTraffic.Rows.Count > 0)
+            if (dtOperatorTraffic != null && dtOperatorTraffic.Rows.Count > 0)
             {
-                DataRow dr = dtOpeatorTraffic.NewRow();
+                DataRow dr = dtOperatorTraffic.NewRow();
                 int answerCount = 0;
                 int callOutCount = 0;
-                for (int i = 0; i < dtOpeatorTraffic.Rows.Count; i++)
+                for (int i = 0; i < dtOperatorTraffic.Rows.Count; i++)
                 {
                     int c;
                     // Values that do not parse as integers, including DBNull, are skipped rather
                     // than counted as zero errors.
-                    if (int.TryParse(dtOpeatorTraffic.Rows[i]["AnswerCount"].ToString(), out c))
+                    if (int.TryParse(dtOperatorTraffic.Rows[i]["AnswerCount"].ToString(), out c))
                     {
                         answerCount += c;
                     }
-                    if (int.TryParse(dtOpeatorTraffic.Rows[i]["CallOutCount"].ToString(), out c))
+                    if (int.TryParse(dtOperatorTraffic.Rows[i]["CallOutCount"].ToString(), out c))
                     {
                         callOutCount += c;
                     }
@@ -602,8 +602,8 @@ namespace ReportWeb_MVC.Controllers
             DateTime dtStartTime, dtEndTime;
             StringBuilder str = new StringBuilder();
             DateTime dateTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            string dtstartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
-            string dtendTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
+            string monthStartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
+            string monthEndTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
             string strExtensionNum = "";//判断是否有分机权限
             if (System.Web.HttpContext.Current.Session["ExtensionNum_Authority"] != null && System.Web.HttpContext.Current.Session["ExtensionNum_Authority"].ToString().Length > 0)
             {
@@ -615,7 +615,7 @@ namespace ReportWeb_MVC.Controllers
             }
             // The result has the same layout as the first two segments of JFLoad, minus the
             // monthly pairs.
-            List<CallRecord> recordlist = callrecordManager.GetModelList(" CallDate>='" + dtstartTime + "'  and CallDate<='" + dtendTime + "'" + strExtensionNum);
+            List<CallRecord> recordlist = callrecordManager.GetModelList(" CallDate>='" + monthStartTime + "'  and CallDate<='" + monthEndTime + "'" + strExtensionNum);
             decimal monthsum = 0, monthssum = 0, monthgnsum = 0, monthgjsum = 0, monthipsum = 0, monthqtsum = 0;
             int weekNum = Convert.ToInt16(dateTime.DayOfWeek);  //当前日期星期几
             if (weekNum == 0)
@@ -705,21 +705,21 @@ namespace ReportWeb_MVC.Controllers
             DateTime dtStartTime, dtEndTime;
             StringBuilder str = new StringBuilder();
             DateTime dateTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            string dtstartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
-            string dtendTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
+            string monthStartTime = dateTime.AddDays(1 - dateTime.Day).Date.ToString();//2014-07-01 - 2014-07-31
+            string monthEndTime = dateTime.AddDays(1 - dateTime.Day).Date.AddMonths(1).AddSeconds(-1).ToString();
 
             // Only records with SendResult=0 are counted. Totals add MsgCount, so one record can
             // contribute several messages.
-            List<HangUpSmsSendRecord> hangUpSmsRecordM = hangUpSmsSendRecordManager.GetModelList("SendResult=0 and SendDate>='" + dtstartTime + "' and SendDate<='" + dtendTime + "'");
-            int monthlysum = hangUpSmsRecordM.FindAll(delegate (HangUpSmsSendRecord hang)
+            List<HangUpSmsSendRecord> hangUpSmsRecords = hangUpSmsSendRecordManager.GetModelList("SendResult=0 and SendDate>='" + monthStartTime + "' and SendDate<='" + monthEndTime + "'");
+            int monthlysum = hangUpSmsRecords.FindAll(delegate (HangUpSmsSendRecord hang)
             {
                 return hang.CallDirection == "来电";
             }).Sum(h => h.MsgCount);
-            int monthloutsum = hangUpSmsRecordM.FindAll(delegate (HangUpSmsSendRecord hang)
+            int monthloutsum = hangUpSmsRecords.FindAll(delegate (HangUpSmsSendRecord hang)
             {
                 return hang.CallDirection == "去电";
             }).Sum(h => h.MsgCount);
-            int monthnoanswer = hangUpSmsRecordM.FindAll(delegate (HangUpSmsSendRecord hang)
+            int monthnoanswer = hangUpSmsRecords.FindAll(delegate (HangUpSmsSendRecord hang)
             {
                 return hang.CallDirection == "未接";
             }).Sum(h => h.MsgCount);
@@ -753,17 +753,17 @@ namespace ReportWeb_MVC.Controllers
             {
                 dtStartTime = Convert.ToDateTime(dateTime.AddDays(i - weekNum).ToString("yyy-MM-dd 00:00:00"));
                 dtEndTime = Convert.ToDateTime(dateTime.AddDays(i - weekNum).ToString("yyy-MM-dd 23:59:59"));
-                monthlysum = hangUpSmsRecordM.FindAll(delegate (HangUpSmsSendRecord hang)
+                monthlysum = hangUpSmsRecords.FindAll(delegate (HangUpSmsSendRecord hang)
                 {
                     // SendDate is a string. Empty values are skipped, and non-empty values must
                     // parse as dates or Convert throws.
                     return !string.IsNullOrEmpty(hang.SendDate) && Convert.ToDateTime(hang.SendDate) >= dtStartTime && Convert.ToDateTime(hang.SendDate) <= dtEndTime && hang.CallDirection == "来电";
                 }).Sum(h => h.MsgCount);
-                monthloutsum = hangUpSmsRecordM.FindAll(delegate (HangUpSmsSendRecord hang)
+                monthloutsum = hangUpSmsRecords.FindAll(delegate (HangUpSmsSendRecord hang)
                 {
                     return !string.IsNullOrEmpty(hang.SendDate) && Convert.ToDateTime(hang.SendDate) >= dtStartTime && Convert.ToDateTime(hang.SendDate) <= dtEndTime && hang.CallDirection == "去电";
                 }).Sum(h => h.MsgCount);
-                monthnoanswer = hangUpSmsRecordM.FindAll(delegate (HangUpSmsSendRecord hang)
+                monthnoanswer = hangUpSmsRecords.FindAll(delegate (HangUpSmsSendRecord hang)
                 {
                     return !string.IsNullOrEmpty(hang.SendDate) && Convert.ToDateTime(hang.SendDate) >= dtStartTime && Convert.ToDateTime(hang.SendDate) <= dtEndTime && hang.CallDirection == "未接";
                 }).Sum(h => h.MsgCount);
