@@ -568,7 +568,6 @@ namespace ReportWeb_MVC.Controllers
             }
             if (dtOperatorTraffic != null && dtOperatorTraffic.Rows.Count > 0)
             {
-                DataRow dr = dtOperatorTraffic.NewRow();
                 int answerCount = 0;
                 int callOutCount = 0;
                 for (int i = 0; i < dtOperatorTraffic.Rows.Count; i++)
