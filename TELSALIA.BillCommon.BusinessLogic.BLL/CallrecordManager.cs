@@ -101,12 +101,12 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
             // in/out and area steps below.
             if (model.TelephoneTrafficType != "未知")
             {
-                // callTwo is always null at this point, so the block below always runs and always
+                // dayRecord is always null at this point, so the block below always runs and always
                 // creates a fresh row for this single call.
-                Calldayrecord callTwo = null;
-                if (callTwo == null)
+                Calldayrecord dayRecord = null;
+                if (dayRecord == null)
                 {
-                    callTwo = new Calldayrecord();
+                    dayRecord = new Calldayrecord();
                     // Every traffic type containing "本地400" is folded into the one 本地400 enum
                     // member. Enum.Parse then only needs that name.
                     if (model.TelephoneTrafficType.Contains("本地400"))
@@ -122,184 +122,183 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     switch ((Enums.TELEPHONETRAFFICTYPE_CHINESE)Enum.Parse(typeof(Enums.TELEPHONETRAFFICTYPE_CHINESE), str_TrafficType))
                     {
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地:
-                            callTwo.LocalCount = 1;
-                            callTwo.LocalDuration = callduration;
-                            callTwo.LocalCharge = charge;
+                            dayRecord.LocalCount = 1;
+                            dayRecord.LocalDuration = callduration;
+                            dayRecord.LocalCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.国内长途:
-                            callTwo.InternalCount = 1;
-                            callTwo.InternalDuration = callduration;
-                            callTwo.InternalCharge = charge;
+                            dayRecord.InternalCount = 1;
+                            dayRecord.InternalDuration = callduration;
+                            dayRecord.InternalCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.港澳台长途:
-                            callTwo.HMTCount = 1;
-                            callTwo.HMTDuration = callduration;
-                            callTwo.HMTCharge = charge;
+                            dayRecord.HMTCount = 1;
+                            dayRecord.HMTDuration = callduration;
+                            dayRecord.HMTCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.国际长途:
-                            callTwo.InternationalCount = 1;
-                            callTwo.InternationalDuration = callduration;
-                            callTwo.InternationalCharge = charge;
+                            dayRecord.InternationalCount = 1;
+                            dayRecord.InternationalDuration = callduration;
+                            dayRecord.InternationalCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.IP直拨长途:
-                            callTwo.IPCount = 1;
-                            callTwo.IPDuration = callduration;
-                            callTwo.IPCharge = charge;
+                            dayRecord.IPCount = 1;
+                            dayRecord.IPDuration = callduration;
+                            dayRecord.IPCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地网内手机:
-                            callTwo.LocalVoiceCount = 1;
-                            callTwo.LocalVoiceDuration = callduration;
-                            callTwo.LocalVoiceCharge = charge;
+                            dayRecord.LocalVoiceCount = 1;
+                            dayRecord.LocalVoiceDuration = callduration;
+                            dayRecord.LocalVoiceCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地网内互联网及特服电话:
-                            callTwo.LocalInternetCount = 1;
-                            callTwo.LocalInternetDuration = callduration;
-                            callTwo.LocalInternetCharge = charge;
+                            dayRecord.LocalInternetCount = 1;
+                            dayRecord.LocalInternetDuration = callduration;
+                            dayRecord.LocalInternetCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地400:
-                            callTwo.Count400800 = 1;
-                            callTwo.Duration400800 = callduration;
-                            callTwo.Charge400800 = charge;
+                            dayRecord.Count400800 = 1;
+                            dayRecord.Duration400800 = callduration;
+                            dayRecord.Charge400800 = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.其他:
-                            callTwo.OtherCount = 1;
-                            callTwo.OtherDuration = callduration;
-                            callTwo.OtherCharge = charge;
+                            dayRecord.OtherCount = 1;
+                            dayRecord.OtherDuration = callduration;
+                            dayRecord.OtherCharge = charge;
                             break;
                         case Enums.TELEPHONETRAFFICTYPE_CHINESE.内部分机:
-                            callTwo.InsideCount = 1;
-                            callTwo.InsideDuration = callduration;
-                            callTwo.InsideCharge = charge;
+                            dayRecord.InsideCount = 1;
+                            dayRecord.InsideDuration = callduration;
+                            dayRecord.InsideCharge = charge;
                             break;
                     }
 
                     // Only one category was set, so each total equals that category's values. For
                     // example, one 本地 call of 95 s at 0.30 gives totals of 1, 95 and 0.30.
-                    callTwo.TotalCount = callTwo.LocalCount + callTwo.InternalCount +
-                        callTwo.HMTCount + callTwo.InternationalCount + callTwo.IPCount +
-                        callTwo.LocalVoiceCount + callTwo.LocalInternetCount + callTwo.OtherCount + callTwo.InsideCount + callTwo.Count400800;
-                    callTwo.TotalDuration = callTwo.LocalDuration + callTwo.InternalDuration +
-                        callTwo.HMTDuration + callTwo.InternationalDuration + callTwo.IPDuration +
-                        callTwo.LocalVoiceDuration + callTwo.LocalInternetDuration + callTwo.OtherDuration + callTwo.InsideDuration + callTwo.Duration400800;
-                    callTwo.TotalCharge = callTwo.LocalCharge + callTwo.InternalCharge +
-                        callTwo.HMTCharge + callTwo.InternationalCharge + callTwo.IPCharge +
-                        callTwo.LocalVoiceCharge + callTwo.LocalInternetCharge + callTwo.OtherCharge + callTwo.InsideCharge + callTwo.Charge400800;
-                    callTwo.RecordYear = model.CallDate.Year;
-                    callTwo.RecordMonth = model.CallDate.Month;
+                    dayRecord.TotalCount = dayRecord.LocalCount + dayRecord.InternalCount +
+                        dayRecord.HMTCount + dayRecord.InternationalCount + dayRecord.IPCount +
+                        dayRecord.LocalVoiceCount + dayRecord.LocalInternetCount + dayRecord.OtherCount + dayRecord.InsideCount + dayRecord.Count400800;
+                    dayRecord.TotalDuration = dayRecord.LocalDuration + dayRecord.InternalDuration +
+                        dayRecord.HMTDuration + dayRecord.InternationalDuration + dayRecord.IPDuration +
+                        dayRecord.LocalVoiceDuration + dayRecord.LocalInternetDuration + dayRecord.OtherDuration + dayRecord.InsideDuration + dayRecord.Duration400800;
+                    dayRecord.TotalCharge = dayRecord.LocalCharge + dayRecord.InternalCharge +
+                        dayRecord.HMTCharge + dayRecord.InternationalCharge + dayRecord.IPCharge +
+                        dayRecord.LocalVoiceCharge + dayRecord.LocalInternetCharge + dayRecord.OtherCharge + dayRecord.InsideCharge + dayRecord.Charge400800;
+                    dayRecord.RecordYear = model.CallDate.Year;
+                    dayRecord.RecordMonth = model.CallDate.Month;
                     DateTime time;
                     // StartTime that fails to parse leaves every hour bucket at zero, but the call
                     // is still counted in the totals.
                     if (DateTime.TryParse(model.StartTime, out time))
                     {
-                        int hour = time.Hour;
-                        switch (hour)
+                        switch (time.Hour)
                         {
                             // Hour h of the day goes to bucket h+1. Hour 0 goes to One and hour 23
                             // goes to TwentyFour.
                             case 0:
-                                callTwo.One = 1;
+                                dayRecord.One = 1;
                                 break;
                             case 1:
-                                callTwo.Two = 1;
+                                dayRecord.Two = 1;
                                 break;
                             case 2:
-                                callTwo.Three = 1;
+                                dayRecord.Three = 1;
                                 break;
                             case 3:
-                                callTwo.Four = 1;
+                                dayRecord.Four = 1;
                                 break;
                             case 4:
-                                callTwo.Five = 1;
+                                dayRecord.Five = 1;
                                 break;
                             case 5:
-                                callTwo.Six = 1;
+                                dayRecord.Six = 1;
                                 break;
                             case 6:
-                                callTwo.Seven = 1;
+                                dayRecord.Seven = 1;
                                 break;
                             case 7:
-                                callTwo.Eight = 1;
+                                dayRecord.Eight = 1;
                                 break;
                             case 8:
-                                callTwo.Nine = 1;
+                                dayRecord.Nine = 1;
                                 break;
                             case 9:
-                                callTwo.Ten = 1;
+                                dayRecord.Ten = 1;
                                 break;
                             case 10:
-                                callTwo.Eleven = 1;
+                                dayRecord.Eleven = 1;
                                 break;
                             case 11:
-                                callTwo.Twelve = 1;
+                                dayRecord.Twelve = 1;
                                 break;
                             case 12:
-                                callTwo.Thirteen = 1;
+                                dayRecord.Thirteen = 1;
                                 break;
                             case 13:
-                                callTwo.Fourteen = 1;
+                                dayRecord.Fourteen = 1;
                                 break;
                             case 14:
-                                callTwo.Fifteen = 1;
+                                dayRecord.Fifteen = 1;
                                 break;
                             case 15:
-                                callTwo.Sixteen = 1;
+                                dayRecord.Sixteen = 1;
                                 break;
                             case 16:
-                                callTwo.Seventeen = 1;
+                                dayRecord.Seventeen = 1;
                                 break;
                             case 17:
-                                callTwo.Eighteen = 1;
+                                dayRecord.Eighteen = 1;
                                 break;
                             case 18:
-                                callTwo.Nineteen = 1;
+                                dayRecord.Nineteen = 1;
                                 break;
                             case 19:
-                                callTwo.Twenty = 1;
+                                dayRecord.Twenty = 1;
                                 break;
                             case 20:
-                                callTwo.TwentyOne = 1;
+                                dayRecord.TwentyOne = 1;
                                 break;
                             case 21:
-                                callTwo.TwentyTwo = 1;
+                                dayRecord.TwentyTwo = 1;
                                 break;
                             case 22:
-                                callTwo.TwentyThree = 1;
+                                dayRecord.TwentyThree = 1;
                                 break;
                             case 23:
-                                callTwo.TwentyFour = 1;
+                                dayRecord.TwentyFour = 1;
                                 break;
                         }
 
                     }
                     // The call record ID is stored in UploadState of the statistics row.
-                    callTwo.UploadState = model.CallRecordID;
-                    callTwo.SubfieldID = model.SubfieldID;
-                    callTwo.PBXBrand = model.PBXBrand;
-                    callTwo.PBXModel = model.PBXModel;
-                    callTwo.EmployeeID = model.EmployeeID;
-                    callTwo.DepartmentID = model.DepartmentID;
-                    callTwo.ExtensionNum = model.ExtensionNum;
-                    callTwo.EmployeeName = model.EmployeeName;
-                    callTwo.DepartmentName = model.DepartmentName;
-                    callTwo.CarryPassword = model.Password;
+                    dayRecord.UploadState = model.CallRecordID;
+                    dayRecord.SubfieldID = model.SubfieldID;
+                    dayRecord.PBXBrand = model.PBXBrand;
+                    dayRecord.PBXModel = model.PBXModel;
+                    dayRecord.EmployeeID = model.EmployeeID;
+                    dayRecord.DepartmentID = model.DepartmentID;
+                    dayRecord.ExtensionNum = model.ExtensionNum;
+                    dayRecord.EmployeeName = model.EmployeeName;
+                    dayRecord.DepartmentName = model.DepartmentName;
+                    dayRecord.CarryPassword = model.Password;
                     // recorddate is CallDate formatted to whole seconds. Parsing it back keeps the
                     // date and time but drops fractions of a second.
-                    callTwo.RecordDate = Convert.ToDateTime(recorddate);
+                    dayRecord.RecordDate = Convert.ToDateTime(recorddate);
                     // Direction codes are 去电 → "1" and 内线 → "2". Anything else, including 来电 and
                     // null, → "0". These match the codes DataTableToList reads back.
-                    string CallDirection = "0";
+                    string directionCode = "0";
                     if (model.CallDirection == "去电")
                     {
-                        CallDirection = "1";
+                        directionCode = "1";
                     }
                     else if (model.CallDirection == "内线")
                     {
-                        CallDirection = "2";
+                        directionCode = "2";
                     }
-                    callTwo.CallDirection = CallDirection;
+                    dayRecord.CallDirection = directionCode;
                     // The later Adds append their messages to this one, so a failed daily row is
                     // still reported after them.
-                    calldayrecordManager.Add(callTwo, out strReturn);
+                    calldayrecordManager.Add(dayRecord, out strReturn);
                 }
             }
             #endregion
@@ -311,35 +310,35 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 // Internal (内线) calls are left out of the in/out statistics.
                 if (model.CallDirection != "内线")
                 {
-                    CallInOutRecord callArea = new CallInOutRecord();
-                    callArea.CallRecordID = model.CallRecordID.ToString();
-                    callArea.EmployeeID = model.EmployeeID;
-                    callArea.DepartmentID = model.DepartmentID;
-                    callArea.EmployeeName = model.EmployeeName;
-                    callArea.DepartmentName = model.DepartmentName;
+                    CallInOutRecord inOutRecord = new CallInOutRecord();
+                    inOutRecord.CallRecordID = model.CallRecordID.ToString();
+                    inOutRecord.EmployeeID = model.EmployeeID;
+                    inOutRecord.DepartmentID = model.DepartmentID;
+                    inOutRecord.EmployeeName = model.EmployeeName;
+                    inOutRecord.DepartmentName = model.DepartmentName;
 
                     if (model.CallDirection == "去电")
                     {
-                        callArea.CallOutCount = 1;
-                        callArea.CallOutDuration = callduration;
-                        callArea.CallOutCharge = charge;
+                        inOutRecord.CallOutCount = 1;
+                        inOutRecord.CallOutDuration = callduration;
+                        inOutRecord.CallOutCharge = charge;
                     }
                     else if (model.CallDirection == "来电" && model.CallType.Contains("未"))
                     {
-                        callArea.CallInMissedCount = 1;
+                        inOutRecord.CallInMissedCount = 1;
                     }
                     else
                     {
-                        callArea.CallInPickedUpCount = 1;
-                        callArea.CallInPickedUpDuration = callduration;
+                        inOutRecord.CallInPickedUpCount = 1;
+                        inOutRecord.CallInPickedUpDuration = callduration;
                     }
 
-                    callArea.RecordDate = model.CallDate;
-                    callArea.UploadState = model.CallRecordID;
-                    callArea.SubfieldID = model.SubfieldID;
-                    callArea.PBXBrand = model.PBXBrand;
-                    callArea.PBXModel = model.PBXModel;
-                    callInOutRecordManager.Add(callArea, out strAdd);
+                    inOutRecord.RecordDate = model.CallDate;
+                    inOutRecord.UploadState = model.CallRecordID;
+                    inOutRecord.SubfieldID = model.SubfieldID;
+                    inOutRecord.PBXBrand = model.PBXBrand;
+                    inOutRecord.PBXModel = model.PBXModel;
+                    callInOutRecordManager.Add(inOutRecord, out strAdd);
                     strReturn += strAdd;
                 }
                 #endregion
@@ -395,28 +394,28 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
 
             // Each entry in listDate must be in "yyyy-MM-dd" form to match CallDate. A date with
             // no calls writes nothing.
-            foreach (string data in listDate)
+            foreach (string date in listDate)
             {
                 #region 基本信息统计
                 // Calls are matched on the calendar day of CallDate only. The time of day is
                 // ignored.
-                var callRecord = Models.FindAll(c => c.CallDate.ToString("yyyy-MM-dd") == data);
+                var dayCalls = Models.FindAll(c => c.CallDate.ToString("yyyy-MM-dd") == date);
 
                 // One daily row is built per distinct employee, department, extension and password
                 // within the day. Two calls that differ in any of these go to separate rows.
-                var callRecordData = from c in callRecord
+                var employeeGroups = from c in dayCalls
                                      group c by new { c.EmployeeID, c.DepartmentID, c.ExtensionNum, c.Password } into g
                                      select new { g.Key.EmployeeID, g.Key.DepartmentID, g.Key.ExtensionNum, g.Key.Password };
                 int callduration = 0; decimal charge = 0;
-                Calldayrecord callTwo;
-                foreach (var callrecord in callRecordData)
+                Calldayrecord dayRecord;
+                foreach (var employeeGroup in employeeGroups)
                 {
-                    callTwo = new Calldayrecord();
-                    List<CallRecord> listDepartment = callRecord.FindAll(c => c.DepartmentID == callrecord.DepartmentID &&
-                        c.EmployeeID == callrecord.EmployeeID && c.ExtensionNum == callrecord.ExtensionNum && c.Password == callrecord.Password);
-                    if (listDepartment.Count > 0)
+                    dayRecord = new Calldayrecord();
+                    List<CallRecord> groupCalls = dayCalls.FindAll(c => c.DepartmentID == employeeGroup.DepartmentID &&
+                        c.EmployeeID == employeeGroup.EmployeeID && c.ExtensionNum == employeeGroup.ExtensionNum && c.Password == employeeGroup.Password);
+                    if (groupCalls.Count > 0)
                     {
-                        foreach (CallRecord model in listDepartment)
+                        foreach (CallRecord model in groupCalls)
                         {
                             callduration = CallTimeToSeconds(model);
                             charge = model.Charge;
@@ -437,54 +436,54 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                                 switch ((Enums.TELEPHONETRAFFICTYPE_CHINESE)Enum.Parse(typeof(Enums.TELEPHONETRAFFICTYPE_CHINESE), str_TrafficType))
                                 {
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地:
-                                        callTwo.LocalCount += 1;
-                                        callTwo.LocalDuration += callduration;
-                                        callTwo.LocalCharge += charge;
+                                        dayRecord.LocalCount += 1;
+                                        dayRecord.LocalDuration += callduration;
+                                        dayRecord.LocalCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.国内长途:
-                                        callTwo.InternalCount += 1;
-                                        callTwo.InternalDuration += callduration;
-                                        callTwo.InternalCharge += charge;
+                                        dayRecord.InternalCount += 1;
+                                        dayRecord.InternalDuration += callduration;
+                                        dayRecord.InternalCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.港澳台长途:
-                                        callTwo.HMTCount += 1;
-                                        callTwo.HMTDuration += callduration;
-                                        callTwo.HMTCharge += charge;
+                                        dayRecord.HMTCount += 1;
+                                        dayRecord.HMTDuration += callduration;
+                                        dayRecord.HMTCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.国际长途:
-                                        callTwo.InternationalCount += 1;
-                                        callTwo.InternationalDuration += callduration;
-                                        callTwo.InternationalCharge += charge;
+                                        dayRecord.InternationalCount += 1;
+                                        dayRecord.InternationalDuration += callduration;
+                                        dayRecord.InternationalCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.IP直拨长途:
-                                        callTwo.IPCount += 1;
-                                        callTwo.IPDuration += callduration;
-                                        callTwo.IPCharge += charge;
+                                        dayRecord.IPCount += 1;
+                                        dayRecord.IPDuration += callduration;
+                                        dayRecord.IPCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地网内手机:
-                                        callTwo.LocalVoiceCount += 1;
-                                        callTwo.LocalVoiceDuration += callduration;
-                                        callTwo.LocalVoiceCharge += charge;
+                                        dayRecord.LocalVoiceCount += 1;
+                                        dayRecord.LocalVoiceDuration += callduration;
+                                        dayRecord.LocalVoiceCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地网内互联网及特服电话:
-                                        callTwo.LocalInternetCount += 1;
-                                        callTwo.LocalInternetDuration += callduration;
-                                        callTwo.LocalInternetCharge += charge;
+                                        dayRecord.LocalInternetCount += 1;
+                                        dayRecord.LocalInternetDuration += callduration;
+                                        dayRecord.LocalInternetCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.本地400:
-                                        callTwo.Count400800 += 1;
-                                        callTwo.Duration400800 += callduration;
-                                        callTwo.Charge400800 += charge;
+                                        dayRecord.Count400800 += 1;
+                                        dayRecord.Duration400800 += callduration;
+                                        dayRecord.Charge400800 += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.其他:
-                                        callTwo.OtherCount += 1;
-                                        callTwo.OtherDuration += callduration;
-                                        callTwo.OtherCharge += charge;
+                                        dayRecord.OtherCount += 1;
+                                        dayRecord.OtherDuration += callduration;
+                                        dayRecord.OtherCharge += charge;
                                         break;
                                     case Enums.TELEPHONETRAFFICTYPE_CHINESE.内部分机:
-                                        callTwo.InsideCount += 1;
-                                        callTwo.InsideDuration += callduration;
-                                        callTwo.InsideCharge += charge;
+                                        dayRecord.InsideCount += 1;
+                                        dayRecord.InsideDuration += callduration;
+                                        dayRecord.InsideCharge += charge;
                                         break;
                                 }
 
@@ -494,115 +493,114 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                                 // TotalCount.
                                 if (DateTime.TryParse(model.StartTime, out time))
                                 {
-                                    int hour = time.Hour;
-                                    switch (hour)
+                                    switch (time.Hour)
                                     {
                                         case 0:
-                                            callTwo.One += 1;
+                                            dayRecord.One += 1;
                                             break;
                                         case 1:
-                                            callTwo.Two += 1;
+                                            dayRecord.Two += 1;
                                             break;
                                         case 2:
-                                            callTwo.Three += 1;
+                                            dayRecord.Three += 1;
                                             break;
                                         case 3:
-                                            callTwo.Four += 1;
+                                            dayRecord.Four += 1;
                                             break;
                                         case 4:
-                                            callTwo.Five += 1;
+                                            dayRecord.Five += 1;
                                             break;
                                         case 5:
-                                            callTwo.Six += 1;
+                                            dayRecord.Six += 1;
                                             break;
                                         case 6:
-                                            callTwo.Seven += 1;
+                                            dayRecord.Seven += 1;
                                             break;
                                         case 7:
-                                            callTwo.Eight += 1;
+                                            dayRecord.Eight += 1;
                                             break;
                                         case 8:
-                                            callTwo.Nine += 1;
+                                            dayRecord.Nine += 1;
                                             break;
                                         case 9:
-                                            callTwo.Ten += 1;
+                                            dayRecord.Ten += 1;
                                             break;
                                         case 10:
-                                            callTwo.Eleven += 1;
+                                            dayRecord.Eleven += 1;
                                             break;
                                         case 11:
-                                            callTwo.Twelve += 1;
+                                            dayRecord.Twelve += 1;
                                             break;
                                         case 12:
-                                            callTwo.Thirteen += 1;
+                                            dayRecord.Thirteen += 1;
                                             break;
                                         case 13:
-                                            callTwo.Fourteen += 1;
+                                            dayRecord.Fourteen += 1;
                                             break;
                                         case 14:
-                                            callTwo.Fifteen += 1;
+                                            dayRecord.Fifteen += 1;
                                             break;
                                         case 15:
-                                            callTwo.Sixteen += 1;
+                                            dayRecord.Sixteen += 1;
                                             break;
                                         case 16:
-                                            callTwo.Seventeen += 1;
+                                            dayRecord.Seventeen += 1;
                                             break;
                                         case 17:
-                                            callTwo.Eighteen += 1;
+                                            dayRecord.Eighteen += 1;
                                             break;
                                         case 18:
-                                            callTwo.Nineteen += 1;
+                                            dayRecord.Nineteen += 1;
                                             break;
                                         case 19:
-                                            callTwo.Twenty += 1;
+                                            dayRecord.Twenty += 1;
                                             break;
                                         case 20:
-                                            callTwo.TwentyOne += 1;
+                                            dayRecord.TwentyOne += 1;
                                             break;
                                         case 21:
-                                            callTwo.TwentyTwo += 1;
+                                            dayRecord.TwentyTwo += 1;
                                             break;
                                         case 22:
-                                            callTwo.TwentyThree += 1;
+                                            dayRecord.TwentyThree += 1;
                                             break;
                                         case 23:
-                                            callTwo.TwentyFour += 1;
+                                            dayRecord.TwentyFour += 1;
                                             break;
                                     }
                                 }
                             }
 
                         }
-                        // callTwo is new for each group, so "+=" here adds to zero. The totals are
+                        // dayRecord is new for each group, so "+=" here adds to zero. The totals are
                         // the sum of the category counters. For example, 3 本地 calls plus 2 国内长途
                         // calls give TotalCount 5.
-                        callTwo.TotalCount += callTwo.LocalCount + callTwo.InternalCount +
-                        callTwo.HMTCount + callTwo.InternationalCount + callTwo.IPCount +
-                        callTwo.LocalVoiceCount + callTwo.LocalInternetCount + callTwo.OtherCount + callTwo.InsideCount + callTwo.Count400800;
-                        callTwo.TotalDuration += callTwo.LocalDuration + callTwo.InternalDuration +
-                            callTwo.HMTDuration + callTwo.InternationalDuration + callTwo.IPDuration +
-                            callTwo.LocalVoiceDuration + callTwo.LocalInternetDuration + callTwo.OtherDuration + callTwo.InsideDuration + callTwo.Duration400800;
-                        callTwo.TotalCharge += callTwo.LocalCharge + callTwo.InternalCharge +
-                            callTwo.HMTCharge + callTwo.InternationalCharge + callTwo.IPCharge +
-                            callTwo.LocalVoiceCharge + callTwo.LocalInternetCharge + callTwo.OtherCharge + callTwo.InsideCharge + callTwo.Charge400800;
+                        dayRecord.TotalCount += dayRecord.LocalCount + dayRecord.InternalCount +
+                        dayRecord.HMTCount + dayRecord.InternationalCount + dayRecord.IPCount +
+                        dayRecord.LocalVoiceCount + dayRecord.LocalInternetCount + dayRecord.OtherCount + dayRecord.InsideCount + dayRecord.Count400800;
+                        dayRecord.TotalDuration += dayRecord.LocalDuration + dayRecord.InternalDuration +
+                            dayRecord.HMTDuration + dayRecord.InternationalDuration + dayRecord.IPDuration +
+                            dayRecord.LocalVoiceDuration + dayRecord.LocalInternetDuration + dayRecord.OtherDuration + dayRecord.InsideDuration + dayRecord.Duration400800;
+                        dayRecord.TotalCharge += dayRecord.LocalCharge + dayRecord.InternalCharge +
+                            dayRecord.HMTCharge + dayRecord.InternationalCharge + dayRecord.IPCharge +
+                            dayRecord.LocalVoiceCharge + dayRecord.LocalInternetCharge + dayRecord.OtherCharge + dayRecord.InsideCharge + dayRecord.Charge400800;
                         // Descriptive fields are taken from the first call of the group.
                         // UploadState gets that call's record ID.
-                        callTwo.RecordYear = listDepartment[0].CallDate.Year;
-                        callTwo.RecordMonth = listDepartment[0].CallDate.Month;
-                        callTwo.UploadState = listDepartment[0].CallRecordID;
-                        callTwo.SubfieldID = listDepartment[0].SubfieldID;
-                        callTwo.PBXBrand = listDepartment[0].PBXBrand;
-                        callTwo.PBXModel = listDepartment[0].PBXModel;
-                        callTwo.EmployeeID = listDepartment[0].EmployeeID;
-                        callTwo.DepartmentID = listDepartment[0].DepartmentID;
-                        callTwo.ExtensionNum = listDepartment[0].ExtensionNum;
-                        callTwo.CarryPassword = listDepartment[0].Password;
-                        callTwo.EmployeeName = listDepartment[0].EmployeeName;
-                        callTwo.DepartmentName = listDepartment[0].DepartmentName;
+                        dayRecord.RecordYear = groupCalls[0].CallDate.Year;
+                        dayRecord.RecordMonth = groupCalls[0].CallDate.Month;
+                        dayRecord.UploadState = groupCalls[0].CallRecordID;
+                        dayRecord.SubfieldID = groupCalls[0].SubfieldID;
+                        dayRecord.PBXBrand = groupCalls[0].PBXBrand;
+                        dayRecord.PBXModel = groupCalls[0].PBXModel;
+                        dayRecord.EmployeeID = groupCalls[0].EmployeeID;
+                        dayRecord.DepartmentID = groupCalls[0].DepartmentID;
+                        dayRecord.ExtensionNum = groupCalls[0].ExtensionNum;
+                        dayRecord.CarryPassword = groupCalls[0].Password;
+                        dayRecord.EmployeeName = groupCalls[0].EmployeeName;
+                        dayRecord.DepartmentName = groupCalls[0].DepartmentName;
                         // RecordDate is midnight of the grouped day, not the time of any call.
-                        callTwo.RecordDate = Convert.ToDateTime(data);
-                        calldayrecordManager.Add(callTwo, out strReturn);
+                        dayRecord.RecordDate = Convert.ToDateTime(date);
+                        calldayrecordManager.Add(dayRecord, out strReturn);
                         // A failed insert is logged and the loop goes on. strReturn is reset by
                         // the next Add.
                         if (strReturn.Length > 0)
@@ -615,44 +613,44 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 #endregion
 
                 #region 来去电统计信息统计
-                var callrecordData = Models.FindAll(c => c.CallDate.ToString("yyyy-MM-dd") == data);
+                var callrecordData = Models.FindAll(c => c.CallDate.ToString("yyyy-MM-dd") == date);
                 foreach (CallRecord model in callrecordData)
                 {
                     // Each non-internal call gets its own in/out row, not one summed row per
                     // group. Missed and picked-up calls follow the same rules as in Add_Count.
                     if (model.CallDirection != "内线")
                     {
-                        CallInOutRecord callArea = new CallInOutRecord();
+                        CallInOutRecord inOutRecord = new CallInOutRecord();
                         callduration = CallTimeToSeconds(model);
                         charge = model.Charge;
-                        callArea.CallRecordID = model.CallRecordID.ToString();
-                        callArea.EmployeeID = model.EmployeeID;
-                        callArea.DepartmentID = model.DepartmentID;
-                        callArea.EmployeeName = model.EmployeeName;
-                        callArea.DepartmentName = model.DepartmentName;
+                        inOutRecord.CallRecordID = model.CallRecordID.ToString();
+                        inOutRecord.EmployeeID = model.EmployeeID;
+                        inOutRecord.DepartmentID = model.DepartmentID;
+                        inOutRecord.EmployeeName = model.EmployeeName;
+                        inOutRecord.DepartmentName = model.DepartmentName;
 
                         if (model.CallDirection == "去电")
                         {
-                            callArea.CallOutCount = 1;
-                            callArea.CallOutDuration = callduration;
-                            callArea.CallOutCharge = charge;
+                            inOutRecord.CallOutCount = 1;
+                            inOutRecord.CallOutDuration = callduration;
+                            inOutRecord.CallOutCharge = charge;
                         }
                         else if (model.CallDirection == "来电" && model.CallType.Contains("未"))
                         {
-                            callArea.CallInMissedCount = 1;
+                            inOutRecord.CallInMissedCount = 1;
                         }
                         else
                         {
-                            callArea.CallInPickedUpCount = 1;
-                            callArea.CallInPickedUpDuration = callduration;
+                            inOutRecord.CallInPickedUpCount = 1;
+                            inOutRecord.CallInPickedUpDuration = callduration;
                         }
 
-                        callArea.RecordDate = model.CallDate;
-                        callArea.UploadState = model.CallRecordID;
-                        callArea.SubfieldID = model.SubfieldID;
-                        callArea.PBXBrand = model.PBXBrand;
-                        callArea.PBXModel = model.PBXModel;
-                        callInOutRecordManager.Add(callArea, out strReturn);
+                        inOutRecord.RecordDate = model.CallDate;
+                        inOutRecord.UploadState = model.CallRecordID;
+                        inOutRecord.SubfieldID = model.SubfieldID;
+                        inOutRecord.PBXBrand = model.PBXBrand;
+                        inOutRecord.PBXModel = model.PBXModel;
+                        callInOutRecordManager.Add(inOutRecord, out strReturn);
                         if (strReturn.Length > 0)
                         {
                             LogWriter.Log.Error(string.Format("插入来去电话务统计失败:{0}", strReturn));
@@ -664,7 +662,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 #region 区域统计信息统计
                 // Only calls with both a direction and an area name are grouped by area and
                 // direction. The rest are left out of the area statistics.
-                var callrecordAreaData = Models.FindAll(c => !string.IsNullOrEmpty(c.CallDirection) && !string.IsNullOrEmpty(c.AreaName) && c.CallDate.ToString("yyyy-MM-dd") == data);
+                var callrecordAreaData = Models.FindAll(c => !string.IsNullOrEmpty(c.CallDirection) && !string.IsNullOrEmpty(c.AreaName) && c.CallDate.ToString("yyyy-MM-dd") == date);
 
                 var queryAreaData = from c in callrecordAreaData
                                     group c by new { c.AreaName, c.CallDirection } into g
@@ -695,7 +693,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                         areaDay.PBXModel = queryAreaCallRecord[0].PBXModel;
                         areaDay.AreaName = queryAreaCallRecord[0].AreaName;
                         areaDay.Area = queryAreaCallRecord[0].Area;
-                        areaDay.RecordDate = Convert.ToDateTime(data);
+                        areaDay.RecordDate = Convert.ToDateTime(date);
                         areaDay.CallDurationFormat = GetTime(areaDay.CallDuration);
                         areadayrecordManager.Add(areaDay, out strReturn);
                         if (strReturn.Length > 0)
@@ -721,15 +719,14 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         {
             // A null or empty duration counts as zero seconds. Fields after the third are ignored.
             string calldurationTime = string.IsNullOrEmpty(model.CallDuration) ? "00:00:00" : model.CallDuration;
-            string[] temp = calldurationTime.Split(':');
-            if (temp.Length >= 3)
+            string[] parts = calldurationTime.Split(':');
+            if (parts.Length >= 3)
             {
-                if (int.TryParse(temp[0], out int hour) && int.TryParse(temp[1], out int minute) && int.TryParse(temp[2], out int second))
+                if (int.TryParse(parts[0], out int hour) && int.TryParse(parts[1], out int minute) && int.TryParse(parts[2], out int second))
                 {
                     // TimeSpan carries minutes and seconds over 59 into the total. For example,
                     // "01:75:30" gives 3600 + 4500 + 30 = 8130 s.
-                    TimeSpan ts2 = new TimeSpan(hour, minute, second);
-                    return Convert.ToInt32(ts2.TotalSeconds);
+                    return Convert.ToInt32(new TimeSpan(hour, minute, second).TotalSeconds);
                 }
                 else
                 {
@@ -749,18 +746,18 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// <summary>
         /// 秒数转换成时间格式
         /// </summary>
-        /// <param name="Second"></param>
+        /// <param name="seconds"></param>
         /// <returns></returns>
-        private string GetTime(int Second)
+        private string GetTime(int seconds)
         {
             // Each part is padded to two digits. Hours are not capped at 24. For example, 8130 s
             // gives "02:15:30" and 90000 s gives "25:00:00". Negative input gives parts such as
             // "0-1".
-            string hour = Second / 3600 >= 10 ? (Second / 3600).ToString() : "0" + (Second / 3600).ToString();
-            int minute = Second % 3600;
-            string minute_s = minute / 60 >= 10 ? (minute / 60).ToString() : "0" + (minute / 60).ToString();
-            string second = minute % 60 >= 10 ? (minute % 60).ToString() : "0" + (minute % 60).ToString();
-            return hour + ":" + minute_s + ":" + second;
+            string hour = seconds / 3600 >= 10 ? (seconds / 3600).ToString() : "0" + (seconds / 3600).ToString();
+            int remainder = seconds % 3600;
+            string minute = remainder / 60 >= 10 ? (remainder / 60).ToString() : "0" + (remainder / 60).ToString();
+            string second = remainder % 60 >= 10 ? (remainder % 60).ToString() : "0" + (remainder % 60).ToString();
+            return hour + ":" + minute + ":" + second;
         }
         #endregion
         #endregion
@@ -1348,7 +1345,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         private string[] DataTableToArray(DataTable source, int index)
         {
             DataRow[] rows = source.Select();
-            return Array.ConvertAll(rows, cc => cc.ItemArray[index].ToString());
+            return Array.ConvertAll(rows, row => row.ItemArray[index].ToString());
         }
 
         #endregion
