@@ -89,39 +89,39 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
 
         public int Adds(List<string> extensionList, int deptID, out string strReturn, string PBXNAME = "", string ExtensionType = "办公", string ISSIP = "", string strSType = "", bool isAuto = false, string QueueWeight = "3")
         {
-            List<Employee> ems = this.GetModelList("");
+            List<Employee> employees = this.GetModelList("");
             //实例化strReturn
             strReturn = string.Empty;
 
-            List<Employee> ems1 = new List<Employee>();
+            List<Employee> newEmployees = new List<Employee>();
             foreach (string extension in extensionList)
             {
-                if (ems == null || ems.Find(em => em.ExtensionNum == extension) == null)
+                if (employees == null || employees.Find(em => em.ExtensionNum == extension) == null)
                 {
-                    Employee eM = new Employee();
-                    eM.EmployeeNumber = extension;
-                    eM.EmployeeName = extension;
-                    eM.ExtensionNum = extension;
-                    eM.DepartmentID = deptID;
-                    eM.VoicemailPassWord = extension;
-                    eM.EmployeePassWord = extension;
-                    eM.ReservedFile = PBXNAME;
-                    eM.ExtensionType = ExtensionType;
-                    eM.QueueWeight = QueueWeight;
+                    Employee employee = new Employee();
+                    employee.EmployeeNumber = extension;
+                    employee.EmployeeName = extension;
+                    employee.ExtensionNum = extension;
+                    employee.DepartmentID = deptID;
+                    employee.VoicemailPassWord = extension;
+                    employee.EmployeePassWord = extension;
+                    employee.ReservedFile = PBXNAME;
+                    employee.ExtensionType = ExtensionType;
+                    employee.QueueWeight = QueueWeight;
 
                     if (ISSIP != "")
                     {
-                        eM.IsRecording = ISSIP;
-                        eM.QueryType = Convert.ToInt32(strSType == "查询全部录音" ? 0 : 1);
-                        eM.RecordingType = Convert.ToInt32(isAuto ? 10 : 11);//录音类型
+                        employee.IsRecording = ISSIP;
+                        employee.QueryType = strSType == "查询全部录音" ? 0 : 1;
+                        employee.RecordingType = isAuto ? 10 : 11;//录音类型
                     }
 
-                    ems1.Add(eM);
+                    newEmployees.Add(employee);
                 }
             }
 
             //返回dal层函数返回受影响的行数
-            return dal.Adds(ems1, out strReturn);
+            return dal.Adds(newEmployees, out strReturn);
         }
 
         public int Adds(List<Employee> models, out string strReturn)
@@ -298,13 +298,13 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 //部门名称
                 ParentDepName = "";
 
-                string Deps = row["部门名称"].ToString().Trim();
+                string departmentPath = row["部门名称"].ToString().Trim();
 
                 //根节点ID
-                int ParentDepId = this.GetDepartmentID(dicDepartment, Deps);
+                int ParentDepId = this.GetDepartmentID(dicDepartment, departmentPath);
                 if (ParentDepId == 0)
                 {
-                    foreach (string sub in Deps.Split('@'))
+                    foreach (string sub in departmentPath.Split('@'))
                     {
                         subName = "";
 
@@ -314,16 +314,16 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                         ParentDepId = this.GetDepartmentID(dicDepartment, subName);
                         if (ParentDepId == 0)
                         {
-                            Department modelD = new Department();
-                            modelD.DepartmentName = sub;
-                            modelD.MonthChargeLimit = 0M;
-                            modelD.OperationWarning = 0;
-                            modelD.PercentWarning = 0;
-                            modelD.LimitPercent = 0M;
-                            modelD.MonthBalance = 0M;
-                            modelD.MonthChargeUse = 0M;
-                            modelD.ParentDepartmentID = GetDepartmentID(dicDepartment, ParentDepName);
-                            ParentDepId = depMana.Add_GetID(modelD, out strReturn);
+                            Department newDepartment = new Department();
+                            newDepartment.DepartmentName = sub;
+                            newDepartment.MonthChargeLimit = 0M;
+                            newDepartment.OperationWarning = 0;
+                            newDepartment.PercentWarning = 0;
+                            newDepartment.LimitPercent = 0M;
+                            newDepartment.MonthBalance = 0M;
+                            newDepartment.MonthChargeUse = 0M;
+                            newDepartment.ParentDepartmentID = GetDepartmentID(dicDepartment, ParentDepName);
+                            ParentDepId = depMana.Add_GetID(newDepartment, out strReturn);
                             if (ParentDepId > 0 && !dicDepartment.ContainsKey(ParentDepId))
                             { dicDepartment.Add(ParentDepId, subName); }
                         }
@@ -345,19 +345,19 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// <param name="DepartmentID"></param>
         private void GetdicDepartment(List<Department> Departments, Dictionary<int, string> dicDepartment, int DepartmentID)
         {
-            List<Department> Department = Departments.FindAll(d => d.ParentDepartmentID == DepartmentID);
-            foreach (Department dep in Department)
+            List<Department> children = Departments.FindAll(d => d.ParentDepartmentID == DepartmentID);
+            foreach (Department dep in children)
             {
                 if (!dicDepartment.ContainsKey(dep.DepartmentID))
                 {
-                    string str = "";
+                    string path = "";
                     if (dicDepartment.ContainsKey(dep.ParentDepartmentID))
                     {
-                        str = dicDepartment[dep.ParentDepartmentID] + "@" + dep.DepartmentName;
+                        path = dicDepartment[dep.ParentDepartmentID] + "@" + dep.DepartmentName;
                     }
                     else
-                    { str = dep.DepartmentName; }
-                    dicDepartment.Add(dep.DepartmentID, str);
+                    { path = dep.DepartmentName; }
+                    dicDepartment.Add(dep.DepartmentID, path);
                 }
                 GetdicDepartment(Departments, dicDepartment, dep.DepartmentID);
             }
@@ -714,14 +714,14 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         {
             AppConfigManager appManager = new AppConfigManager();
             DepartmentManager depManager = new DepartmentManager();
-            string para = appManager.GetModel("ADFieldParameter");
-            string[] paraS;
-            if (!string.IsNullOrEmpty(para)) { paraS = para.Split(','); } else { paraS = new string[] { "employeenumber", "name", "ou", "telephonenumber", "mail" }; }
+            string fieldSetting = appManager.GetModel("ADFieldParameter");
+            string[] fieldNames;
+            if (!string.IsNullOrEmpty(fieldSetting)) { fieldNames = fieldSetting.Split(','); } else { fieldNames = new string[] { "employeenumber", "name", "ou", "telephonenumber", "mail" }; }
 
             strReturn = "";
-            DirectorySearcher root = new DirectorySearcher(de);
-            SearchResultCollection results = root.FindAll();
-            root.SearchScope = SearchScope.Subtree;
+            DirectorySearcher searcher = new DirectorySearcher(de);
+            SearchResultCollection results = searcher.FindAll();
+            searcher.SearchScope = SearchScope.Subtree;
 
             string employeenumber = "";//唯一编号
             string name = "";//中文名字账号
@@ -742,11 +742,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
 
 
             //保存的部门
-            List<Department> Departs = new List<Department>();
+            List<Department> addedDepartments = new List<Department>();
             //保存的插入人员
-            List<Employee> Employeess = new List<Employee>();
+            List<Employee> addedEmployees = new List<Employee>();
             //保存的更新人员
-            List<Employee> EmployeessU = new List<Employee>();
+            List<Employee> updatedEmployees = new List<Employee>();
 
 
 
@@ -755,20 +755,20 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 if (result != null)
                 {
                     //判断节点是否为容器
-                    string str = "";
-                    try { str = result.GetDirectoryEntry().Properties["distinguishedName"].Value == null ? string.Empty : result.GetDirectoryEntry().Properties["distinguishedName"].Value.ToString(); }
+                    string distinguishedName = "";
+                    try { distinguishedName = result.GetDirectoryEntry().Properties["distinguishedName"].Value == null ? string.Empty : result.GetDirectoryEntry().Properties["distinguishedName"].Value.ToString(); }
                     catch { }
-                    if (str.IndexOf("OU") != -1)
+                    if (distinguishedName.IndexOf("OU") != -1)
                     {
                         dep = new Department();
                         //获取节点可辨名，查找位置来判断是否为容器
-                        if (str.Contains(","))
+                        if (distinguishedName.Contains(","))
                         {
-                            foreach (string s in str.Split(','))
+                            foreach (string part in distinguishedName.Split(','))
                             {
-                                if (s.Contains("=") && s.Contains("OU"))
+                                if (part.Contains("=") && part.Contains("OU"))
                                 {
-                                    departmentname = s.Replace("OU=", "");
+                                    departmentname = part.Replace("OU=", "");
                                     break;
                                 }
                             }
@@ -777,11 +777,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                         //获取各个字段
                         try
                         {
-                            employeenumber = result.GetDirectoryEntry().Properties[paraS[0]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[paraS[0]].Value.ToString();
-                            name = result.GetDirectoryEntry().Properties[paraS[1]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[paraS[1]].Value.ToString();
-                            email = result.GetDirectoryEntry().Properties[paraS[4]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[paraS[4]].Value.ToString();
+                            employeenumber = result.GetDirectoryEntry().Properties[fieldNames[0]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[fieldNames[0]].Value.ToString();
+                            name = result.GetDirectoryEntry().Properties[fieldNames[1]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[fieldNames[1]].Value.ToString();
+                            email = result.GetDirectoryEntry().Properties[fieldNames[4]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[fieldNames[4]].Value.ToString();
                             displayname = result.GetDirectoryEntry().Properties["displayName"].Value == null ? string.Empty : result.GetDirectoryEntry().Properties["displayName"].Value.ToString();
-                            telephonenumber = result.GetDirectoryEntry().Properties[paraS[3]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[paraS[3]].Value.ToString();
+                            telephonenumber = result.GetDirectoryEntry().Properties[fieldNames[3]].Value == null ? string.Empty : result.GetDirectoryEntry().Properties[fieldNames[3]].Value.ToString();
                         }
                         catch
                         {
@@ -808,7 +808,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                             dep.DepartmentID = DepID;
                             if (DepID > 0)
                             { Departments.Add(dep); }
-                            Departs.Add(dep);
+                            addedDepartments.Add(dep);
                         }
                         else { DepID = departmentModel.DepartmentID; }
 
@@ -842,9 +842,9 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                                 employeeModel.ISHandleCDR = 0;
                                 employeeModel.ISDowngrade = 0;
                                 employeeModel.MessageCharge = 0M;
-                                Employeess.Add(employeeModel);
+                                addedEmployees.Add(employeeModel);
                                 if (this.Add(employeeModel, out strReturn) == 0) { continue; }//添加成功后执行下一条记录的插入，否则插入失败结束插入
-                                else { results.Dispose(); root.Dispose(); return false; }//添加失败则直接返回错误
+                                else { results.Dispose(); searcher.Dispose(); return false; }//添加失败则直接返回错误
                             }//更新
                             else
                             {
@@ -853,8 +853,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                                 employeeModel.ExtensionNum = telephonenumber;
                                 employeeModel.EmployeeName = name;
                                 employeeModel.Email = email;
-                                EmployeessU.Add(employeeModel);
-                                if (this.Update(employeeModel, out strReturn, "") != 0) { results.Dispose(); root.Dispose(); return false; }
+                                updatedEmployees.Add(employeeModel);
+                                if (this.Update(employeeModel, out strReturn, "") != 0) { results.Dispose(); searcher.Dispose(); return false; }
                             }
                         }
 
@@ -862,7 +862,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 }
             }
             results.Dispose();
-            root.Dispose();
+            searcher.Dispose();
             return true;
         }
         #endregion
