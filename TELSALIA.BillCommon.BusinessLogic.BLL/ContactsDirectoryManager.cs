@@ -26,11 +26,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// </summary>
         public int Add(TELSALIA.BillCommon.Models.DataModel.ContactsDirectory model, out string strReturn)
         {
-            return dal.Add(model, out  strReturn); ;
+            return dal.Add(model, out  strReturn);
         }
         public int Add_GetID(TELSALIA.BillCommon.Models.DataModel.ContactsDirectory model, out string strReturn)
         {
-            return dal.Add_GetID(model, out  strReturn); ;
+            return dal.Add_GetID(model, out  strReturn);
         }
         /// <summary>
         /// 更新一条数据
@@ -96,30 +96,30 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
             try
             {
                 StringBuilder sb = new StringBuilder();
-                TELSALIA.BillCommon.Models.DataModel.ContactsDirectory ContactsDirectory = ContactsDirectorys.Find(d => d.ContactsDirectoryID == ContactsDirectoryID);
-                if (ContactsDirectory != null)
+                TELSALIA.BillCommon.Models.DataModel.ContactsDirectory directory = ContactsDirectorys.Find(d => d.ContactsDirectoryID == ContactsDirectoryID);
+                if (directory != null)
                 {
                     // Names are collected child-first, each prefixed with '@', so the loop below
                     // reverses them.
-                    sb.AppendFormat("@{0}", ContactsDirectory.ContactsDirectoryName);
-                    GetContactsDirectory(ContactsDirectorys, ContactsDirectory.ParentContactsDirectoryID, sb);
+                    sb.AppendFormat("@{0}", directory.ContactsDirectoryName);
+                    GetContactsDirectory(ContactsDirectorys, directory.ParentContactsDirectoryID, sb);
                 }
-                StringBuilder sbend = new StringBuilder();
+                StringBuilder path = new StringBuilder();
                 if (sb.Length > 0)
                 {
                     // Drops the leading '@' so Split does not produce an empty first element.
                     sb.Remove(0, 1);
-                    string[] strC = sb.ToString().Split('@');
-                    for (int i = strC.Length - 1; i >= 0; i--)
+                    string[] names = sb.ToString().Split('@');
+                    for (int i = names.Length - 1; i >= 0; i--)
                     {
-                        sbend.AppendFormat("@{0}", strC[i]);
+                        path.AppendFormat("@{0}", names[i]);
                     }
-                    if (sbend.Length > 0)
+                    if (path.Length > 0)
                     {
-                        sbend.Remove(0, 1);
+                        path.Remove(0, 1);
                     }
                 }
-                return sbend.ToString();
+                return path.ToString();
             }
             catch (Exception)
             {
@@ -133,11 +133,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// </summary>
         private void GetContactsDirectory(List<TELSALIA.BillCommon.Models.DataModel.ContactsDirectory> ContactsDirectorys, int ParentContactsDirectoryID, StringBuilder sbContactsDirectoryName)
         {
-            TELSALIA.BillCommon.Models.DataModel.ContactsDirectory ContactsDirectory = ContactsDirectorys.Find(d => d.ContactsDirectoryID == ParentContactsDirectoryID);
-            if (ContactsDirectory != null)
+            TELSALIA.BillCommon.Models.DataModel.ContactsDirectory directory = ContactsDirectorys.Find(d => d.ContactsDirectoryID == ParentContactsDirectoryID);
+            if (directory != null)
             {
-                sbContactsDirectoryName.AppendFormat("@{0}", ContactsDirectory.ContactsDirectoryName);
-                GetContactsDirectory(ContactsDirectorys, ContactsDirectory.ParentContactsDirectoryID, sbContactsDirectoryName);
+                sbContactsDirectoryName.AppendFormat("@{0}", directory.ContactsDirectoryName);
+                GetContactsDirectory(ContactsDirectorys, directory.ParentContactsDirectoryID, sbContactsDirectoryName);
             }
         }
         #endregion ExtensionMethod

@@ -26,74 +26,74 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// </summary>
         public int InsertModel(DataTable dt, string UserName, out Dictionary<DataRow, Dictionary<string, string>> rowResult, string strC = "")
         {
-            ContactsDirectoryManager cd = new ContactsDirectoryManager();
+            ContactsDirectoryManager directoryManager = new ContactsDirectoryManager();
             string strReturn = "";
             rowResult = new Dictionary<DataRow, Dictionary<string, string>>();
             Dictionary<int, string> dicContactsDirectory;
             ContactsList model;
             Encoding encGb2312;
-            string tmpPinyin;
+            string gb2312Text;
             int ContactsDirectoryID;
-            string[] strCs;
+            string[] levelNames;
             if (dt != null)
             {
                 // The map starts with the stored directories, keyed by ID with the full '@' path
                 // as value, and gains each directory created in this call.
                 dicContactsDirectory = new Dictionary<int, string>();
-                GetdicContactsDirectory(cd.GetDataTable(""), dicContactsDirectory, 0);
+                GetdicContactsDirectory(directoryManager.GetDataTable(""), dicContactsDirectory, 0);
                 if (dt.Columns.Contains("目录名称"))
                 {
-                    string Names = "";
-                    string NamesC = "";
+                    string parentPath = "";
+                    string path = "";
                     foreach (DataRow dr in dt.Rows)
                     {
-                        Names = "";
-                        NamesC = dr["目录名称"].ToString().Trim();//目录 @分割
+                        parentPath = "";
+                        path = dr["目录名称"].ToString().Trim();//目录 @分割
                         // A lookup result of 0 means not found, so a directory stored with ID 0
                         // could not be told apart. A blank cell names no directory and creates none.
-                        ContactsDirectoryID = GetContactsDirectoryID(dicContactsDirectory, NamesC);//联系人目录进行唯一性过滤
-                        if (ContactsDirectoryID == 0 && NamesC != "")//当目录不存在时
+                        ContactsDirectoryID = GetContactsDirectoryID(dicContactsDirectory, path);//联系人目录进行唯一性过滤
+                        if (ContactsDirectoryID == 0 && path != "")//当目录不存在时
                         {
                             // Walks the path one level at a time. Example: "A@B" checks "A",
                             // creating it with parent 0, then "A@B", creating B with A's new ID as
                             // parent.
-                            strCs = NamesC.Split('@');//目录数组形式
-                            for (int i = 0; i < strCs.Length; i++)
+                            levelNames = path.Split('@');//目录数组形式
+                            for (int i = 0; i < levelNames.Length; i++)
                             {
-                                string sName = strCs[i];//sName 数组具体值
-                                NamesC = "";
-                                //已存在的名称为空字符串时,NamesC 取数组值
-                                if (Names == "")
+                                string levelName = levelNames[i];//levelName 数组具体值
+                                path = "";
+                                //已存在的名称为空字符串时,path 取数组值
+                                if (parentPath == "")
                                 {
-                                    NamesC = sName;
+                                    path = levelName;
                                 }
                                 else
                                 {
-                                    NamesC = Names + "@" + sName;//否则为已存在的名称+"@"+当前数组的值
+                                    path = parentPath + "@" + levelName;//否则为已存在的名称+"@"+当前数组的值
                                 }
-                                ContactsDirectoryID = GetContactsDirectoryID(dicContactsDirectory, NamesC);
+                                ContactsDirectoryID = GetContactsDirectoryID(dicContactsDirectory, path);
                                 //当不存在时
                                 if (ContactsDirectoryID == 0)
                                 {
-                                    ContactsDirectory cmodel = new ContactsDirectory();
+                                    ContactsDirectory newDirectory = new ContactsDirectory();
 
-                                    cmodel.ContactsDirectoryName = sName;//*** 目录名称
-                                    // Names is still the path of the previous level here, and is
+                                    newDirectory.ContactsDirectoryName = levelName;//*** 目录名称
+                                    // parentPath is still the path of the previous level here, and is
                                     // "" at the top level, which resolves to parent 0.
-                                    cmodel.ParentContactsDirectoryID = GetContactsDirectoryID(dicContactsDirectory, Names);
+                                    newDirectory.ParentContactsDirectoryID = GetContactsDirectoryID(dicContactsDirectory, parentPath);
 
-                                    ContactsDirectoryID = cd.Add_GetID(cmodel, out strReturn);
+                                    ContactsDirectoryID = directoryManager.Add_GetID(newDirectory, out strReturn);
                                     // A failed Add_GetID leaves this level unmapped, so lower
                                     // levels resolve their parent to 0 and the contact row later
                                     // gets directory 0.
                                     if (ContactsDirectoryID > 0 && !dicContactsDirectory.ContainsKey(ContactsDirectoryID))
                                     {
-                                        dicContactsDirectory.Add(ContactsDirectoryID, NamesC);
+                                        dicContactsDirectory.Add(ContactsDirectoryID, path);
                                     }
                                 }
                                 // Advance the prefix only after the level is created, so the next
                                 // level sees this one as its parent.
-                                Names = NamesC;
+                                parentPath = path;
                             }
                         }
                     }
@@ -121,8 +121,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                         model.ContactName = dr["联系人姓名"].ToString();
                         // The name is converted from UTF-8 to GB2312 before taking initials, and
                         // StrReplace then adjusts the result.
-                        tmpPinyin = NPinyin.Pinyin.ConvertEncoding(model.ContactName, Encoding.UTF8, encGb2312);
-                        model.ContactPinYin = NPinyin.Pinyin.GetInitials(tmpPinyin, encGb2312);
+                        gb2312Text = NPinyin.Pinyin.ConvertEncoding(model.ContactName, Encoding.UTF8, encGb2312);
+                        model.ContactPinYin = NPinyin.Pinyin.GetInitials(gb2312Text, encGb2312);
                         model.ContactPinYin = NPinyin.Pinyin.StrReplace(model.ContactPinYin);
                     }
                     if (dt.Columns.Contains("单位名称") && dr["单位名称"] != null && dr["单位名称"].ToString() != "")
@@ -140,8 +140,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                         model.DepartmentName = dr["部门名称"].ToString();
                         // "长" is replaced by "Z" before conversion, so it always yields initial Z
                         // in department and job titles.
-                        tmpPinyin = NPinyin.Pinyin.ConvertEncoding(model.DepartmentName.Replace("长", "Z"), Encoding.UTF8, encGb2312);
-                        model.DepartmentPinYin = NPinyin.Pinyin.GetInitials(tmpPinyin, encGb2312);
+                        gb2312Text = NPinyin.Pinyin.ConvertEncoding(model.DepartmentName.Replace("长", "Z"), Encoding.UTF8, encGb2312);
+                        model.DepartmentPinYin = NPinyin.Pinyin.GetInitials(gb2312Text, encGb2312);
                     }
                     if (dt.Columns.Contains("科室名称") && dr["科室名称"] != null && dr["科室名称"].ToString() != "")
                     {
@@ -150,8 +150,8 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     if (dt.Columns.Contains("职务名称") && dr["职务名称"] != null && dr["职务名称"].ToString() != "")
                     {
                         model.JobTitle = dr["职务名称"].ToString();
-                        tmpPinyin = NPinyin.Pinyin.ConvertEncoding(model.JobTitle.Replace("长", "Z"), Encoding.UTF8, encGb2312);
-                        model.JobTitlePinYin = NPinyin.Pinyin.GetInitials(tmpPinyin, encGb2312);
+                        gb2312Text = NPinyin.Pinyin.ConvertEncoding(model.JobTitle.Replace("长", "Z"), Encoding.UTF8, encGb2312);
+                        model.JobTitlePinYin = NPinyin.Pinyin.GetInitials(gb2312Text, encGb2312);
                     }
                     if (dt.Columns.Contains("办公电话") && dr["办公电话"] != null && dr["办公电话"].ToString() != "")
                     {
@@ -245,29 +245,29 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// is not already mapped starts a new path from the bare name. Rows whose IDs do not parse
         /// are skipped, along with their subtrees.
         /// </summary>
-        private void GetdicContactsDirectory(DataTable dtC, Dictionary<int, string> dicContactsDirectory, int ContactsDirectoryID)
+        private void GetdicContactsDirectory(DataTable directories, Dictionary<int, string> dicContactsDirectory, int ContactsDirectoryID)
         {
             // The filter is built from an int, so it is always a numeric comparison.
-            foreach (DataRow drC in dtC.Select(string.Format("ParentContactsDirectoryID={0}", ContactsDirectoryID)))
+            foreach (DataRow row in directories.Select(string.Format("ParentContactsDirectoryID={0}", ContactsDirectoryID)))
             {
                 int CurrentContactsDirectoryID = 0;
                 int ParentContactsDirectoryID = 0;
-                if (int.TryParse(drC["ContactsDirectoryID"].ToString(), out CurrentContactsDirectoryID) && int.TryParse(drC["ParentContactsDirectoryID"].ToString(), out ParentContactsDirectoryID))
+                if (int.TryParse(row["ContactsDirectoryID"].ToString(), out CurrentContactsDirectoryID) && int.TryParse(row["ParentContactsDirectoryID"].ToString(), out ParentContactsDirectoryID))
                 {
                     if (!dicContactsDirectory.ContainsKey(CurrentContactsDirectoryID))
                     {
-                        string strName = "";
+                        string path = "";
                         if (dicContactsDirectory.ContainsKey(ParentContactsDirectoryID))
                         {
-                            strName = dicContactsDirectory[ParentContactsDirectoryID] + "@" + drC["ContactsDirectoryName"].ToString();
+                            path = dicContactsDirectory[ParentContactsDirectoryID] + "@" + row["ContactsDirectoryName"].ToString();
                         }
                         else
                         {
-                            strName = drC["ContactsDirectoryName"].ToString();
+                            path = row["ContactsDirectoryName"].ToString();
                         }
-                        dicContactsDirectory.Add(CurrentContactsDirectoryID, strName);
+                        dicContactsDirectory.Add(CurrentContactsDirectoryID, path);
                     }
-                    GetdicContactsDirectory(dtC, dicContactsDirectory, CurrentContactsDirectoryID);
+                    GetdicContactsDirectory(directories, dicContactsDirectory, CurrentContactsDirectoryID);
                 }
             }
         }
