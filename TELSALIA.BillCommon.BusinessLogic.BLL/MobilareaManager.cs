@@ -39,11 +39,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 lock (mobileDic)
                 {
                     //初始化Dic             
-                    foreach (string s in dal.GetHeadCodeFourNum())
+                    foreach (string head in dal.GetHeadCodeFourNum())
                     {
                         // Outer buckets are created only for the four-digit heads the data layer
                         // returns; a HeadCode whose head is missing throws KeyNotFoundException.
-                        mobileDic.Add(s, new Dictionary<string, Mobilarea>());
+                        mobileDic.Add(head, new Dictionary<string, Mobilarea>());
                     }
 
                     List<Mobilarea> list = GetModelList("");
@@ -53,20 +53,20 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     }
                     foreach (Mobilarea model in list)
                     {
-                        Mobilarea temp = new Mobilarea();
-                        temp.MobilAreaID = model.MobilAreaID;
-                        temp.HeadCode = model.HeadCode;
+                        Mobilarea cached = new Mobilarea();
+                        cached.MobilAreaID = model.MobilAreaID;
+                        cached.HeadCode = model.HeadCode;
                         if (model.AreaName != null)
                         {
                             // Strips every "市" character from the name before caching; the
                             // database row is left unchanged.
-                            temp.AreaName = model.AreaName.Replace("市", "");
+                            cached.AreaName = model.AreaName.Replace("市", "");
                         }
-                        temp.Area = model.Area;
-                        temp.ISP = model.ISP;
+                        cached.Area = model.Area;
+                        cached.ISP = model.ISP;
                         // A HeadCode shorter than 4 characters, or repeated, throws here. The
                         // catch below logs it and stops loading, so the cache can end up partial.
-                        mobileDic[model.HeadCode.Substring(0, 4)].Add(model.HeadCode, temp);
+                        mobileDic[model.HeadCode.Substring(0, 4)].Add(model.HeadCode, cached);
                     }
                 }
             }
@@ -106,15 +106,15 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// <summary>
         /// 从手机区域容器中删除
         /// </summary>
-        private void RemoveMobileDic(string[] head)
+        private void RemoveMobileDic(string[] headCodes)
         {
             try
             {
                 lock (mobileDic)
                 {
-                    for (int i = 0; i < head.Length; i++)
+                    for (int i = 0; i < headCodes.Length; i++)
                     {
-                        string key = head[i];
+                        string key = headCodes[i];
                         // Throws if the outer bucket is missing; the catch then ends the loop, so
                         // later codes are not removed.
                         mobileDic[key.Substring(0, 4)].Remove(key);
@@ -131,11 +131,11 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// </summary>        
         public Mobilarea GetModelByCallNum(string callNum)
         {
-            Mobilarea mb = null;
+            Mobilarea area = null;
             // With an empty cache, this falls back to a database lookup by the full number.
             if (mobileDic.Count == 0)
             {
-                mb = GetModel(callNum);
+                area = GetModel(callNum);
             }
             else
             {
@@ -145,7 +145,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     // "1380013". A short number or a missing key throws, which becomes null.
                     lock (mobileDic)
                     {
-                        mb = mobileDic[callNum.Substring(0, 4)][callNum.Substring(0, 7)];
+                        area = mobileDic[callNum.Substring(0, 4)][callNum.Substring(0, 7)];
                     }
                 }
                 catch
@@ -153,7 +153,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     return null;
                 }
             }
-            return mb;
+            return area;
         }
         /// <summary>
         /// 是否存在该记录
@@ -177,12 +177,12 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         {
             strReturn = string.Empty;
             // Zero is treated as success; only then is the new entry added to the cache.
-            int i = dal.Add(model, out strReturn);
-            if (i == 0)
+            int result = dal.Add(model, out strReturn);
+            if (result == 0)
             {
                 AddMobileDic(model);
             }
-            return i;
+            return result;
         }
         /// <summary>
         /// 更新一条数据
@@ -193,13 +193,13 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
             // The stored HeadCode is read before updating, so the entry under it can be evicted
             // when the update changes HeadCode.
             Mobilarea old = dal.GetModel(model.MobilAreaID);
-            int i = dal.Update(model, out strReturn);
-            if (i == 0)
+            int result = dal.Update(model, out strReturn);
+            if (result == 0)
             {
                 RemoveMobileDic(new string[] { old == null ? model.HeadCode : old.HeadCode });
                 AddMobileDic(model);
             }
-            return i;
+            return result;
         }
         /// <summary>
         /// 删除一条数据

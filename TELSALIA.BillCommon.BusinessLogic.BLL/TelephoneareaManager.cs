@@ -42,12 +42,12 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                 {
                     // Copies each row so that later changes to the loaded list do not touch the
                     // cache.
-                    Telephonearea temp = new Telephonearea();
-                    temp.TelephoneAreaID = tel.TelephoneAreaID;
-                    temp.AreaCode = tel.AreaCode;
-                    temp.Area = tel.Area;
-                    temp.AreaName = tel.AreaName;
-                    telphoneDic.Add(tel.AreaCode, temp);
+                    Telephonearea cached = new Telephonearea();
+                    cached.TelephoneAreaID = tel.TelephoneAreaID;
+                    cached.AreaCode = tel.AreaCode;
+                    cached.Area = tel.Area;
+                    cached.AreaName = tel.AreaName;
+                    telphoneDic.Add(tel.AreaCode, cached);
                 }
             }
         }
@@ -65,13 +65,13 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         /// <summary>
         /// 删除电话区域
         /// </summary>
-        private void RemoveTelphoneDic(string[] head)
+        private void RemoveTelphoneDic(string[] areaCodes)
         {
             lock (telphoneDic)
             {
-                for (int i = 0; i < head.Length; i++)
+                for (int i = 0; i < areaCodes.Length; i++)
                 {
-                    string areaCode = head[i];
+                    string areaCode = areaCodes[i];
                         // Remove returns false for a missing code and does not throw, so unknown
                         // codes are skipped.
                         telphoneDic.Remove(areaCode);
@@ -161,12 +161,12 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
             strReturn = string.Empty;
             // Zero is treated as success here; the whole cache is then reloaded instead of adding
             // one entry.
-            int i = dal.Add(model, out strReturn);
-            if (i == 0)
+            int result = dal.Add(model, out strReturn);
+            if (result == 0)
             {
                 GetTelphoneDic();
             }
-            return i;
+            return result;
         }
         /// <summary>
         /// 更新一条数据
@@ -175,12 +175,12 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         {
             strReturn = string.Empty;
             // On success the cache is rebuilt, so a changed AreaCode key is picked up.
-            int i = dal.Update(model, out strReturn);
-            if (i == 0)
+            int result = dal.Update(model, out strReturn);
+            if (result == 0)
             {
                 GetTelphoneDic();
             }
-            return i;
+            return result;
         }
         /// <summary>
         /// 删除一条数据
@@ -190,12 +190,12 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
             strReturn = string.Empty;
             // The condition is passed straight to the data layer; after a delete the cache is
             // rebuilt from the table.
-            int i = dal.Delete(condition, out strReturn);
-            if (i == 0)
+            int result = dal.Delete(condition, out strReturn);
+            if (result == 0)
             {
                 GetTelphoneDic();
             }
-            return i;
+            return result;
         }
 
         /// <summary>
