@@ -9,23 +9,23 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
     /// </summary>
     public class LocalStorageManmager
     {
-        private readonly ILocalStorageService rss = (ILocalStorageService)FactoryClass.CreateDataAccess("LocalStorageService");
+        private readonly ILocalStorageService dal = (ILocalStorageService)FactoryClass.CreateDataAccess("LocalStorageService");
 
         public int ADD(TELSALIA.BillCommon.Models.DataModel.LocalStorage localStorage, out string strReturn)
         {
             // Pre-assigned only for the out rule; the service sets the final value.
             strReturn = string.Empty;
-            return rss.ADD(localStorage, out strReturn);
+            return dal.ADD(localStorage, out strReturn);
         }
 
         public DataTable Select(string where)
         {
-            return rss.Select(where);
+            return dal.Select(where);
         }
 
         public int Update(TELSALIA.BillCommon.Models.DataModel.LocalStorage localStorage, out string strReturn)
         {
-            return rss.Update(localStorage, out strReturn);
+            return dal.Update(localStorage, out strReturn);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
         public List<OperatorCallRecord> GetOperatorCallRecords(string condition)
         {
             DataTable dt = dal.GetDataTable(condition);
-            List<OperatorCallRecord> OCR = new List<OperatorCallRecord>();
+            List<OperatorCallRecord> records = new List<OperatorCallRecord>();
             if (dt != null)
             {
                 OperatorCallRecord operatorCallRecord;
@@ -52,7 +52,7 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     operatorCallRecord.Operating = dr["Operating"].ToString(); //** 操作员
                     operatorCallRecord.Area = dr["Area"].ToString();//** 归属地
                     operatorCallRecord.AreaName = dr["AreaName"].ToString();//** 归属地
-                    operatorCallRecord.CallMethod = dr["CallMethod"].ToString();; //** 外呼方式
+                    operatorCallRecord.CallMethod = dr["CallMethod"].ToString(); //** 外呼方式
                     operatorCallRecord.CallID = dr["CallID"].ToString(); //** callid
                     operatorCallRecord.ReservedFile = dr["ReservedFile"].ToString(); //**这是呼入呼出转坐席时保存的 呼入的pacode ，呼出的pbv
                     operatorCallRecord.ExtensionNum = dr["ExtensionNum"].ToString(); //** 控件坐席号码
@@ -70,10 +70,10 @@ namespace TELSALIA.BillCommon.BusinessLogic.BLL
                     operatorCallRecord.EndTime = dr["EndTime"].ToString(); //*** 结束时间
                     operatorCallRecord.CallDuration = dr["CallDuration"].ToString(); //** 通话时长s
 
-                    OCR.Add(operatorCallRecord);
+                    records.Add(operatorCallRecord);
                 }
             }
-            return OCR;
+            return records;
         }
 
         public DataTable GetDataTable(string condition)
