@@ -41,10 +41,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -52,7 +52,7 @@ namespace ReportWeb_MVC.Controllers
                 string type = Request["Type"];
                 string startdata = SqlSafe(Request["StartDta"]);
                 string enddata = SqlSafe(Request["EndData"]);
-                string DepartmentName = SqlIdList(Request["DepartmentName"]);
+                string departmentID = SqlIdList(Request["DepartmentName"]);
                 string CallDirection = SqlSafe(Request["CallDirection"]);
                 if (type != "全部")
                 {
@@ -61,13 +61,13 @@ namespace ReportWeb_MVC.Controllers
                 }
                 else
                     HttpContext.Session["_dtrange"] = "全部";
-                if (DepartmentName != "0" && DepartmentName.Length > 0)
+                if (departmentID != "0" && departmentID.Length > 0)
                 {
-                    StringBuilder Sb = new StringBuilder();
-                    Sb.Append(DepartmentName);
-                    GetDepartmentID(DepartmentName, Sb);
-                    strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                    DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                    StringBuilder departmentIDs = new StringBuilder();
+                    departmentIDs.Append(departmentID);
+                    GetDepartmentID(departmentID, departmentIDs);
+                    strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                    departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                 }
                 if (CallDirection != "全部")
                 {
@@ -87,7 +87,7 @@ namespace ReportWeb_MVC.Controllers
                 HttpContext.Session["_dtrange"] = System.DateTime.Now.ToString("yyyy-MM-dd") + "—" + System.DateTime.Now.ToString("yyyy-MM-dd");
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetEmployeeCallCountDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetEmployeeCallCountDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -102,8 +102,8 @@ namespace ReportWeb_MVC.Controllers
                     }
                     dt.Rows[i]["TotalCount"] = sum;
                 }
-                DataRow rows = dt.NewRow();
-                rows["EmployeeName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["EmployeeName"] = language == "EN" ? "Total" : "合计";
 
                 for (int i = 7; i < dt.Columns.Count; i++)
                 {
@@ -114,10 +114,10 @@ namespace ReportWeb_MVC.Controllers
                         {
                             sum += Convert.ToInt32(dt.Rows[n][i]);
                         }
-                        rows[i] = sum;
+                        totalRow[i] = sum;
                     }
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_ECallCountData"] = dt;
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
@@ -152,10 +152,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -163,7 +163,7 @@ namespace ReportWeb_MVC.Controllers
                 string type = Request["Type"];
                 string startdata = SqlSafe(Request["StartDta"]);
                 string enddata = SqlSafe(Request["EndData"]);
-                string DepartmentName = SqlIdList(Request["DepartmentName"]);
+                string departmentID = SqlIdList(Request["DepartmentName"]);
                 string CallDirection = SqlSafe(Request["CallDirection"]);
                 if (type != "全部")
                 {
@@ -172,13 +172,13 @@ namespace ReportWeb_MVC.Controllers
                 }
                 else
                     HttpContext.Session["_dtrange"] = "全部";
-                if (DepartmentName != "0" && DepartmentName.Length > 0)
+                if (departmentID != "0" && departmentID.Length > 0)
                 {
-                    StringBuilder Sb = new StringBuilder();
-                    Sb.Append(DepartmentName);
-                    GetDepartmentID(DepartmentName, Sb);
-                    strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                    DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                    StringBuilder departmentIDs = new StringBuilder();
+                    departmentIDs.Append(departmentID);
+                    GetDepartmentID(departmentID, departmentIDs);
+                    strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                    departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                 }
                 if (CallDirection != "全部")
                 {
@@ -204,7 +204,7 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetEmployeeCallLongDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetEmployeeCallLongDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -228,8 +228,8 @@ namespace ReportWeb_MVC.Controllers
                     dt.Rows[i]["TotalDuration"] = sum;
                     dt.Rows[i]["TotalDurationF"] = ConvertTime(sum);
                 }
-                DataRow rows = dt.NewRow();
-                rows["EmployeeName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["EmployeeName"] = language == "EN" ? "Total" : "合计";
                 for (int i = 7; i < dt.Columns.Count; i++)
                 {
                     if (dt.Columns[i].ColumnName != "ExtensionNum" && dt.Columns[i].ColumnName != "RecordDate" && !dt.Columns[i].ColumnName.Contains("DurationF") && !dt.Columns[i].ColumnName.Contains("400800F"))
@@ -239,10 +239,10 @@ namespace ReportWeb_MVC.Controllers
                         {
                             sum += Convert.ToInt32(dt.Rows[n][i].ToString());
                         }
-                        rows[i + 1] = ConvertTime(sum);
+                        totalRow[i + 1] = ConvertTime(sum);
                     }
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_ECallLongData"] = dt;
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
@@ -299,10 +299,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -310,7 +310,7 @@ namespace ReportWeb_MVC.Controllers
                 string type = Request["Type"];
                 string startdata = SqlSafe(Request["StartDta"]);
                 string enddata = SqlSafe(Request["EndData"]);
-                string DepartmentName = SqlIdList(Request["DepartmentName"]);
+                string departmentID = SqlIdList(Request["DepartmentName"]);
                 string CallDirection = SqlSafe(Request["CallDirection"]);
                 if (type != "全部")
                 {
@@ -319,13 +319,13 @@ namespace ReportWeb_MVC.Controllers
                 }
                 else
                     HttpContext.Session["_dtrange"] = "全部";
-                if (DepartmentName != "0" && DepartmentName.Length > 0)
+                if (departmentID != "0" && departmentID.Length > 0)
                 {
-                    StringBuilder Sb = new StringBuilder();
-                    Sb.Append(DepartmentName);
-                    GetDepartmentID(DepartmentName, Sb);
-                    strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                    DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                    StringBuilder departmentIDs = new StringBuilder();
+                    departmentIDs.Append(departmentID);
+                    GetDepartmentID(departmentID, departmentIDs);
+                    strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                    departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                 }
                 if (CallDirection != "全部")
                 {
@@ -351,7 +351,7 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetEmployeeCallChargeDataTable_New(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetEmployeeCallChargeDataTable_New(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
 
             if (dt!=null)
             {
@@ -363,7 +363,7 @@ namespace ReportWeb_MVC.Controllers
                     
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        decimal sum=new decimal ();
+                        decimal sum = 0;
                         for (int n = 7; n < dt.Columns.Count; n++)
                         {
                             if (dt.Columns[n].ColumnName != "ExtensionNum" && dt.Columns[n].ColumnName != "RecordDate")
@@ -373,8 +373,8 @@ namespace ReportWeb_MVC.Controllers
                         }
                         dt.Rows[i]["TotalCharge"] = sum;
                     }
-                    DataRow rows = dt.NewRow();
-                    rows["EmployeeName"] = language == "EN" ? "Total" : "合计";
+                    DataRow totalRow = dt.NewRow();
+                    totalRow["EmployeeName"] = language == "EN" ? "Total" : "合计";
                     for (int i = 7; i < dt.Columns.Count; i++)
                     {
                         if (dt.Columns[i].ColumnName != "ExtensionNum" && dt.Columns[i].ColumnName != "RecordDate")
@@ -384,10 +384,10 @@ namespace ReportWeb_MVC.Controllers
                             {
                                 sum += Convert.ToDouble(dt.Rows[n][i]);
                             }
-                            rows[i] = sum.ToString("0.000");
+                            totalRow[i] = sum.ToString("0.000");
                         }
                     }
-                    dt.Rows.Add(rows);
+                    dt.Rows.Add(totalRow);
                 }
                 HttpContext.Session["_ECallChargeData"] = dt;
             }
@@ -425,10 +425,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -436,19 +436,19 @@ namespace ReportWeb_MVC.Controllers
                 string type = Request["Type"];
                 string startdata = SqlSafe(Request["StartDta"]);
                 string enddata = SqlSafe(Request["EndData"]);
-                string DepartmentName = SqlIdList(Request["DepartmentName"]);
+                string departmentID = SqlIdList(Request["DepartmentName"]);
 
                 if (type != "全部")
                 {
                     strSb.AppendFormat(" and RecordDate>='{0} 00:00:00' and RecordDate<='{1} 23:59:59'", startdata, enddata);
 
-                    if (DepartmentName != "0" && DepartmentName.Length > 0)
+                    if (departmentID != "0" && departmentID.Length > 0)
                     {
-                        StringBuilder Sb = new StringBuilder();
-                        Sb.Append(DepartmentName);
-                        GetDepartmentID(DepartmentName, Sb);
-                        strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                        DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                        StringBuilder departmentIDs = new StringBuilder();
+                        departmentIDs.Append(departmentID);
+                        GetDepartmentID(departmentID, departmentIDs);
+                        strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                        departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                         if (!string.IsNullOrEmpty(key))
                         {
                             strSb.AppendFormat(" and (ExtensionNum='{0}' or EmployeeName='{0}')", key);
@@ -465,13 +465,13 @@ namespace ReportWeb_MVC.Controllers
                 }
                 else
                 {
-                    if (DepartmentName != "0" && DepartmentName.Length > 0)
+                    if (departmentID != "0" && departmentID.Length > 0)
                     {
-                        StringBuilder Sb = new StringBuilder();
-                        Sb.Append(DepartmentName);
-                        GetDepartmentID(DepartmentName, Sb);
-                        strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                        DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                        StringBuilder departmentIDs = new StringBuilder();
+                        departmentIDs.Append(departmentID);
+                        GetDepartmentID(departmentID, departmentIDs);
+                        strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                        departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                         if (!string.IsNullOrEmpty(key))
                         {
                             strSb.AppendFormat(" and (ExtensionNum='{0}' or EmployeeName='{0}')", key);
@@ -502,14 +502,14 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetEmployeeCallTimeDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetEmployeeCallTimeDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
                 int Count = dt.Rows.Count;
                 if (Count > 0)
                 {
-                    DataRow rows = dt.NewRow();
-                    rows["EmployeeName"] = language == "EN" ? "Total" : "合计";
+                    DataRow totalRow = dt.NewRow();
+                    totalRow["EmployeeName"] = language == "EN" ? "Total" : "合计";
                     for (int i = 7; i < dt.Columns.Count; i++)
                     {
                         if (dt.Columns[i].ColumnName != "ExtensionNum" && dt.Columns[i].ColumnName != "RecordDate")
@@ -519,10 +519,10 @@ namespace ReportWeb_MVC.Controllers
                             {
                                 sum += Convert.ToInt32(dt.Rows[n][i]);
                             }
-                            rows[i] = sum;
+                            totalRow[i] = sum;
                         }
                     }
-                    dt.Rows.Add(rows);
+                    dt.Rows.Add(totalRow);
                 }
             }
             HttpContext.Session["_ECallTimeData"] = dt;
