@@ -560,10 +560,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -582,7 +582,7 @@ namespace ReportWeb_MVC.Controllers
                 if (!string.IsNullOrEmpty(key))
                 {
                     strSb.AppendFormat(" and DepartmentName='{0}' ", key);
-                    DepartmentId = " DepartmentName='" + key + "'";
+                    departmentWhere = " DepartmentName='" + key + "'";
                 }
 
                 if (CallDirection != "全部")
@@ -605,7 +605,7 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetDepartmentCallCountDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetDepartmentCallCountDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -617,8 +617,8 @@ namespace ReportWeb_MVC.Controllers
                     }
                     dt.Rows[i]["TotalCount"] = sum;
                 }
-                DataRow rows = dt.NewRow();
-                rows["DepartmentName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["DepartmentName"] = language == "EN" ? "Total" : "合计";
 
                 for (int i = 6; i < dt.Columns.Count; i++)
                 {
@@ -627,9 +627,9 @@ namespace ReportWeb_MVC.Controllers
                     {
                         sum += Convert.ToInt32(dt.Rows[n][i]);
                     }
-                    rows[i] = sum;
+                    totalRow[i] = sum;
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
 
             HttpContext.Session["_DCallCountData"] = dt;
@@ -666,10 +666,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -688,7 +688,7 @@ namespace ReportWeb_MVC.Controllers
                 if (!string.IsNullOrEmpty(key))
                 {
                     strSb.AppendFormat(" and DepartmentName='{0}' ", key);
-                    DepartmentId = " DepartmentName='" + key + "'";
+                    departmentWhere = " DepartmentName='" + key + "'";
                 }
                 if (CallDirection != "全部")
                 {
@@ -710,7 +710,7 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetDepartmentCallLongDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetDepartmentCallLongDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -730,8 +730,8 @@ namespace ReportWeb_MVC.Controllers
                     dt.Rows[i]["TotalDuration"] = sum;
                     dt.Rows[i]["TotalDurationF"] = ConvertTime(sum);
                 }
-                DataRow rows = dt.NewRow();
-                rows["DepartmentName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["DepartmentName"] = language == "EN" ? "Total" : "合计";
 
                 for (int i = 6; i < dt.Columns.Count; i++)
                 {
@@ -742,10 +742,10 @@ namespace ReportWeb_MVC.Controllers
                         {
                             sum += Convert.ToInt32(dt.Rows[n][i].ToString());
                         }
-                        rows[i + 1] = ConvertTime(sum);
+                        totalRow[i + 1] = ConvertTime(sum);
                     }
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_DCallLongData"] = dt;
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
@@ -781,10 +781,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -803,7 +803,7 @@ namespace ReportWeb_MVC.Controllers
                 if (!string.IsNullOrEmpty(key))
                 {
                     strSb.AppendFormat(" and DepartmentName='{0}' ", key);
-                    DepartmentId = " DepartmentName='" + key + "'";
+                    departmentWhere = " DepartmentName='" + key + "'";
                 }
                 if (CallDirection != "全部")
                 {
@@ -825,7 +825,7 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetDepartmentCallChargeDataTable_New(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetDepartmentCallChargeDataTable_New(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
 
             if (dt != null && dt.Rows.Count > 0)
             {
@@ -838,8 +838,8 @@ namespace ReportWeb_MVC.Controllers
                     }
                     dt.Rows[i]["TotalCharge"] = sum;
                 }
-                DataRow rows = dt.NewRow();
-                rows["DepartmentName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["DepartmentName"] = language == "EN" ? "Total" : "合计";
                 for (int i = 6; i < dt.Columns.Count; i++)
                 {
                     double sum = 0;
@@ -847,9 +847,9 @@ namespace ReportWeb_MVC.Controllers
                     {
                         sum += Convert.ToDouble(dt.Rows[n][i]);
                     }
-                    rows[i] = sum.ToString("0.000");
+                    totalRow[i] = sum.ToString("0.000");
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_DCallChargeData"] = dt;
             
@@ -886,10 +886,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -904,7 +904,7 @@ namespace ReportWeb_MVC.Controllers
                     if (!string.IsNullOrEmpty(key))
                     {
                         strSb.AppendFormat(" and DepartmentName='{0}' ", key);
-                        DepartmentId = " DepartmentName='" + key + "'";
+                        departmentWhere = " DepartmentName='" + key + "'";
                     }
 
                     HttpContext.Session["_dtrange"] = startdata + "—" + enddata;
@@ -914,7 +914,7 @@ namespace ReportWeb_MVC.Controllers
                     if (!string.IsNullOrEmpty(key))
                     {
                         strSb.AppendFormat(" and DepartmentName='{0}' ", key);
-                        DepartmentId = " DepartmentName='" + key + "'";
+                        departmentWhere = " DepartmentName='" + key + "'";
                     }
 
                     HttpContext.Session["_dtrange"] = "全部";
@@ -935,11 +935,11 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
             }
             string language = appConfigManager.GetModel("LanguageSet");
-            DataTable dt = calldayrecordManager.GetDepartmentCallTimeDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetDepartmentCallTimeDataTable(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
-                DataRow rows = dt.NewRow();
-                rows["DepartmentName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["DepartmentName"] = language == "EN" ? "Total" : "合计";
                 for (int i = 6; i < dt.Columns.Count; i++)
                 {
                     int sum = 0;
@@ -947,9 +947,9 @@ namespace ReportWeb_MVC.Controllers
                     {
                         sum += Convert.ToInt32(dt.Rows[n][i]);
                     }
-                    rows[i] = sum;
+                    totalRow[i] = sum;
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_DCallTimeData"] = dt;
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
