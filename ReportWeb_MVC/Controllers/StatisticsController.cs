@@ -984,20 +984,20 @@ namespace ReportWeb_MVC.Controllers
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
 
-            string EmployeeID = "";
+            string authorityWhere = "";
             if (HttpContext.Session["EmployeeID_Authority"] != null && HttpContext.Session["EmployeeID_Authority"].ToString().Contains("EmployeeID"))
             {
-                EmployeeID = HttpContext.Session["EmployeeID_Authority"].ToString();
+                authorityWhere = HttpContext.Session["EmployeeID_Authority"].ToString();
                 if (HttpContext.Session["EmployeeName_Authority"] != null)
-                    EmployeeID += HttpContext.Session["EmployeeName_Authority"].ToString();
+                    authorityWhere += HttpContext.Session["EmployeeName_Authority"].ToString();
             }
             else
             {
                 if (HttpContext.Session["EmployeeName_Authority"] != null)
-                    EmployeeID = HttpContext.Session["EmployeeName_Authority"].ToString();
+                    authorityWhere = HttpContext.Session["EmployeeName_Authority"].ToString();
             }
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -1081,10 +1081,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -1092,18 +1092,18 @@ namespace ReportWeb_MVC.Controllers
                 string type = Request["Type"];
                 string startdata = SqlSafe(Request["StartDta"]);
                 string enddata = SqlSafe(Request["EndData"]);
-                string DepartmentName = SqlIdList(Request["DepartmentName"]);
+                string departmentID = SqlIdList(Request["DepartmentName"]);
 
                 if (type != "全部")
                 {
                     strSb.AppendFormat(" and RecordDate>='{0} 00:00:00' and RecordDate<='{1} 23:59:59'", startdata, enddata);
-                    if (DepartmentName != "0" && DepartmentName.Length > 0)
+                    if (departmentID != "0" && departmentID.Length > 0)
                     {
-                        StringBuilder Sb = new StringBuilder();
-                        Sb.Append(DepartmentName);
-                        GetDepartmentID(DepartmentName, Sb);
-                        strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                        DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                        StringBuilder departmentIDs = new StringBuilder();
+                        departmentIDs.Append(departmentID);
+                        GetDepartmentID(departmentID, departmentIDs);
+                        strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                        departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                         if (!string.IsNullOrEmpty(key))
                         {
                             strSb.AppendFormat(" and (ExtensionNum='{0}' or EmployeeName='{0}')", key);
@@ -1120,13 +1120,13 @@ namespace ReportWeb_MVC.Controllers
                 }
                 else
                 {
-                    if (DepartmentName != "0" && DepartmentName.Length > 0)
+                    if (departmentID != "0" && departmentID.Length > 0)
                     {
-                        StringBuilder Sb = new StringBuilder();
-                        Sb.Append(DepartmentName);
-                        GetDepartmentID(DepartmentName, Sb);
-                        strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                        DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                        StringBuilder departmentIDs = new StringBuilder();
+                        departmentIDs.Append(departmentID);
+                        GetDepartmentID(departmentID, departmentIDs);
+                        strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                        departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                         if (!string.IsNullOrEmpty(key))
                         {
                             strSb.AppendFormat(" and (ExtensionNum='{0}' or EmployeeName='{0}')", key);
@@ -1154,11 +1154,11 @@ namespace ReportWeb_MVC.Controllers
             }
             string language = appConfigManager.GetModel("LanguageSet");
             
-            DataTable dt = calldayrecordManager.GetCallChargeRanking(strSb.ToString(), "EmployeeName,ExtensionNum,DepartmentID", "", System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetCallChargeRanking(strSb.ToString(), "EmployeeName,ExtensionNum,DepartmentID", "", System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
-                DataRow rows = dt.NewRow();
-                rows["EmployeeName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["EmployeeName"] = language == "EN" ? "Total" : "合计";
                 decimal Charge = 0;
                 int Count = 0; int Duration = 0;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -1181,14 +1181,13 @@ namespace ReportWeb_MVC.Controllers
                         Duration += durations;
                     }
                 }
-                rows["TotalCharge"] = Charge;
-                rows["TotalCount"] = Count;
-                rows["TotalDuration"] = Duration;
-                dt.Rows.Add(rows);
+                totalRow["TotalCharge"] = Charge;
+                totalRow["TotalCount"] = Count;
+                totalRow["TotalDuration"] = Duration;
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_ECallChargeRankingData"] = dt;
-            string json = "";
-            json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
             if (!string.IsNullOrEmpty(json) && dt != null)
             {
                 json = "{ \"code\": 0,\"msg\":\"\",\"count\":" + dt.Rows.Count.ToString() + ",\"data\":" + json + "}";
@@ -1217,10 +1216,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
@@ -1235,7 +1234,7 @@ namespace ReportWeb_MVC.Controllers
                     if (!string.IsNullOrEmpty(key))
                     {
                         strSb.AppendFormat(" and DepartmentName='{0}'", key);
-                        DepartmentId = " DepartmentName='" + key + "'";
+                        departmentWhere = " DepartmentName='" + key + "'";
                     }
 
                     HttpContext.Session["_dtrange"] = startdata + "—" + enddata;
@@ -1245,7 +1244,7 @@ namespace ReportWeb_MVC.Controllers
                     if (!string.IsNullOrEmpty(key))
                     {
                         strSb.AppendFormat(" and DepartmentName='{0}'", key);
-                        DepartmentId = " DepartmentName='" + key + "'";
+                        departmentWhere = " DepartmentName='" + key + "'";
                     }
 
                     HttpContext.Session["_dtrange"] = "全部";
@@ -1261,11 +1260,11 @@ namespace ReportWeb_MVC.Controllers
             }
             string language = appConfigManager.GetModel("LanguageSet");
 
-            DataTable dt = calldayrecordManager.GetCallChargeRanking(strSb.ToString(), "DepartmentID", "", System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetCallChargeRanking(strSb.ToString(), "DepartmentID", "", System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
             if (dt != null && dt.Rows.Count > 0)
             {
-                DataRow rows = dt.NewRow();
-                rows["DepartmentName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["DepartmentName"] = language == "EN" ? "Total" : "合计";
                 decimal Charge = 0;
                 int Count = 0; int Duration = 0;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -1288,14 +1287,13 @@ namespace ReportWeb_MVC.Controllers
                         Duration += durations;
                     }
                 }
-                rows["TotalCharge"] = Charge;
-                rows["TotalCount"] = Count;
-                rows["TotalDuration"] = Duration;
-                dt.Rows.Add(rows);
+                totalRow["TotalCharge"] = Charge;
+                totalRow["TotalCount"] = Count;
+                totalRow["TotalDuration"] = Duration;
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_DCallRankingData"] = dt;
-            string json = "";
-            json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
             if (!string.IsNullOrEmpty(json) && dt != null)
             {
                 json = "{ \"code\": 0,\"msg\":\"\",\"count\":" + dt.Rows.Count.ToString() + ",\"data\":" + json + "}";
@@ -1365,12 +1363,12 @@ namespace ReportWeb_MVC.Controllers
             }
             string language = appConfigManager.GetModel("LanguageSet");
 
-            AreadayrecordManager am = new AreadayrecordManager();
-            DataTable dt = am.GetDataTable(strSb.ToString());
+            AreadayrecordManager areadayrecordManager = new AreadayrecordManager();
+            DataTable dt = areadayrecordManager.GetDataTable(strSb.ToString());
             if (dt != null && dt.Rows.Count > 0)
             {
-                DataRow rows = dt.NewRow();
-                rows["Area"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["Area"] = language == "EN" ? "Total" : "合计";
                 decimal Charge = 0;
                 int Count = 0; int Duration = 0;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -1393,14 +1391,13 @@ namespace ReportWeb_MVC.Controllers
                         Duration += durations;
                     }
                 }
-                rows["CallCharge"] = Charge;
-                rows["CallCount"] = Count;
-                rows["CallDuration"] = Duration;
-                dt.Rows.Add(rows);
+                totalRow["CallCharge"] = Charge;
+                totalRow["CallCount"] = Count;
+                totalRow["CallDuration"] = Duration;
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_ACallCountData"] = dt;
-            string json = "";
-            json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
             if (!string.IsNullOrEmpty(json) && dt != null)
             {
                 json = "{ \"code\": 0,\"msg\":\"\",\"count\":" + dt.Rows.Count.ToString() + ",\"data\":" + json + "}";
@@ -1426,9 +1423,9 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
           
             if (TypeWhere == "1")
             {
@@ -1438,7 +1435,7 @@ namespace ReportWeb_MVC.Controllers
                 string startdata = SqlSafe(Request["StartDta"]);
                 string enddata = SqlSafe(Request["EndData"]);
                 
-                string DepartmentName = SqlIdList(Request["DepartmentName"]);
+                string departmentID = SqlIdList(Request["DepartmentName"]);
         
                 if (type != "全部")
                 {
@@ -1450,12 +1447,12 @@ namespace ReportWeb_MVC.Controllers
                     HttpContext.Session["_dtrange"] = "全部";
                 //部门权限
 
-                if (DepartmentName != "0" && DepartmentName.Length > 0)
+                if (departmentID != "0" && departmentID.Length > 0)
                 {
-                    StringBuilder Sb = new StringBuilder();
-                    Sb.Append(DepartmentName);
-                    GetDepartmentID(DepartmentName, Sb);
-                    strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
+                    StringBuilder departmentIDs = new StringBuilder();
+                    departmentIDs.Append(departmentID);
+                    GetDepartmentID(departmentID, departmentIDs);
+                    strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
                   
                 }
                 if (!string.IsNullOrEmpty(key))
@@ -1478,8 +1475,8 @@ namespace ReportWeb_MVC.Controllers
             DataTable dt = calldayrecordManager.GetCarryPasswordCallChargeRanking(strSb.ToString(), "EmployeeName,ExtensionNum", "");
             if (dt != null && dt.Rows.Count > 0)
             {
-                DataRow rows = dt.NewRow();
-                rows["EmployeeName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["EmployeeName"] = language == "EN" ? "Total" : "合计";
                 decimal Charge = 0;
                 int Count = 0; int Duration = 0;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -1502,14 +1499,13 @@ namespace ReportWeb_MVC.Controllers
                         Duration += durations;
                     }
                 }
-                rows["TotalCharge"] = Charge;
-                rows["TotalCount"] = Count;
-                rows["TotalDuration"] = Duration;
-                dt.Rows.Add(rows);
+                totalRow["TotalCharge"] = Charge;
+                totalRow["TotalCount"] = Count;
+                totalRow["TotalDuration"] = Duration;
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_ECarryPasswordData"] = dt;
-            string json = "";
-            json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
             if (!string.IsNullOrEmpty(json) && dt != null)
             {
                 json = "{ \"code\": 0,\"msg\":\"\",\"count\":" + dt.Rows.Count.ToString() + ",\"data\":" + json + "}";
