@@ -1540,37 +1540,37 @@ namespace ReportWeb_MVC.Controllers
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
 
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
 
             //判断实际选择时间，返回实际区间时间
             string startdata = Request["StartDta"];
             string enddata = "";
             if (!string.IsNullOrEmpty(startdata))
             {
-                DateTime StartDta = Convert.ToDateTime(startdata);
-                enddata = StartDta.AddMonths(1).ToString("yyyy-MM-01 00:00:00");
-                startdata = StartDta.ToString("yyyy-MM-01 00:00:00");
+                DateTime startMonth = Convert.ToDateTime(startdata);
+                enddata = startMonth.AddMonths(1).ToString("yyyy-MM-01 00:00:00");
+                startdata = startMonth.ToString("yyyy-MM-01 00:00:00");
             }
            
-            string DepartmentId = "";
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
                 string key = SqlSafe(Request["Content"]);
 
-                string DepartmentName = SqlIdList(Request["DepartmentName"]);
+                string departmentID = SqlIdList(Request["DepartmentName"]);
 
                 strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<'{1}'", startdata, enddata);
               
-                if (DepartmentName != "0" && DepartmentName.Length > 0)
+                if (departmentID != "0" && departmentID.Length > 0)
                 {
-                    StringBuilder Sb = new StringBuilder();
-                    Sb.Append(DepartmentName);
-                    GetDepartmentID(DepartmentName, Sb);
-                    strSb.AppendFormat(" and DepartmentID in ({0})", Sb.ToString());
-                    DepartmentId = " DepartmentID in (" + Sb.ToString() + ")";
+                    StringBuilder departmentIDs = new StringBuilder();
+                    departmentIDs.Append(departmentID);
+                    GetDepartmentID(departmentID, departmentIDs);
+                    strSb.AppendFormat(" and DepartmentID in ({0})", departmentIDs.ToString());
+                    departmentWhere = " DepartmentID in (" + departmentIDs.ToString() + ")";
                     if (!string.IsNullOrEmpty(key))
                     {
                         strSb.AppendFormat(" and (ExtensionNum='{0}' or EmployeeName='{0}')", key);
@@ -1594,7 +1594,7 @@ namespace ReportWeb_MVC.Controllers
             string language = appConfigManager.GetModel("LanguageSet");
             
             //根据月份进行取得
-            DataTable dt = calldayrecordManager.GetEmployeeCallChargeDataTable_Monthly(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetEmployeeCallChargeDataTable_Monthly(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
 
             if (dt.Columns.Contains("Email")) dt.Columns.Remove("Email");
             if (dt.Columns.Contains("CallNumber")) dt.Columns.Remove("CallNumber");
@@ -1642,8 +1642,8 @@ namespace ReportWeb_MVC.Controllers
                     }
                     dt.Rows[i]["TotalCharge"] = sum;
                 }
-                DataRow rows = dt.NewRow();
-                rows["EmployeeName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["EmployeeName"] = language == "EN" ? "Total" : "合计";
                 for (int i = 7; i < dt.Columns.Count; i++)
                 {
                     if (dt.Columns[i].ColumnName != "ExtensionNum" && dt.Columns[i].ColumnName != "RecordDate")
@@ -1655,10 +1655,10 @@ namespace ReportWeb_MVC.Controllers
                             if (dt.Rows[n][i]!=null && double.TryParse ( dt.Rows[n][i].ToString (),out valueRow))
                             sum += valueRow;
                         }
-                        rows[i] = sum.ToString("0.000");
+                        totalRow[i] = sum.ToString("0.000");
                     }
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_ECallChargeMonthlyData"] = dt;
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
@@ -1696,31 +1696,31 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
 
             //判断实际选择时间，返回实际区间时间
             string startdata = Request["StartDta"];
             string enddata = "";
             if (!string.IsNullOrEmpty(startdata))
             {
-                DateTime StartDta = Convert.ToDateTime(startdata);
-                enddata = StartDta.AddMonths(1).ToString("yyyy-MM-01 00:00:00");
-                startdata = StartDta.ToString("yyyy-MM-01 00:00:00");
+                DateTime startMonth = Convert.ToDateTime(startdata);
+                enddata = startMonth.AddMonths(1).ToString("yyyy-MM-01 00:00:00");
+                startdata = startMonth.ToString("yyyy-MM-01 00:00:00");
             }
-            string DepartmentId = "";
+            string departmentWhere = "";
             if (TypeWhere == "1")
             {
                 #region 带入条件执行
-                string DepartmentName = SqlIdList(Request["DepartmentID"]);
+                string departmentID = SqlIdList(Request["DepartmentID"]);
 
                 strSb.AppendFormat(" and RecordDate>='{0}' and RecordDate<'{1}'", startdata, enddata);
 
-                if (!string.IsNullOrEmpty(DepartmentName))
+                if (!string.IsNullOrEmpty(departmentID))
                 {
-                    strSb.AppendFormat(" and DepartmentID in ({0}) ", DepartmentName);
-                    DepartmentId = " DepartmentID in (" + DepartmentName + ")";
+                    strSb.AppendFormat(" and DepartmentID in ({0}) ", departmentID);
+                    departmentWhere = " DepartmentID in (" + departmentID + ")";
                 }
                 #endregion
             }
@@ -1733,7 +1733,7 @@ namespace ReportWeb_MVC.Controllers
             string language = appConfigManager.GetModel("LanguageSet");
 
             //根据月份进行取得
-            DataTable dt = calldayrecordManager.GetDepartmentCallChargeDataTable_Monthly(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], DepartmentId);
+            DataTable dt = calldayrecordManager.GetDepartmentCallChargeDataTable_Monthly(strSb.ToString(), System.Configuration.ConfigurationManager.AppSettings["isShow"], departmentWhere);
 
             if (dt != null)
             {
@@ -1741,14 +1741,14 @@ namespace ReportWeb_MVC.Controllers
                 var listEmployee = new EmployeeManager().GetModelList("");
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    int DepartmentId1 = 0;
-                    if (int.TryParse(dt.Rows[i]["DepartmentId"].ToString(), out DepartmentId1))
+                    int rowDepartmentID = 0;
+                    if (int.TryParse(dt.Rows[i]["DepartmentId"].ToString(), out rowDepartmentID))
                     {
-                        var list = listEmployee.FindAll(em => em.DepartmentID == DepartmentId1);
+                        var departmentEmployees = listEmployee.FindAll(em => em.DepartmentID == rowDepartmentID);
                         decimal MonthlyRent = 0;
                         decimal MessageCharge = 0;
-                        if (list != null)
-                            foreach (var item in list)
+                        if (departmentEmployees != null)
+                            foreach (var item in departmentEmployees)
                             {
                                 MonthlyRent += item.MonthlyRent;
                                 MessageCharge += item.MessageCharge;
@@ -1783,8 +1783,8 @@ namespace ReportWeb_MVC.Controllers
                     }
                     dt.Rows[i]["TotalCharge"] = sum;
                 }
-                DataRow rows = dt.NewRow();
-                rows["DepartmentName"] = language == "EN" ? "Total" : "合计";
+                DataRow totalRow = dt.NewRow();
+                totalRow["DepartmentName"] = language == "EN" ? "Total" : "合计";
                 for (int i = 6; i < dt.Columns.Count; i++)
                 {
                     double sum = 0;
@@ -1796,9 +1796,9 @@ namespace ReportWeb_MVC.Controllers
                             sum += valueRow;
                         }
                     }
-                    rows[i] = sum.ToString("0.000");
+                    totalRow[i] = sum.ToString("0.000");
                 }
-                dt.Rows.Add(rows);
+                dt.Rows.Add(totalRow);
             }
             HttpContext.Session["_DCallChargeMonthlyData"] = dt;
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
