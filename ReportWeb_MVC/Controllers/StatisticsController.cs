@@ -1865,7 +1865,7 @@ namespace ReportWeb_MVC.Controllers
                     sessionKey = "_EIdleExtensionNumData";
                 #endregion
 
-                string num = language == "EN" ? "Number" : "序号";
+                string numberColumn = language == "EN" ? "Number" : "序号";
                 string deptName = language == "EN" ? "DepartmentName" : "部门名称";
                 string totalName = language == "EN" ? "Total" : "合计";
 
@@ -1879,7 +1879,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 员工话务费用统计
                             excelName = language == "EN" ? "Staff call cost" : "员工话务费用统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -1906,7 +1906,7 @@ namespace ReportWeb_MVC.Controllers
                                 table.Columns.Remove("SubfieldID");
                                 table.Columns.Remove("SubfieldName");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -1917,7 +1917,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             for (int j = 4; j < table.Columns.Count; j++)
                                             {
@@ -1933,9 +1933,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -1950,7 +1950,7 @@ namespace ReportWeb_MVC.Controllers
                             string TotalCharge = language == "EN" ? "Call Cost Total" : "通话费用小计";
                             string TotalCount = language == "EN" ? "Call Count Total" : "通话数量小计";
                             string TotalDuration = language == "EN" ? "Call Duration Total" : "通话时长小计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 table.Columns.Add(TotalDuration);
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
@@ -1983,7 +1983,7 @@ namespace ReportWeb_MVC.Controllers
                                     table.Columns.Remove("RecordDate");
                                 table.Columns.Remove("TotalDuration");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -1994,7 +1994,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             decimal sumCharge = 0; int sumCount = 0; int sumDuration = 0;
                                             foreach (DataRow item in dr)
@@ -2022,9 +2022,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -2036,7 +2036,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 员工话务时长统计
                             excelName = language == "EN" ? "Staff call duration" : "员工话务时长统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2073,7 +2073,7 @@ namespace ReportWeb_MVC.Controllers
                                 table.Columns.Remove("OtherDuration");
                                 table.Columns.Remove("InsideDuration");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -2084,7 +2084,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             for (int j = 4; j < table.Columns.Count; j++)
                                             {
@@ -2100,9 +2100,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -2114,7 +2114,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 员工话务数量统计
                             excelName = language == "EN" ? "Staff call number" : "员工话务数量统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2140,7 +2140,7 @@ namespace ReportWeb_MVC.Controllers
                                 table.Columns.Remove("EmployeeID");
                                 table.Columns.Remove("RecordDate");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -2151,7 +2151,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             for (int j = 4; j < table.Columns.Count; j++)
                                             {
@@ -2167,9 +2167,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -2181,7 +2181,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 员工话务时段统计
                             excelName = language == "EN" ? "Staff call hours" : "员工话务时段统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2219,7 +2219,7 @@ namespace ReportWeb_MVC.Controllers
                                 table.Columns.Remove("SubfieldName");
                                 table.Columns.Remove("EmployeeID");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -2230,7 +2230,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             for (int j = 4; j < table.Columns.Count; j++)
                                             {
@@ -2246,9 +2246,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -2264,7 +2264,7 @@ namespace ReportWeb_MVC.Controllers
                             string TrafficCost = language == "EN" ? "Traffic Cost" : "话务费用";
                             string TrafficCount = language == "EN" ? "Traffic Count" : "话务数量";
                             string TrafficDuration = language == "EN" ? "Traffic Duration" : "话务时长";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 table.Columns.Add(TrafficDuration);
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
@@ -2293,7 +2293,7 @@ namespace ReportWeb_MVC.Controllers
                                 if (table.Columns.Contains("ExtensionNum1"))
                                     table.Columns.Remove("ExtensionNum1");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -2304,7 +2304,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             decimal sumCost = 0; int sumCount = 0; int sumDuration = 0;
                                             foreach (DataRow item in dr)
@@ -2332,9 +2332,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -2345,7 +2345,7 @@ namespace ReportWeb_MVC.Controllers
                         else if (eMethod == "ACallCount")
                         {
                             excelName = language == "EN" ? "Regional call" : "区域话务统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 string TrafficDuration = language == "EN" ? "Traffic Duration" : "话务时长";
                                 table.Columns.Add(TrafficDuration);
@@ -2374,7 +2374,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 部门话务费用统计
                             excelName = language == "EN" ? "Dept call cost" : "部门话务费用统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2408,7 +2408,7 @@ namespace ReportWeb_MVC.Controllers
                             string TotalCharge = language == "EN" ? "Call Cost Total" : "通话费用小计";
                             string TotalCount = language == "EN" ? "Call Count Total" : "通话数量小计";
                             string TotalDuration = language == "EN" ? "Call Duration Total" : "通话时长小计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 table.Columns.Add(TotalDuration);
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
@@ -2442,7 +2442,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 部门话务时长统计
                             excelName = language == "EN" ? "Dept call duration" : "部门话务时长统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2483,7 +2483,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 部门话务数量统计
                             excelName = language == "EN" ? "Dept call number" : "部门话务数量统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2513,7 +2513,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 部门话务时段统计
                             excelName = language == "EN" ? "Dept call hours" : "部门话务时段统计";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2561,7 +2561,7 @@ namespace ReportWeb_MVC.Controllers
                             string CallInMissedCount = language == "EN" ? "Incoming Missed Count" : "来电未接数量";
                             string CallInPickedUpCount = language == "EN" ? "Incoming Picked up Count" : "来电已接数量";
                             string CallInPickedUpDuration = language == "EN" ? "Incoming Picked up Duration" : "来电已接时长";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count; i++)
                                 {
@@ -2580,7 +2580,7 @@ namespace ReportWeb_MVC.Controllers
                                 table.Columns.Remove("CallOutDuration");
                                 table.Columns.Remove("CallInPickedUpDuration");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -2591,7 +2591,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             int sumCount = 0; int sumDuration = 0; decimal sumCharge = 0;
                                             int sumMissedCount = 0; int sumPickedUpCount = 0; int sumPickedUpDuration = 0;
@@ -2637,9 +2637,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -2651,7 +2651,7 @@ namespace ReportWeb_MVC.Controllers
                         {
                             #region 员工月度账单
                             excelName = language == "EN" ? "Staff monthly bill" : "员工月度账单";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2680,7 +2680,7 @@ namespace ReportWeb_MVC.Controllers
                                 table.Columns.Remove("SubfieldID");
                                 table.Columns.Remove("SubfieldName");
                             }
-                            if (eType != "1" && table.Rows[table.Rows.Count - 1][num].ToString() != totalName)
+                            if (eType != "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() != totalName)
                             {
                                 DataTable dt = table.DefaultView.ToTable(true, new string[] { deptName });
                                 if (dt != null)
@@ -2691,7 +2691,7 @@ namespace ReportWeb_MVC.Controllers
                                         {
                                             DataRow[] dr = table.Select(string.Format(" {0}='{1}'", deptName, dt.Rows[i][0]));
                                             DataRow row = table.NewRow();
-                                            row[num] = totalName;
+                                            row[numberColumn] = totalName;
                                             row[deptName] = dt.Rows[i][0];
                                             for (int j = 4; j < table.Columns.Count; j++)
                                             {
@@ -2707,9 +2707,9 @@ namespace ReportWeb_MVC.Controllers
                                     }
                                 }
                             }
-                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][num].ToString() == totalName)
+                            else if (eType == "1" && table.Rows[table.Rows.Count - 1][numberColumn].ToString() == totalName)
                             {
-                                DataRow[] dr = table.Select(" " + num + "='" + totalName + "'");
+                                DataRow[] dr = table.Select(" " + numberColumn + "='" + totalName + "'");
                                 foreach (DataRow item in dr)
                                 {
                                     table.Rows.Remove(item);
@@ -2720,7 +2720,7 @@ namespace ReportWeb_MVC.Controllers
                         else if (eMethod == "DCallChargeMonthly")
                         {
                             excelName = language == "EN" ? "Dept monthly bill" : "部门月度账单";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count - 1; i++)
                                 {
@@ -2752,7 +2752,7 @@ namespace ReportWeb_MVC.Controllers
                         else if (eMethod == "EIdleExtensionNum")
                         {
                             excelName = language == "EN" ? "Idle ExtensionNum" : "闲置分机统计表";
-                            if (!table.Columns.Contains(num))
+                            if (!table.Columns.Contains(numberColumn))
                             {
                                 for (int i = 0; i < table.Rows.Count; i++)
                                 {
