@@ -2854,18 +2854,18 @@ namespace ReportWeb_MVC.Controllers
         /// <returns></returns>
         private string getAuthority()
         {
-            string EmployeeID = "";
+            string authorityWhere = "";
             if (HttpContext.Session["ExtensionNum_Authority"] != null && HttpContext.Session["ExtensionNum_Authority"].ToString().Length > 0)
             {
-                EmployeeID = HttpContext.Session["EmployeeID_Authority"].ToString();
+                authorityWhere = HttpContext.Session["EmployeeID_Authority"].ToString();
             }
             else if (HttpContext.Session["EmployeeID_Authority"] != null)
             {
-                EmployeeID = HttpContext.Session["EmployeeID_Authority"].ToString();
+                authorityWhere = HttpContext.Session["EmployeeID_Authority"].ToString();
                 if (HttpContext.Session["EmployeeName_Authority"] != null)
-                    EmployeeID += HttpContext.Session["EmployeeName_Authority"].ToString();
+                    authorityWhere += HttpContext.Session["EmployeeName_Authority"].ToString();
             }
-            return EmployeeID;
+            return authorityWhere;
         }
 
         /// <summary>
@@ -2956,10 +2956,10 @@ namespace ReportWeb_MVC.Controllers
         {
             string TypeWhere = Request["TypeWhere"];
             StringBuilder strSb = new StringBuilder();
-            string EmployeeID = getAuthority();
+            string authorityWhere = getAuthority();
 
-            strSb.AppendFormat(" 1=1 {0}", EmployeeID);
-            string DepartmentId = "";
+            strSb.AppendFormat(" 1=1 {0}", authorityWhere);
+            string departmentWhere = "";
            
           
             if (TypeWhere == "1")
@@ -2976,7 +2976,7 @@ namespace ReportWeb_MVC.Controllers
                     if (!string.IsNullOrEmpty(key))
                     {
                         strSb.AppendFormat(" and DepartmentName='{0}'", key);
-                        DepartmentId = " DepartmentName='" + key + "'";
+                        departmentWhere = " DepartmentName='" + key + "'";
                     }
 
                     HttpContext.Session["_dtrange"] = startdata + "—" + enddata;
@@ -2987,7 +2987,7 @@ namespace ReportWeb_MVC.Controllers
                     if (!string.IsNullOrEmpty(key))
                     {
                         strSb.AppendFormat(" and DepartmentName='{0}'", key);
-                        DepartmentId = " DepartmentName='" + key + "'";
+                        departmentWhere = " DepartmentName='" + key + "'";
                     }
                 }
                 #endregion
@@ -3173,8 +3173,7 @@ namespace ReportWeb_MVC.Controllers
                 row["Subtotal"] = Math.Round(TotalAllSubtotal, 3);
                 dtBBC.Rows.Add(row);
             }
-            string json = "";
-            json = Newtonsoft.Json.JsonConvert.SerializeObject(dtBBC);
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(dtBBC);
             if (!string.IsNullOrEmpty(json) && dtBBC != null)
             {
                 json = "{ \"code\": 0,\"msg\":\"\",\"count\":" + dtBBC.Rows.Count.ToString() + ",\"data\":" + json + "}";
