@@ -3546,39 +3546,39 @@ namespace ReportWeb_MVC.Controllers
                 PdfSharp.Drawing.XFont dataFont = headerFont; // 统一数据字号
 
                 // 计算布局参数
-                double startX = 10; // 统一左右边距为10
+                double margin = 10; // 统一左右边距为10
                 double currentY = 10; // 统一上下边距为10
-                double columnWidth = 25; // 行高
+                double rowHeight = 25; // 行高
                 double padding = 5; // 内边距
-                double availableWidth = (double)page.Width - (2 * startX); // 统一左右边距
+                double availableWidth = (double)page.Width - (2 * margin); // 统一左右边距
                 double colWidth = availableWidth / dataTable.Columns.Count;
           
 
                 // 绘制表头
-                DrawTableHeader(gfx, dataTable, headerFont, startX, currentY, colWidth, columnWidth, padding);
-                currentY += columnWidth;
+                DrawTableHeader(gfx, dataTable, headerFont, margin, currentY, colWidth, rowHeight, padding);
+                currentY += rowHeight;
 
                 // 绘制数据行
                 for (int i = 0; i < dataTable.Rows.Count; i++)
                 {
                     // 检查是否需要换页
-                    if (currentY + columnWidth > (double)page.Height - startX) // 统一边距检查
+                    if (currentY + rowHeight > (double)page.Height - margin) // 统一边距检查
                     {
                         page = document.AddPage();
                         page.Size = PdfSharp.PageSize.A4;
                         gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page);
 
                         // 重置Y坐标
-                        currentY = startX; // 统一上边距为10
+                        currentY = margin; // 统一上边距为10
                
                         // 绘制表头
-                        DrawTableHeader(gfx, dataTable, headerFont, startX, currentY, colWidth, columnWidth, padding);
-                        currentY += columnWidth;
+                        DrawTableHeader(gfx, dataTable, headerFont, margin, currentY, colWidth, rowHeight, padding);
+                        currentY += rowHeight;
                     }
 
                     // 绘制数据行
-                    DrawDataRow(gfx, dataTable.Rows[i], dataFont, startX, currentY, colWidth, columnWidth, padding, i);
-                    currentY += columnWidth;
+                    DrawDataRow(gfx, dataTable.Rows[i], dataFont, margin, currentY, colWidth, rowHeight, padding, i);
+                    currentY += rowHeight;
                 }
              
                 return document;
@@ -3681,8 +3681,7 @@ namespace ReportWeb_MVC.Controllers
             {
                 try
                 {
-                    PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont(fontName, size, style);
-                    return font;
+                    return new PdfSharp.Drawing.XFont(fontName, size, style);
                 }
                 catch (Exception)
                 {
